@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class BukiItemScript : MonoBehaviour {
+
+	public EN_BUKI_TYPE BukiItemType = EN_BUKI_TYPE.AR;
+}

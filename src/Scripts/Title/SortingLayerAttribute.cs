@@ -1,0 +1,5 @@
+using UnityEngine;
+
+//! NGUIで３D画層を管理できるようにするクラス
+internal class SortingLayerAttribute : PropertyAttribute
+{}
