@@ -2,9 +2,9 @@ using UnityEngine;
 using System.Collections;
 using System.Collections.Generic;
 using MoreMountains.InfiniteRunnerEngine;
-using Library_SpriteStudio.KeyFrame;
-using Library_SpriteStudio.Data;
-using Library_SpriteStudio.Utility ;
+using static Library_SpriteStudio.KeyFrame;
+using static Library_SpriteStudio.Data;
+using static Library_SpriteStudio.Utility ;
 
 
 public class KatanaPlayerControlScript : MonoBehaviour

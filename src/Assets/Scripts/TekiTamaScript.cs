@@ -92,7 +92,7 @@ public class TekiTamaScript : MonoBehaviour
             if (jm.GetMutekiFlg() == false)
             {
 
-                RunGameManager.Instance.KillCharacter(jm,AtkBai * Atk);
+                RunGameManager.Instance.KillCharacter(jm,AtkBai * Atk, false, false);
 
             }
             Destroy(this.gameObject);

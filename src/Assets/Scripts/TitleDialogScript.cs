@@ -19,7 +19,7 @@ public class TitleDialogScript : MonoBehaviour {
 		ViewTitleCt = 1;
 		int	clearno = PlayerDataManagerScript.Instance.GameData.ViewClearNo;
 		int	titleno=0;
-		if (ShouKind==EN_SHOU_KIND.ARASUJI){
+		if (ShouKind==EN_SHOU_KIND.AREA1){
 			if (clearno>=5){
 				ViewTitleCt=6;
 			}

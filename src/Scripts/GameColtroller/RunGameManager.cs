@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.Analytics;
 using MoreMountains.Tools;
-using Library_SpriteStudio;
+using static Library_SpriteStudio;
 using UnityEngine.SceneManagement;
 
 namespace MoreMountains.InfiniteRunnerEngine
@@ -1442,7 +1442,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
             yield return null;
             CurrentPlayableCharacters.transform.position = StartingPosition.transform.position;
-            CurrentPlayableCharacters.SetJumpMaxY();
+            CurrentPlayableCharacters.SetJumpMaxY(-99f, true);
 
             NotWhiteStart(0.5f);
             PointsPerSecond = GetPointsPerSecond();

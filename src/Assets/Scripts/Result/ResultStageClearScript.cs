@@ -87,7 +87,7 @@ EN_RESULT_TUTORIAL_KIND.TAP_NON
     EndClearNo         = ResultManagerSc.StageClearEndNo;
 
     if(ViewClearNo == 1){
-      SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.AddItem(EN_ITEM_KIND.EN_COS_FOX);
+      SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.AddItem(EN_ITEM_KIND.EN_COS_FOX, 1);
       TutorialNo = 1;
     }
     if(ViewClearNo == 1 || ViewClearNo == 0 ){
@@ -172,7 +172,7 @@ EN_RESULT_TUTORIAL_KIND.TAP_NON
          } else {
            if(ViewClearNo == 1){
              Debug.Log("狐もらったよ");
-             SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.AddItem(EN_ITEM_KIND.EN_COS_FOX);
+             SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.AddItem(EN_ITEM_KIND.EN_COS_FOX, 1);
              TutorialNo = 1;
           }
            if(ViewClearNo == 1 || ViewClearNo == 0 ){

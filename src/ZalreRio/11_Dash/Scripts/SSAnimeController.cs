@@ -294,7 +294,7 @@ public class SSAnimeControllerScript : MonoBehaviour
             }
             else if(LastArmKind == EN_LAST_ARM_KIND.RIGHT)
             {
-                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmLeftAnimePartsID[0], ID, LastBCellID);
+                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[0], ID, LastBCellID);
             }
 
             if (GoldRPGBulletFlg)
@@ -640,31 +640,31 @@ public class SSAnimeControllerScript : MonoBehaviour
         {
             if (Active_HairType == EN_HAIR_TYPE.HAIR_SHORT)
             {
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_SHORT], false, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_TWIN], true, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_LONG], true, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_PONITE], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT], false, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE], true, true);
             }
             else if (Active_HairType == EN_HAIR_TYPE.HAIR_TWIN)
             {
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_TWIN], false, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_SHORT], true, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_LONG], true, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_PONITE], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN], false, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE], true, true);
             }
             else if (Active_HairType == EN_HAIR_TYPE.HAIR_LONG)
             {
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_LONG], false, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_SHORT], true, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_TWIN], true, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_PONITE], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG], false, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE], true, true);
             }
             else
             {
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_PONITE], false, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_SHORT], true, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_TWIN], true, true);
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_HAIR_TYPE.HAIR_LONG], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE], false, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN], true, true);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG], true, true);
             }
         }
     }

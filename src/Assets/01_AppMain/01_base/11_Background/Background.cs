@@ -22,7 +22,7 @@ public class Background : MonoBehaviour {
 
 		float	pSpeed;
 		if (LevelManager.Instance != null) {
-			if (RunGameManager.Instance.NowStageKind == EN_GAMEMODE_KIND.NORMAL) {
+			if (RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.NOMAL) {
 				pSpeed = ParallaxSpeed * LevelManager.Instance.Speed;
 			}else{
 				pSpeed = ParallaxSpeed * LevelManager.Instance.TokuSpeed;

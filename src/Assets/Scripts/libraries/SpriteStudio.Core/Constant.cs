@@ -1,7 +1,7 @@
 /// <summary>
 /// Spritestudioの定数定義
 /// </summary>
-public static class Library_SpriteStudio
+public static partial class Library_SpriteStudio
 {
     /// <summary>
     /// PlaneMeshの構築時に定義する各頂点の0パターンによる種類

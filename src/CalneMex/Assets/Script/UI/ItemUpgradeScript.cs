@@ -140,7 +140,7 @@ public class ItemUpgradeScript : MonoBehaviour
 		KoukaLabel.text = pItem.SkillKouka;
 		SetumeiLabel.text = pItem.Setumei;
 
-		if (setCost > PDataMSc.GameData.SkinTicket || setCost == -1)
+		if (setCost > (long)PDataMSc.GameData.SkinTicket || setCost == -1)
 		{
 			SetEnable(false);
 		}
