@@ -1,11 +1,53 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 
 // The host's part: sets the engine stand-in up, loads TitleScene and reads taps from standard input.
 public static class Program
 {
 	public static int Main (string[] args)
 	{
-		Console.WriteLine ("TitleScene has no builder yet.");
+		Game.Start ();
+		string line;
+		while ((line = Console.ReadLine ()) != null) Command (line);
 		return 0;
+	}
+
+	// tap PATH METHOD [ARG] / wait SECONDS / type TEXT / screen
+	public static void Command (string line)
+	{
+		List<string> w = Words (line);
+		if (w.Count == 0) return;
+		switch (w[0]) {
+		case "tap" when w.Count >= 3: Game.Tap (w[1], w[2], w.Count > 3 ? Arg (w[3]) : null); break;
+		case "wait" when w.Count == 2: Game.Wait (float.Parse (w[1], CultureInfo.InvariantCulture)); break;
+		case "type": Console.WriteLine (Game.Type (line.Trim ().Substring (4).Trim ()) ? "typed" : "no keyboard is open"); break;
+		case "screen": Console.Write (Game.Screen ()); break;
+		default: Console.WriteLine ("commands: tap PATH METHOD [ARG] | wait SECONDS | type TEXT | screen (quote a PATH with spaces)"); break;
+		}
+	}
+
+	static object Arg (string s)
+	{
+		if (int.TryParse (s, out int i)) return i;
+		if (bool.TryParse (s, out bool b)) return b;
+		return s;
+	}
+
+	// 空白で区切る: "..." は一語
+	static List<string> Words (string line)
+	{
+		List<string> w = new List<string> ();
+		int i = 0;
+		while (i < line.Length) {
+			if (char.IsWhiteSpace (line[i])) { i++; continue; }
+			bool quoted = line[i] == '"';
+			if (quoted) i++;
+			int start = i;
+			while (i < line.Length && (quoted ? line[i] != '"' : !char.IsWhiteSpace (line[i]))) i++;
+			w.Add (line.Substring (start, i - start));
+			i++;
+		}
+		return w;
 	}
 }

@@ -24,6 +24,7 @@ namespace UnityEngine
 
 		internal static void Clear ()
 		{
+			foreach (GameObject g in all) { g.destroyed = true; foreach (Component c in g.components) c.destroyed = true; }
 			roots.Clear (); all = new List<GameObject> (); behaviours = new List<Behaviour> (); coroutines = new List<Coroutine> ();
 			invokes.Clear (); doomed.Clear (); scenes.Clear (); loading = null;
 			frame = 0; order = 0; building = 0; suspend = 0; time = 0; unscaledTime = 0; timeScale = 1f;
@@ -210,13 +211,18 @@ namespace UnityEngine
 			RunCoroutines (false);
 			Each (now, "LateUpdate");
 			RunCoroutines (true);
-			foreach (var d in doomed.Where (d => time >= d.at - 1e-4f).ToList ()) { doomed.Remove (d); DestroyNow (d.o); }
+			Flush ();
 			behaviours.RemoveAll (b => b.destroyed);
 			if (frame % 30 == 0) all.RemoveAll (g => g.destroyed);
 			if (loading != null) {
 				if (loading.progress < 0.9f) loading.progress = 0.9f;
 				else if (loading.allowSceneActivation) { AsyncOperation op = loading; loading = null; Switch (op.sceneName); op.progress = 1f; op.isDone = true; }
 			}
+		}
+
+		static void Flush ()
+		{
+			foreach (var d in doomed.Where (d => time >= d.at - 1e-4f).ToList ()) { doomed.Remove (d); DestroyNow (d.o); }
 		}
 
 		static bool Live (MonoBehaviour m) => m.awoken && !m.destroyed && m.enabled && m.go.activeInHierarchy && m.go.inScene;
@@ -401,6 +407,7 @@ namespace UnityEngine
 			try { scenes[name] (); } finally { building--; }
 			foreach (GameObject g in all.Where (g => g.order >= mark && !g.destroyed && g.inScene && g.transform.parentT == null).ToList ())
 				if (g.activeInHierarchy) AwakenTree (g);
+			Flush ();
 		}
 	}
 }

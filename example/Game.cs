@@ -1,0 +1,53 @@
+using System;
+using System.Linq;
+using System.Text;
+using UnityEngine;
+
+// The host: registers the scene builders and what the game loads by name, steps frames and delivers taps.
+public static class Game
+{
+	public static void Setup (string dataDir = null, int seed = 0)
+	{
+		EngineHost.Reset (dataDir, seed);
+		EngineHost.RegisterScene ("TitleScene", TitleScene.Build);
+		TwShare.Register ();
+	}
+
+	public static void Start (string dataDir = null, int seed = 0)
+	{
+		Setup (dataDir, seed);
+		EngineHost.LoadScene ("TitleScene");
+		EngineHost.Step ();
+	}
+
+	// ボタンやタッチの代わりに、つながっているメソッドへ送る
+	public static bool Tap (string path, string method, object arg = null)
+	{
+		GameObject g = GameObject.Find (path);
+		if (g == null) { Console.WriteLine ("no active object at " + path); return false; }
+		if (arg == null) g.SendMessage (method); else g.SendMessage (method, arg);
+		EngineHost.Step ();
+		return true;
+	}
+
+	public static void Wait (float seconds) => EngineHost.Run (seconds);
+
+	public static bool Type (string text)
+	{
+		bool typed = EngineHost.TypeKeyboard (text);
+		EngineHost.Step ();
+		return typed;
+	}
+
+	// 表示中のラベルとスプライト
+	public static string Screen ()
+	{
+		StringBuilder s = new StringBuilder ("scene " + EngineHost.SceneName + "\n");
+		foreach (UIWidget w in UnityEngine.Object.FindObjectsOfType<UIWidget> ().Where (w => w.enabled))
+			if (w is UILabel l) s.Append (PathOf (l.transform) + ": " + l.text?.Replace ("\n", "\\n") + "\n");
+			else if (w is UISprite p && !string.IsNullOrEmpty (p.spriteName)) s.Append (PathOf (p.transform) + ": [" + p.spriteName + "]\n");
+		return s.ToString ();
+	}
+
+	public static string PathOf (Transform t) => t.parent == null ? "/" + t.name : PathOf (t.parent) + "/" + t.name;
+}

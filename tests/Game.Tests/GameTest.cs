@@ -1,0 +1,25 @@
+using System;
+using System.IO;
+using UnityEngine;
+using Xunit;
+
+// The engine is one world: tests run one at a time.
+[assembly: CollectionBehavior (DisableTestParallelization = true)]
+
+// Each test: its own data folder and a fixed seed, the game started through the example's host.
+public abstract class GameTest : IDisposable
+{
+	protected readonly string Dir = Path.Combine (Path.GetTempPath (), "game-test-" + Guid.NewGuid ().ToString ("N"));
+
+	protected void Start (int seed = 1) { Game.Start (Dir, seed); }
+
+	protected static PlayerDataManagerScript PData => PlayerDataManagerScript.Instance;
+
+	protected static T Find<T> (string path) => GameObject.Find (path).GetComponent<T> ();
+
+	public virtual void Dispose ()
+	{
+		Assert.Empty (EngineHost.Exceptions);
+		if (Directory.Exists (Dir)) Directory.Delete (Dir, true);
+	}
+}
