@@ -1,0 +1,79 @@
+using UnityEngine;
+
+// ResultScene: the result screen and the dialogs it queues (shared/SCENES.md §4).
+public static class ResultScene
+{
+	public static void Build ()
+	{
+		GameObject panel = TitleScene.UIRoot ();
+		ResultManagerScript rms = Make.Obj ("ResultManager").AddComponent<ResultManagerScript> ();
+		rms.UIFrontCameraObj = panel;
+		rms.FadeObj = Make.Inactive (Make.Obj ("FadeObj", panel));
+		Make.Sprite ("Black", rms.FadeObj, "black");
+		Make.Fade (rms.FadeObj, rms, "FadeInEnd");
+		rms.NowScoreLabel = Make.Label ("NowScoreLabel", panel);
+		rms.TotalScoreLabel = Make.Label ("TotalScoreLabel", panel);
+		rms.HiScoreLabel = Make.Label ("HiScoreLabel", panel);
+		rms.RankingLabel = Make.Label ("RankingLabel", panel);
+		rms.LankingTextLabel = Make.Label ("LankingTextLabel", panel, "位");
+		rms.KanjyouSprite = Make.Sprite ("KanjyouSprite", panel);
+		rms.RestartButtonSprite = Make.Sprite ("RestartButton", panel, "btn_retry");
+		rms.PresentObj = Make.Inactive (Make.Obj ("Present", panel));
+		rms.StoreBadgeObj = Mark ("StoreBadge", panel, "!");
+		rms.NewBadgeObj = Mark ("NewBadge", panel, "NEW");
+		rms.HighScoreObj = Mark ("HighScore", panel, "HIGH SCORE");
+		rms.HighScoreAnimeObj = Mark ("HighScoreAnime", panel, "NEW RECORD!");
+
+		rms.PreResultStageClerObj = StageClear ();
+		rms.PreSkinDialog = SkinDrop ();
+		rms.PreReviewDialogObj = TitlePrefabs.Popup ("ReviewDialog");
+		rms.PreNewClearDialog = TitlePrefabs.Popup ("NewClearDialog");
+		rms.PreRareMonDialog = TitlePrefabs.Popup ("RareMonDialog");
+		rms.PreRareMonOKDialog = TitlePrefabs.Popup ("RareMonOKDialog");
+		rms.PreDougaDialogObj = TitlePrefabs.Popup ("DougaDialog");
+		rms.PreDougaNGDialogObj = TitlePrefabs.Popup ("DougaNGDialog");
+		rms.PrePointUpParticle = Make.Prefab ("PointUpParticle");
+		rms.PreBlackBack = Make.Prefab ("BlackBack");
+	}
+
+	// 出たり消えたりする印
+	static GameObject Mark (string name, GameObject parent, string text) => Make.Inactive (Make.Label (name, parent, text).gameObject);
+
+	static GameObject Off (string name, GameObject parent) => Make.Inactive (Make.Obj (name, parent));
+
+	// ステージクリアの話とチュートリアル: 文字送りの終わり → TypeEffectEnd
+	static GameObject StageClear ()
+	{
+		GameObject p = Make.Prefab ("ResultStageClear");
+		ResultStageClearScript rs = p.AddComponent<ResultStageClearScript> ();
+		rs.StoryTextLabel = Make.Label ("StoryTextLabel", p);
+		rs.StoryTextLabel.gameObject.AddComponent<TypewriterEffect> ().onFinished.Add (new EventDelegate (rs, "TypeEffectEnd"));
+		rs.StoryTouchLabelObj = Make.Label ("TouchLabel", p, "TOUCH").gameObject;
+		rs.StoryBackImageObj = Off ("StoryBackImage", p);
+		rs.TutoBackImageObj = Off ("TutoBackImage", p);
+		rs.PowerIconObj = Off ("PowerIcon", p);
+		rs.EqIconObj = Off ("EqIcon", p);
+		rs.StoreModoruMaskObj = Off ("StoreModoruMask", p);
+		rs.TutoAtkMaskObj = Off ("TutoAtkMask", p);
+		rs.TutoCosSelectObj = Off ("TutoCosSelect", p);
+		rs.TutoCosTouchMaskObj = Off ("TutoCosTouchMask", p);
+		rs.SkipObj = Make.Obj ("Skip", p);
+		return p;
+	}
+
+	// 拾ったアイテム 5 枠 (NEW / RARE の印)
+	static GameObject SkinDrop ()
+	{
+		GameObject p = Make.Prefab ("SkinDropDialog");
+		SkinDropDialogScript sd = p.AddComponent<SkinDropDialogScript> ();
+		sd.SkinViewObj = new GameObject[5]; sd.SkinSprite = new UISprite[5];
+		sd.NewSpriteObj = new GameObject[5]; sd.RareSpriteObj = new GameObject[5];
+		for (int i = 0; i < 5; i++) {
+			GameObject v = sd.SkinViewObj[i] = Make.Obj ("Skin" + i, p);
+			sd.SkinSprite[i] = Make.Sprite ("Icon", v);
+			sd.NewSpriteObj[i] = Mark ("New", v, "NEW");
+			sd.RareSpriteObj[i] = Mark ("Rare", v, "RARE");
+		}
+		return p;
+	}
+}
