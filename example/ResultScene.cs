@@ -48,7 +48,7 @@ public static class ResultScene
 		ResultStageClearScript rs = p.AddComponent<ResultStageClearScript> ();
 		rs.StoryTextLabel = Make.Label ("StoryTextLabel", p);
 		rs.StoryTextLabel.gameObject.AddComponent<TypewriterEffect> ().onFinished.Add (new EventDelegate (rs, "TypeEffectEnd"));
-		rs.StoryTouchLabelObj = Make.Label ("TouchLabel", p, "TOUCH").gameObject;
+		rs.StoryTouchLabelObj = Mark ("TouchLabel", p, "TOUCH");
 		rs.StoryBackImageObj = Off ("StoryBackImage", p);
 		rs.TutoBackImageObj = Off ("TutoBackImage", p);
 		rs.PowerIconObj = Off ("PowerIcon", p);
