@@ -10,6 +10,8 @@ public static class Game
 	{
 		EngineHost.Reset (dataDir, seed);
 		EngineHost.RegisterScene ("TitleScene", TitleScene.Build);
+		EngineHost.RegisterScene ("AreaSelectScene", AreaSelectScene.Build);
+		ScreenPrefabs.Register ();
 		TwShare.Register ();
 	}
 
