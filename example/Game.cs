@@ -10,7 +10,9 @@ public static class Game
 	{
 		EngineHost.Reset (dataDir, seed);
 		EngineHost.RegisterScene ("TitleScene", TitleScene.Build);
+		EngineHost.RegisterScene ("AreaSelectScene", AreaSelectScene.Build);
 		EngineHost.RegisterScene ("ResultScene", ResultScene.Build);
+		ScreenPrefabs.Register ();
 		TwShare.Register ();
 	}
 
