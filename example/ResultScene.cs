@@ -6,18 +6,13 @@ public static class ResultScene
 	public static void Build ()
 	{
 		GameObject panel = TitleScene.UIRoot ();
-		ResultManagerScript rms = Make.Obj ("ResultManager").AddComponent<ResultManagerScript> ();
+		ResultManagerScript rms = ScreenPrefabs.Fill (Make.Obj ("ResultManager").AddComponent<ResultManagerScript> (), panel);
 		rms.UIFrontCameraObj = panel;
 		rms.FadeObj = Make.Inactive (Make.Obj ("FadeObj", panel));
 		Make.Sprite ("Black", rms.FadeObj, "black");
 		Make.Fade (rms.FadeObj, rms, "FadeInEnd");
-		rms.NowScoreLabel = Make.Label ("NowScoreLabel", panel);
-		rms.TotalScoreLabel = Make.Label ("TotalScoreLabel", panel);
-		rms.HiScoreLabel = Make.Label ("HiScoreLabel", panel);
-		rms.RankingLabel = Make.Label ("RankingLabel", panel);
-		rms.LankingTextLabel = Make.Label ("LankingTextLabel", panel, "位");
-		rms.KanjyouSprite = Make.Sprite ("KanjyouSprite", panel);
-		rms.RestartButtonSprite = Make.Sprite ("RestartButton", panel, "btn_retry");
+		rms.LankingTextLabel.text = "位";
+		rms.RestartButtonSprite.spriteName = "btn_retry";
 		rms.PresentObj = Make.Inactive (Make.Obj ("Present", panel));
 		rms.StoreBadgeObj = Mark ("StoreBadge", panel, "!");
 		rms.NewBadgeObj = Mark ("NewBadge", panel, "NEW");
@@ -32,6 +27,9 @@ public static class ResultScene
 		rms.PreRareMonOKDialog = TitlePrefabs.Popup ("RareMonOKDialog");
 		rms.PreDougaDialogObj = TitlePrefabs.Popup ("DougaDialog");
 		rms.PreDougaNGDialogObj = TitlePrefabs.Popup ("DougaNGDialog");
+		rms.PreMissionDialog = ScreenPrefabs.MissionDialog ();
+		rms.PreUpgradeGameObj = ScreenPrefabs.Upgrade ();
+		rms.PreSoubiObj = ScreenPrefabs.Equipment ();
 		rms.PrePointUpParticle = Make.Prefab ("PointUpParticle");
 		rms.PreBlackBack = Make.Prefab ("BlackBack");
 	}
@@ -45,8 +43,7 @@ public static class ResultScene
 	static GameObject StageClear ()
 	{
 		GameObject p = Make.Prefab ("ResultStageClear");
-		ResultStageClearScript rs = p.AddComponent<ResultStageClearScript> ();
-		rs.StoryTextLabel = Make.Label ("StoryTextLabel", p);
+		ResultStageClearScript rs = ScreenPrefabs.Fill (p.AddComponent<ResultStageClearScript> ());
 		rs.StoryTextLabel.gameObject.AddComponent<TypewriterEffect> ().onFinished.Add (new EventDelegate (rs, "TypeEffectEnd"));
 		rs.StoryTouchLabelObj = Mark ("TouchLabel", p, "TOUCH");
 		rs.StoryBackImageObj = Off ("StoryBackImage", p);

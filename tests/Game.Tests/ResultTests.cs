@@ -103,8 +103,48 @@ public class ResultTests : GameTest
 		Game.Wait (1);
 		Assert.False (Active (Story));
 		Assert.StartsWith ("新しい章が", Label ("NewClearDialog(Clone)/SetumeiLabel"));
-		Assert.Equal ("btn_next_area", Find<UISprite> (P + "RestartButton").spriteName);
+		Assert.Equal ("btn_next_area", Find<UISprite> (P + "RestartButtonSprite").spriteName);
 		Assert.Equal ((3, 5), (G.StageClearNo, G.ViewClearNo));
+	}
+
+	// 初めてのプレイが 2 ステージ目で終わった: 強化と装備の手ほどき、キツネの衣装は一度だけ
+	[Fact]
+	public void P2_FirstPlayTutorial_GuidesUpgradeAndEquipment_FoxOnce ()
+	{
+		Start ();
+		RunEnds (150, 1);
+		Game.Wait (0.1f);
+		Page ("OnTap");
+		Assert.Equal ((-1, 250m), (G.TutorialSt, G.Point));
+		Page ("OnTap"); Page ("PowerUpButtonOn");
+		Assert.True (Active ("Upgrade(Clone)"));
+		Page ("GunPowerUpButtonOn");
+		Assert.Equal (1, G.AtkLv);
+		Page ("OnTap"); Page ("StoreModoruButtonOn");
+		Assert.False (Active ("Upgrade(Clone)"));
+		Assert.Equal (string.Format ("{0:#,##0}", G.Point), Label ("TotalScoreLabel"));
+		Page ("OnTap");
+		Assert.Equal (1, G.SkinItems[(int)EN_ITEM_KIND.EN_COS_FOX]);
+		for (int i = 0; i < 7; i++) Page ("OnTap");
+		Page ("SoubiGamenButton");
+		Assert.True (Active ("Equipment(Clone)"));
+		Page ("CosSelectButtonOn"); Page ("CosTouch");
+		Assert.Equal (EN_ITEM_KIND.EN_COS_FOX, G.CosItem);
+		Page ("OnTap"); Page ("StoreModoruButtonOn"); Page ("StoreModoruButtonOn");
+		Assert.False (Active ("Equipment(Clone)"));
+		Page ("OnTap"); Page ("OnTap");
+		Game.Wait (1);
+		Assert.False (Active (Story));
+		Start ();
+		Assert.Equal ((1, 2, 1, EN_ITEM_KIND.EN_COS_FOX), (G.StageClearNo, G.ViewClearNo, G.SkinItems[(int)EN_ITEM_KIND.EN_COS_FOX], G.CosItem));
+	}
+
+	// 頁が出し終わるのを待って押す
+	static void Page (string method)
+	{
+		TypewriterEffect te = Find<TypewriterEffect> (P + Story + "/StoryTextLabel");
+		for (int f = 0; f < 90 && te.isActive; f++) EngineHost.Step ();
+		Assert.True (Tap (Story, method));
 	}
 
 	[Fact]
@@ -161,6 +201,44 @@ public class ResultTests : GameTest
 		Assert.False (Active ("ReviewDialog(Clone)"));
 		Start ();
 		Assert.Equal (-1, G.ReviewCt);
+	}
+
+	// チャレンジ Lv.1 でエリア 0 をクリア: 拾った物 → レアモンスター → ミッション → 新チャレンジの順
+	[Fact]
+	public void P6_DialogsQueueInOrder ()
+	{
+		Player ();
+		G.ViewClearNo = 5; G.StageClearNo = 3;
+		G.AreaStatus[0] = EN_AREA_STATUS.C1_CLEAR; G.ChallengeNewFlg[0] = true;
+		PData.SelectShuukai = 1; PData.ResultNewClearFlg = true;
+		G.AreaMission[0].M4 = true; PData.MissionClearView[3] = true; PData.AddItem (EN_ITEM_KIND.EN_ITEM_TICKET, 10);
+		PData.DropSkinData[0] = EN_ITEM_KIND.EN_COS_CAT; PData.NewSkinFlg[0] = true; PData.AddItem (EN_ITEM_KIND.EN_COS_CAT, 1);
+		PData.DropSkinData[1] = EN_ITEM_KIND.EN_ITEM_TICKET; PData.RareDropFlg[1] = true; PData.AddItem (EN_ITEM_KIND.EN_ITEM_TICKET, 1);
+		PData.RareTekiDialogOn = true;
+		AdManager.Instance.MovieReady = AdManager.Instance.MovieFinish = true;
+		RunEnds (3000, 3, true);
+		Game.Wait (1);
+		const string S = "SkinDropDialog(Clone)";
+		Assert.Equal ("item_COS_CAT", Find<UISprite> (P + S + "/Skin0/Icon").spriteName);
+		Assert.Equal ((true, false, false, true, false), (Active (S + "/Skin0/New"), Active (S + "/Skin0/Rare"), Active (S + "/Skin1/New"), Active (S + "/Skin1/Rare"), Active (S + "/Skin2")));
+		Assert.False (Active ("RareMonDialog(Clone)"));
+		Assert.True (Tap (S, "CloseButtonOn"));
+		Assert.Equal ("2〜4枚\nプレゼント!", Label ("RareMonDialog(Clone)/Setumei2Label"));
+		Tap ("RareMonDialog(Clone)", "OKButtonOn");
+		ulong got = G.SkinTicket - 11;
+		Assert.InRange (got, 2UL, 4UL);
+		Assert.Equal ("強化チケットを\n" + got + " 枚 GET!", Label ("RareMonOKDialog(Clone)/Setumei2Label"));
+		Assert.False (Active ("MissionDialog(Clone)"));
+		Tap ("RareMonOKDialog(Clone)", "OKButtonOn");
+		Assert.Equal ("Challenge Lv1をクリアする", Label ("MissionDialog(Clone)/Mission3/MissionLabel"));
+		Assert.True (Active ("MissionDialog(Clone)/Mission3/Star"));
+		Assert.False (Active ("MissionDialog(Clone)/Mission3/BackStar"));
+		Assert.False (Active ("NewClearDialog(Clone)"));
+		Tap ("MissionDialog(Clone)", "OKButtonOn");
+		Assert.Equal ("新しいチャレンジが\n解放されました。", Label ("NewClearDialog(Clone)/SetumeiLabel"));
+		Tap ("NewClearDialog(Clone)", "OKButtonOn");
+		Assert.False (Active ("NewClearDialog(Clone)"));
+		Assert.Equal ("btn_next_area", Find<UISprite> (P + "RestartButtonSprite").spriteName);
 	}
 
 	[Fact]
