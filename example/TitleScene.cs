@@ -19,6 +19,11 @@ public static class TitleScene
 		tms.StartSSRoot.AnimationAdd ("start_loop", 60);
 		tms.StartSSRoot.AnimationNo = 0; tms.StartSSRoot.TimesPlay = 1;
 		tms.StartButtonObj = tms.StartSSRoot.gameObject;
+		UILabelLocalize tap = Make.Label ("TapLabel", tms.StartButtonObj).gameObject.AddComponent<UILabelLocalize> ();
+		tap.JP_Text = "タップしてスタート"; tap.EN_Text = "TAP TO START";
+		// ロゴの銃声
+		SoundManagerPlay se = tms.TitleSSRoot.gameObject.AddComponent<SoundManagerPlay> ();
+		se.StartTime = 1f; se.SeKind = EN_SE_SYSTEM.SE_GUN;
 		tms.MenuObj = Make.Obj ("Menu", panel);
 		tms.RankingObj = Make.Obj ("Ranking", tms.MenuObj);
 		tms.TwitterPresentObj = Make.Obj ("TwitterPresent", panel);

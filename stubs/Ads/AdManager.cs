@@ -12,6 +12,7 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	[HideInInspector] public bool InterstitialRequested;
 	[HideInInspector] public bool BannerOn;
 	[HideInInspector] public bool CustomBannerOn;
+	[HideInInspector] public int InterstitialCt;
 
 	void Awake () {
 		if(this != SingletonMonoBehaviour<AdManager>.Instance) {
@@ -24,8 +25,8 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 
 	public void RequestInterstitial () { InterstitialRequested = true; }
 
-	// 全面広告は出さない
-	public bool ShowInterstitial () { return false; }
+	// 全面広告は出さない (頼まれた回数だけ数える)
+	public bool ShowInterstitial () { InterstitialCt++; return false; }
 
 	public void ShowBanner () { BannerOn = true; }
 	public void HideBanner () { BannerOn = false; }
