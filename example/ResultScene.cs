@@ -30,6 +30,7 @@ public static class ResultScene
 		rms.PreMissionDialog = ScreenPrefabs.MissionDialog ();
 		rms.PreUpgradeGameObj = ScreenPrefabs.Upgrade ();
 		rms.PreSoubiObj = ScreenPrefabs.Equipment ();
+		rms.PreHowToDialog = TitlePrefabs.HowTo ();
 		rms.PrePointUpParticle = Make.Prefab ("PointUpParticle");
 		rms.PreBlackBack = Make.Prefab ("BlackBack");
 	}

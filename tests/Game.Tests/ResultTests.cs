@@ -241,12 +241,73 @@ public class ResultTests : GameTest
 		Assert.Equal ("btn_next_area", Find<UISprite> (P + "RestartButtonSprite").spriteName);
 	}
 
+	// もう一度 (次のエリアが開いたらエリア選択へ)、エリア選択、ホーム
 	[Fact]
-	public void P9_ChatPrintsItsUrl ()
+	public void P7_RetryAreaSelectAndHomeLoadTheirScenes ()
 	{
 		Player ();
 		RunEnds (1200, 1);
 		Game.Wait (1);
+		Tap ("ResultManager", "AreaSelectBackButton");
+		Game.Wait (2);
+		Assert.Equal ("AreaSelectScene", EngineHost.SceneName);
+		RunEnds (1200, 1);
+		Game.Wait (1);
+		int ads = AdManager.Instance.InterstitialCt;
+		Tap ("ResultManager", "HomeBackButton");
+		Game.Wait (2);
+		Assert.Equal ("TitleScene", EngineHost.SceneName);
+		Assert.Equal (ads + 1, AdManager.Instance.InterstitialCt);
+		PData.ResultNextAreaFlg = true;
+		RunEnds (1200, 1);
+		Game.Wait (1);
+		Tap ("ResultManager", "RestartButton");
+		Game.Wait (2);
+		Assert.Equal ("AreaSelectScene", EngineHost.SceneName);
+	}
+
+	// 強化して閉じるとポイントと印を描き直す、装備を開くと NEW が消え、選んだ衣装が残る
+	[Fact]
+	public void P8_UpgradeAndEquipmentAsFromAreaSelect_RedrawPoints ()
+	{
+		Player ();
+		G.StageClearNo = 2; G.ViewClearNo = 3;
+		PData.AddItem (EN_ITEM_KIND.EN_COS_CAT, 1); PData.NewItemMFlg = true;
+		RunEnds (1200, 1);
+		Game.Wait (1);
+		Assert.True (Active ("StoreBadge"));
+		Assert.True (Active ("NewBadge"));
+		Tap ("ResultManager", "StoreButton");
+		Tap ("Upgrade(Clone)/ScrollView/PlayerUpgrade(Clone)", "UpgradeButtonOn");
+		Assert.Equal (1, G.AtkLv);
+		Assert.True (G.Point < 2200m);
+		Game.Tap (P + "Upgrade(Clone)", "BackButton", true);
+		Assert.False (Active ("Upgrade(Clone)"));
+		Assert.Equal (string.Format ("{0:#,##0}", G.Point), Label ("TotalScoreLabel"));
+		Tap ("ResultManager", "SoubiButton");
+		Assert.False (Active ("NewBadge"));
+		Tap ("Equipment(Clone)/SetItem0", "ItemButtonOn");
+		ItemSoubiScript soubi = Find<ItemSoubiScript> (P + "Equipment(Clone)/Soubi");
+		foreach (ItemChangeScript c in soubi.ScrollView.GetComponentsInChildren<ItemChangeScript> ())
+			if (c.ItemKind == EN_ITEM_KIND.EN_COS_CAT) Game.Tap (Game.PathOf (c.transform), "ItemButtonOn");
+		Tap ("Equipment(Clone)", "BackButton");
+		Assert.False (Active ("Equipment(Clone)"));
+		Start ();
+		Assert.Equal ((1, EN_ITEM_KIND.EN_COS_CAT), (G.AtkLv, G.CosItem));
+	}
+
+	[Fact]
+	public void P9_HowToOpensAndCloses_ChatPrintsItsUrl ()
+	{
+		Player ();
+		RunEnds (1200, 1);
+		Game.Wait (1);
+		Tap ("ResultManager", "HowToButtonOn");
+		Assert.True (Active ("HowToDialog(Clone)"));
+		Assert.False (AdManager.Instance.CustomBannerOn);
+		Tap ("HowToDialog(Clone)", "BackButton");
+		Assert.False (Active ("HowToDialog(Clone)"));
+		Assert.True (AdManager.Instance.CustomBannerOn);
 		Assert.Contains ("OpenURL: https://web.lobi.co/game/silhouette_girl3", Printed (() => Tap ("ResultManager", "ChatButton")));
 	}
 
