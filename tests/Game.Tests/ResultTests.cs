@@ -350,4 +350,55 @@ public class ResultTests : GameTest
 		Assert.True (Active ("HighScore"));
 		Assert.Equal ("feelings_bad", Find<UISprite> (P + "KanjyouSprite").spriteName);
 	}
+
+	// レビューが先、レアモンスターは動画がある時だけ (断ると次へ)、ミッションの結果は一度だけ
+	[Fact]
+	public void DialogOrder_ReviewFirst_RareOfferNeedsAVideo_MissionsShownOnce ()
+	{
+		Player ();
+		G.ReviewCt = 1;
+		PData.DropSkinData[0] = EN_ITEM_KIND.EN_COS_CAT; PData.NewSkinFlg[0] = true;
+		PData.RareTekiDialogOn = true;
+		G.AreaMission[0].M1 = G.AreaMission[0].M2 = true; PData.MissionClearView[1] = true;
+		RunEnds (1200, 1);
+		Game.Wait (1);
+		Assert.False (Active ("SkinDropDialog(Clone)"));
+		Tap ("ReviewDialog(Clone)", "LaterButtonOn");
+		Tap ("SkinDropDialog(Clone)", "CloseButtonOn");
+		Assert.False (Active ("RareMonDialog(Clone)"));
+		Assert.True (Active ("MissionDialog(Clone)/Mission1/Star"));
+		Assert.False (Active ("MissionDialog(Clone)/Mission1/BackStar"));
+		Assert.True (Active ("MissionDialog(Clone)/Mission0/BackStar"));
+		Tap ("MissionDialog(Clone)", "OKButtonOn");
+		Assert.Equal (new bool[5], PData.MissionClearView);
+		Game.Wait (1);
+		Assert.True (AdManager.Instance.CustomBannerOn);
+
+		PData.DropSkinData[0] = EN_ITEM_KIND.EN_NON;
+		PData.RareTekiDialogOn = true;
+		AdManager.Instance.MovieReady = true;
+		RunEnds (1200, 1);
+		Game.Wait (1);
+		ulong tickets = G.SkinTicket;
+		Tap ("RareMonDialog(Clone)", "NoButtonOn");
+		Assert.False (Active ("MissionDialog(Clone)"));
+		Assert.Equal (tickets, G.SkinTicket);
+	}
+
+	// 動画を最後まで見なかった: 動画 NG の知らせ、何も貰えず、プレゼントボタンが戻る
+	[Fact]
+	public void PresentVideoNotFinished_NothingGranted_ButtonBack ()
+	{
+		Player ();
+		G.MovieKoukokuCt = 0;
+		AdManager.Instance.MovieReady = true;
+		RunEnds (1200, 1);
+		Game.Wait (1);
+		Tap ("ResultManager", "PresentButton");
+		Tap ("DougaDialog(Clone)", "OKButtonOn");
+		Assert.True (Active ("DougaNGDialog(Clone)"));
+		Tap ("DougaNGDialog(Clone)", "OKButtonOn");
+		Assert.True (Active ("Present"));
+		Assert.Equal ((2200m, 0UL, 1), (G.Point, G.SkinTicket, G.MovieMitaCt));
+	}
 }
