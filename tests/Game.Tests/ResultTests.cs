@@ -158,6 +158,17 @@ public class ResultTests : GameTest
 	}
 
 	[Fact]
+	public void Offline_NoRankSent_RankHidden ()
+	{
+		Player ();
+		EngineHost.Reachability = NetworkReachability.NotReachable;
+		RunEnds (90000, 1);
+		Assert.Equal (0, PData.MyRankingNo);
+		Assert.False (Active ("RankingLabel"));
+		Assert.False (Active ("LankingTextLabel"));
+	}
+
+	[Fact]
 	public void P4_NoVideoReady_PresentHiddenNothingGranted ()
 	{
 		Player ();
