@@ -23,7 +23,8 @@ public static class AreaSelectScene
 		asm.PreSoubiObj = ScreenPrefabs.Equipment ();
 		asm.PreMissionDialogObj = ScreenPrefabs.MissionDialog ();
 		GameObject ch = Make.Prefab ("ChallengeDialog");
-		ch.AddComponent<ChallengeDialogScript> ().ChallengeSprites = ScreenPrefabs.Sprites ("Challenge", 3, ch);
+		UISprite[] lv = ch.AddComponent<ChallengeDialogScript> ().ChallengeSprites = ScreenPrefabs.Sprites ("Challenge", 3, ch);
+		for (int i = 0; i < 3; i++) lv[i].spriteName = "btn_challenge_lv" + (i + 1);
 		asm.PreChallengeDialogObj = ch;
 	}
 
