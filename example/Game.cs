@@ -23,7 +23,7 @@ public static class Game
 	// ボタンやタッチの代わりに、つながっているメソッドへ送る
 	public static bool Tap (string path, string method, object arg = null)
 	{
-		GameObject g = GameObject.Find (path);
+		GameObject g = Find (path);
 		if (g == null) { Console.WriteLine ("no active object at " + path); return false; }
 		if (arg == null) g.SendMessage (method); else g.SendMessage (method, arg);
 		EngineHost.Step ();
@@ -37,6 +37,20 @@ public static class Game
 		bool typed = EngineHost.TypeKeyboard (text);
 		EngineHost.Step ();
 		return typed;
+	}
+
+	// GameObject.Find の道に加えて、子の "名前#k" は同じ名前の k 番目 (0 から)
+	public static GameObject Find (string path)
+	{
+		string[] parts = path.Split ('/');
+		int first = Array.FindIndex (parts, p => p.Contains ('#'));
+		if (first < 1) return GameObject.Find (path);
+		Transform t = GameObject.Find (string.Join ("/", parts, 0, first))?.transform;
+		for (int i = first; t != null && i < parts.Length; i++) {
+			string[] nk = parts[i].Split ('#');
+			t = t.Cast<Transform> ().Where (c => c.name == nk[0] && c.gameObject.activeInHierarchy).ElementAtOrDefault (nk.Length > 1 ? int.Parse (nk[1]) : 0);
+		}
+		return t?.gameObject;
 	}
 
 	// 表示中のラベルとスプライト

@@ -23,7 +23,7 @@ public static class Program
 		case "wait" when w.Count == 2: Game.Wait (float.Parse (w[1], CultureInfo.InvariantCulture)); break;
 		case "type": Console.WriteLine (Game.Type (line.Trim ().Substring (4).Trim ()) ? "typed" : "no keyboard is open"); break;
 		case "screen": Console.Write (Game.Screen ()); break;
-		default: Console.WriteLine ("commands: tap PATH METHOD [ARG] | wait SECONDS | type TEXT | screen (quote a PATH with spaces)"); break;
+		default: Console.WriteLine ("commands: tap PATH METHOD [ARG] | wait SECONDS | type TEXT | screen (quote a PATH with spaces; NAME#K picks the K-th child named NAME)"); break;
 		}
 	}
 
