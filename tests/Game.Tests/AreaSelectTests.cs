@@ -26,12 +26,7 @@ public class AreaSelectTests : GameTest
 
 	static string Centered => Find<UICenterOnChild> ("Scroll").centeredObject.name;
 
-	// 同じ名前の並ぶ行は、タップと同じく物に直接送る
-	static void Press (Component c, string method)
-	{
-		c.SendMessage (method);
-		EngineHost.Step ();
-	}
+	const string Rows = "Upgrade(Clone)/ScrollView/";
 
 	static UpgradeGamenScript Upgrade => Find<UpgradeGamenScript> ("Upgrade(Clone)");
 
@@ -41,7 +36,8 @@ public class AreaSelectTests : GameTest
 
 	static ItemChangeScript[] Items => Soubi.ScrollView.GetComponentsInChildren<ItemChangeScript> ();
 
-	static void PressItem (EN_ITEM_KIND k) => Press (Items.Single (c => c.ItemKind == k), "ItemButtonOn");
+	// 一覧の行は同じ名前で並ぶ: "名前#k" で k 番目を押す
+	static void PressItem (EN_ITEM_KIND k) => Game.Tap ("Equipment(Clone)/Soubi/ScrollView/ItemChange(Clone)#" + Array.FindIndex (Items, c => c.ItemKind == k), "ItemButtonOn");
 
 	[Fact]
 	public void A1_FromTheTitleShowsClearedAreasPointsTicketsAndBadges ()
@@ -219,7 +215,7 @@ public class AreaSelectTests : GameTest
 	{
 		Open (p => p.AddPoint (150));
 		Game.Tap ("AreaSelectManager", "KyoukaButtonOn");
-		Game.Tap ("Upgrade(Clone)/ScrollView/PlayerUpgrade(Clone)", "UpgradeButtonOn");
+		Game.Tap (Rows + "PlayerUpgrade(Clone)", "UpgradeButtonOn");
 		Assert.Equal (50m, PData.GameData.Point);
 		Assert.Equal (1, PData.GameData.AtkLv);
 		Assert.Equal ("2", Row<PlayerUpgradeScript> (0).LvNumLabel.text);
@@ -242,13 +238,13 @@ public class AreaSelectTests : GameTest
 		ItemUpgradeScript row = Row<ItemUpgradeScript> (0);
 		Assert.Equal ("9", row.LvNumLabel.text);
 		Assert.Equal ("5", row.PointNumLabel.text);
-		Press (row, "UpgradeButtonOn");
+		Game.Tap (Rows + "ItemUpgrade(Clone)", "UpgradeButtonOn");
 		Assert.Equal (10, PData.GameData.SkinItems[(int)EN_ITEM_KIND.EN_AR]);
 		Assert.Equal (15ul, PData.GameData.SkinTicket);
 		Assert.Equal ("15", Upgrade.STicketNumLabel.text);
 		Assert.True (row.LvMaxSprite.gameObject.activeSelf);
 		Assert.False (row.PointNumLabel.gameObject.activeSelf);
-		Press (row, "UpgradeButtonOn");
+		Game.Tap (Rows + "ItemUpgrade(Clone)", "UpgradeButtonOn");
 		Assert.Equal (15ul, PData.GameData.SkinTicket);
 		Start ();
 		Assert.Equal (10, PData.GameData.SkinItems[(int)EN_ITEM_KIND.EN_AR]);
@@ -265,7 +261,7 @@ public class AreaSelectTests : GameTest
 		});
 		Game.Tap ("AreaSelectManager", "KyoukaButtonOn");
 		PlayerUpgradeScript def = Row<PlayerUpgradeScript> (1), jump = Row<PlayerUpgradeScript> (2);
-		Press (def, "UpgradeButtonOn");
+		Game.Tap (Rows + "PlayerUpgrade(Clone)#1", "UpgradeButtonOn");
 		Assert.Equal (0, PData.GameData.DefLv);
 		Assert.Equal (120m, PData.GameData.Point);
 		Assert.Equal (0.3f, def.LvNumLabel.color.a);
@@ -273,12 +269,11 @@ public class AreaSelectTests : GameTest
 		Assert.True (jump.LvMaxSprite.gameObject.activeSelf);
 		Assert.False (jump.LvLabel.gameObject.activeSelf);
 		Assert.False (jump.PointNumLabel.gameObject.activeSelf);
-		PData.AddPoint (10000);
-		Press (jump, "UpgradeButtonOn");
+		Game.Tap (Rows + "PlayerUpgrade(Clone)#2", "UpgradeButtonOn");
 		Assert.Equal (2, PData.GameData.JumpLv);
 
 		Game.Tap ("Upgrade(Clone)", "ARUpgradeButtonOn");
-		Press (Row<ItemUpgradeScript> (0), "UpgradeButtonOn");
+		Game.Tap (Rows + "ItemUpgrade(Clone)", "UpgradeButtonOn");
 		Assert.Equal (1, PData.GameData.SkinItems[(int)EN_ITEM_KIND.EN_AR]);
 		Assert.Equal (0.7f, Row<ItemUpgradeScript> (0).LvNumLabel.color.a);
 	}
@@ -289,7 +284,7 @@ public class AreaSelectTests : GameTest
 		Open (p => p.AddPoint (100));
 		Assert.True (Active ("UpObj"));
 		Game.Tap ("AreaSelectManager", "KyoukaButtonOn");
-		Game.Tap ("Upgrade(Clone)/ScrollView/PlayerUpgrade(Clone)", "UpgradeButtonOn");
+		Game.Tap (Rows + "PlayerUpgrade(Clone)", "UpgradeButtonOn");
 		Assert.Equal ("100", Text ("PointLabel"));
 		Game.Tap ("Upgrade(Clone)", "BackButton", true);
 		Assert.False (Active ("Upgrade(Clone)"));
@@ -425,7 +420,8 @@ public class AreaSelectTests : GameTest
 		Game.Wait (2);
 		Assert.Equal ("TitleScene", EngineHost.SceneName);
 		Assert.True (Active ("TitleManager"));
-		// タイトルが全面広告に使って下ろす
+		// タイトルが全面広告を出して下ろす
+		Assert.Equal (1, AdManager.Instance.InterstitialCt);
 		Assert.False (PData.ZenmenKoukouFlg);
 	}
 }
