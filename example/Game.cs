@@ -10,6 +10,7 @@ public static class Game
 	{
 		EngineHost.Reset (dataDir, seed);
 		EngineHost.RegisterScene ("TitleScene", TitleScene.Build);
+		EngineHost.RegisterScene ("ChangeMainScene", ChangeMainScene.Build);
 		TwShare.Register ();
 	}
 

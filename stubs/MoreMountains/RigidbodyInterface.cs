@@ -18,7 +18,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
 		public void AddForce(Vector3 force)
 		{
-			Body.AddForce(force);
+			Body.AddForce(force, ForceMode2D.Impulse);
 		}
 	}
 }

@@ -1,0 +1,262 @@
+using UnityEngine;
+using MoreMountains.InfiniteRunnerEngine;
+
+// ChangeMainScene's prefab assets: the areas (stages, waves, enemies, ground patterns), the player, the pools and the dialogs.
+public static class RunPrefabs
+{
+	static GameObject Tama, Hud;
+
+	public static void Set (RunGameManager rgm)
+	{
+		Tama = Make.Prefab ("TekiTama");
+		Tama.AddComponent<TekiTamaScript> ();
+		Trigger (Tama, "Untagged").GetComponent<BoxCollider2D> ().size = new Vector2 (0.3f, 0.3f);
+		Tama.AddComponent<destroyThisTimed> ().destroyTime = 4f;
+		UnitHUD hud = Make.Prefab ("UnitHUD").AddComponent<UnitHUD> ();
+		hud.HpBar = Make.Sprite ("HpBar", hud.gameObject, "hp_bar");
+		hud.HpBarBack = Make.Obj ("HpBarBack", hud.gameObject);
+		Hud = hud.gameObject;
+		int[] ct = PlayerDataManagerScript.Instance.AreaStageCt;
+		rgm.AreaObjcts = new GameObject[ct.Length];
+		for (int i = 0; i < ct.Length; i++) rgm.AreaObjcts[i] = Area (i, ct[i]);
+		rgm.PlayableCharacters = Player ();
+
+		rgm.PrePoolObj = new GameObject[14];
+		for (int i = 0; i < 5; i++) {
+			rgm.PrePoolObj[i] = Make.Prefab ("Effect" + i);
+			rgm.PrePoolObj[i].AddComponent<NonAcTime> ().NAcTime = 0.3f;
+		}
+		rgm.PrePoolObj[3].AddComponent<MovingObject> ();
+		for (int i = 0; i < 3; i++) Item ("Coin" + i, "CoinItemTag", rgm.PrePoolObj, 5 + i).AddComponent<CoinItemScript> ().CoinKind = (EN_COIN_KIND)i;
+		for (int i = 0; i < 6; i++) Item ("BukiItem" + i, "BukiItemTag", rgm.PrePoolObj, 8 + i).AddComponent<BukiItemScript> ().BukiItemType = (EN_BUKI_TYPE)(i + 1);
+		rgm.PreTekiEndParticleObj = Fx ("TekiEnd");
+		rgm.PreBossEndParticleObj = Fx ("BossEnd");
+		rgm.PreKireruParticle = Fx ("Kireru");
+
+		rgm.PrePauseObj = Make.Prefab ("PauseDialog");
+		rgm.PrePauseObj.AddComponent<PauseDialogScript> ();
+		TakaraScript tk = Make.Prefab ("Takara").AddComponent<TakaraScript> ();
+		tk.PreTakaraParticle = Fx ("TakaraParticle");
+		rgm.PreTakaraObj = tk.gameObject;
+
+		// カットイン: 文字と絵が出て引っ込む (iTween の oncomplete で CutInEnd まで)
+		CutInScript ci = Make.Prefab ("CutIn").AddComponent<CutInScript> ();
+		ci.CharObj = Tw (Make.Sprite ("Char", ci.gameObject, "cutin_char").gameObject);
+		ci.MojiBackObj = Make.Inactive (Tw (Make.Sprite ("MojiBack", ci.gameObject, "cutin_back").gameObject));
+		ci.MojiLabel = Make.Label ("MojiLabel", ci.MojiBackObj);
+		Tw (ci.MojiLabel.gameObject);
+		rgm.PreCutInObj = ci.gameObject;
+
+		// ステージ開始の物語: 文字送りが終わると TypeEffectEnd
+		StageStartStoryScript ss = Make.Prefab ("StoryStart").AddComponent<StageStartStoryScript> ();
+		ss.TextLabel = Make.Label ("TextLabel", ss.gameObject);
+		ss.TextLabel.gameObject.AddComponent<TypewriterEffect> ().onFinished.Add (new EventDelegate (ss, "TypeEffectEnd"));
+		ss.TouchLabelObj = Make.Label ("TouchLabel", ss.gameObject, "TOUCH").gameObject;
+		ss.ImageSprite = Make.Sprite ("Image", ss.gameObject);
+		Tw (ss.ImageSprite.gameObject);
+		ss.Area1Atlas = Make.Comp<UIAtlas> ("Area1Atlas", ss.gameObject);
+		ss.Area2Atlas = Make.Comp<UIAtlas> ("Area2Atlas", ss.gameObject);
+		ss.SkipObj = Make.Obj ("Skip", ss.gameObject);
+		rgm.PreStoryStartObj = ss.gameObject;
+	}
+
+	// エリア: ステージごとに絵のデータ・足場パターン2種・ウェーブ (最初のステージは雑魚とボスの2ウェーブ、ほかはボスだけ)
+	static GameObject Area (int no, int stages)
+	{
+		GameObject a = Make.Prefab ("Area" + no);
+		StageControllerScript sc = a.AddComponent<StageControllerScript> ();
+		sc.StageDatas = new StageDataClass[stages];
+		for (int s = 0; s < stages; s++) {
+			string key = "A" + no + "S" + s;
+			StageImageDataScript img = a.AddComponent<StageImageDataScript> ();
+			img.BackMaterial = new Material { name = key + "Back" };
+			img.DecoMaterial = new Material { name = key + "Deco" };
+			img.Ground_Sprite = new Sprite[8];
+			for (int k = 0; k < 8; k++) img.Ground_Sprite[k] = new Sprite { name = key + "Ground" + k };
+			GameObject boss = Wave (a, key + "Wave", Teki ("Boss", EN_TEKI_TYPE.BOSS_END, 20, 4f, EN_TEKI_ATK_PATARN.ATK_PLAYER));
+			sc.StageDatas[s] = new StageDataClass {
+				Ground1ShuuCt = 3, Ground2ShuuCt = 2, StageImageSc = img,
+				GroundBase = new[] { Ground (key + "Ground0"), Ground (key + "Ground1") },
+				WaveObj = s > 0 ? new[] { boss } : new[] { Wave (a, key + "Zako", Teki ("Zako0", EN_TEKI_TYPE.NORMAL, 10, 4f, EN_TEKI_ATK_PATARN.ATK_LINE),
+					Teki ("Zako1", EN_TEKI_TYPE.NORMAL, 10, 5.5f, EN_TEKI_ATK_PATARN.ATK_LINE)), boss }
+			};
+		}
+		return a;
+	}
+
+	static GameObject Wave (GameObject area, string name, params TekiScript[] teki)
+	{
+		WaveObjScript w = Make.Comp<WaveObjScript> (name, area);
+		w.TekiObj = new System.Collections.Generic.List<GameObject> ();
+		foreach (TekiScript t in teki) {
+			t.transform.SetParent (w.transform, false);
+			w.TekiObj.Add (t.gameObject);
+		}
+		return w.gameObject;
+	}
+
+	// 敵: 右から出て Base_Pos で止まり、anime_Atk のユーザーデータ 1 で弾を撃つ
+	static TekiScript Teki (string name, EN_TEKI_TYPE type, double hp, float x, EN_TEKI_ATK_PATARN atk)
+	{
+		GameObject g = Make.Obj (name);
+		g.tag = "TekiTag";
+		g.layer = 11;
+		TekiScript t = g.AddComponent<TekiScript> ();
+		t.TekiType = type;
+		t.dSetHp = hp;
+		t.Atk = 40;
+		t.Init_Pos = new Vector3 (12f, -2f, 0f);
+		t.Start_Pos = new Vector3 (7f, -2f, 0f);
+		t.Base_Pos = new Vector3 (x, -2f, 0f);
+		t.Atk_Patarn = new[] { atk };
+		t.AtkSpeed = new[] { 4f };
+		t.AtkObj = new[] { Tama };
+		t.PreUIStatus = Hud;
+		t.AnimeParentObj = Make.Obj ("Anime", g);
+		t.SSRoot = Make.Comp<Script_SpriteStudio_Root> ("SS", t.AnimeParentObj);
+		t.SSRoot.AnimationAdd ("anime_Idle", 60);
+		t.SSRoot.AnimationAdd ("anime_Atk", 30, 15, 1);
+		t.SSRoot.AnimationAdd ("anime_Die", 30);
+		t.AtkPointObj = Make.Obj ("AtkPoint", g);
+		t.AtkPointObj.transform.localPosition = new Vector3 (0f, -0.6f, 0f);
+		Trigger (g, "TekiTag").GetComponent<BoxCollider2D> ().size = new Vector2 (1f, 4f);
+		g.AddComponent<MovingObject> ().enabled = false;
+		return t;
+	}
+
+	// 足場パターン: 幅12の床 (上面が根の高さ)、コイン4つと武器アイテム2つの置き場
+	static GameObject Ground (string name)
+	{
+		GameObject p = Make.Prefab (name);
+		GroundPatternScript gp = p.AddComponent<GroundPatternScript> ();
+		p.AddComponent<MovingObject> ();
+		GameObject yuka = Make.Obj ("Yuka", p);
+		yuka.layer = 8;
+		yuka.transform.localPosition = new Vector3 (6f, -1f, 0f);
+		yuka.AddComponent<BoxCollider2D> ().size = new Vector2 (12f, 2f);
+		GameObject sp = Make.Obj ("Sprite", yuka);
+		sp.tag = "GroundSpriteTag";
+		sp.AddComponent<SpriteRenderer> ();
+		sp.AddComponent<GroundObjScript> ().GroundKind = EN_GROUND_KIND.CENTER;
+		gp.ItemObj = new GameObject[4];
+		for (int i = 0; i < 4; i++) gp.ItemObj[i] = Oki (p, 2 + 2 * i, (EN_DROP_ITEM_KIND)(1 + i % 3));
+		gp.BukiObj = new[] { Oki (p, 10, EN_DROP_ITEM_KIND.BUKI1), Oki (p, 11, EN_DROP_ITEM_KIND.BUKI2) };
+		gp.FallYukaObj = new GameObject[0];
+		return p;
+	}
+
+	static GameObject Oki (GameObject p, float x, EN_DROP_ITEM_KIND kind)
+	{
+		SetItemObjScript s = Make.Comp<SetItemObjScript> ("Item", p);
+		s.ItemKind = kind;
+		s.transform.localPosition = new Vector3 (x, 0.4f, 0f);
+		return s.gameObject;
+	}
+
+	// プールのアイテム: プレイヤーの高さのトリガー、左へ出たら自分で消える
+	static GameObject Item (string name, string tag, GameObject[] pre, int no)
+	{
+		pre[no] = Trigger (Make.Prefab (name), tag);
+		pre[no].AddComponent<LeftMoveNonActiveScript> ();
+		return pre[no];
+	}
+
+	public static GameObject Trigger (GameObject g, string tag)
+	{
+		g.tag = tag;
+		BoxCollider2D c = g.AddComponent<BoxCollider2D> ();
+		c.isTrigger = true;
+		c.size = new Vector2 (0.5f, 0.5f);
+		return g;
+	}
+
+	static GameObject Fx (string name)
+	{
+		GameObject p = Make.Prefab (name);
+		p.AddComponent<destroyThisTimed> ().destroyTime = 1f;
+		return p;
+	}
+
+	static GameObject Tw (GameObject g)
+	{
+		TweenAlpha ta = g.AddComponent<TweenAlpha> ();
+		ta.from = 0f;
+		ta.duration = 0.2f;
+		return g;
+	}
+
+	// プレイヤー: レイヤー13、足元が根の0.1上の当たり判定、撃つレイは敵のレイヤー(11)だけ
+	static Jumper Player ()
+	{
+		GameObject p = Make.Prefab ("Player");
+		p.tag = "Player";
+		p.layer = 13;
+		BoxCollider2D b = p.AddComponent<BoxCollider2D> ();
+		b.offset = new Vector2 (0.05f, 0.53f);
+		b.size = new Vector2 (0.2f, 0.86f);
+		CircleCollider2D c = p.AddComponent<CircleCollider2D> ();
+		c.offset = new Vector2 (0.05f, 0.3f);
+		c.radius = 0.2f;
+		p.AddComponent<Rigidbody2D> ().gravityScale = 3f;
+		p.AddComponent<RigidbodyInterface> ();
+		p.AddComponent<SSAnimeControllerScript> ();
+		Jumper j = p.AddComponent<Jumper> ();
+		j.JumpsAllowedWhenGroundedOnly = false;
+		j.GroundMask = 1 << 11;
+		j.PlayerAnimeObj = Make.Obj ("Anime", p);
+		j.BufferAnimeObj = Make.Obj ("Buffer", p);
+		j.AtkFireObj = Make.Inactive (Make.Obj ("AtkFire", p));
+		j.SpRen = Make.Comp<SpriteRenderer> ("Fire", p);
+		j.SpRen.enabled = false;
+		j.Shild_SSRoot = Make.Comp<Script_SpriteStudio_Root> ("Shild", p);
+		foreach (string a in new[] { "icon_HG2", "icon_HG2_gold", "icon_HG2_revolver" }) j.Shild_SSRoot.AnimationAdd (a, 30);
+		j.PreGetGunItemParticle = Fx ("GetGunItem");
+		j.PreGetHeartItemParticle = Fx ("GetHeart");
+		j.PreUseOYParticle = Fx ("UseOY");
+		PlayerWaitGageScript wg = Make.Prefab ("WaitGage").AddComponent<PlayerWaitGageScript> ();
+		wg.WaitGage = Make.Sprite ("Gage", wg.gameObject, "gage");
+		wg.WaitGageBack = Make.Obj ("GageBack", wg.gameObject);
+		j.PreWaitGage = wg.gameObject;
+		return j;
+	}
+
+	// 仮 (TEMPORARY): エリア選択の ScreenPrefabs.Register が main に入るまで、ここで AnimeBase の3体を登録する
+	public static void TempAnimeBase ()
+	{
+		if (Resources.Load ("silhouette_girl") != null) return;
+		foreach (string n in new[] { "silhouette_girl", "fairy_girl", "skin_girl" }) {
+			GameObject p = Make.Prefab (n);
+			SsAnimePointScript ap = p.AddComponent<SsAnimePointScript> ();
+			ap.SSRoot_Hontai = Make.Comp<Script_SpriteStudio_Root> ("Hontai", p);
+			ap.SSRoot_ArmRight = Make.Comp<Script_SpriteStudio_Root> ("ArmRight", p);
+			ap.SSRoot_ArmLeft = Make.Comp<Script_SpriteStudio_Root> ("ArmLeft", p);
+			ap.AtkPoint_Obj = Make.Obj ("AtkPoint", p);
+			ap.AtkPoint_RightObj = Make.Obj ("AtkPointRight", p);
+			ap.AtkPoint_LeftObj = Make.Obj ("AtkPointLeft", p);
+			ap.AtkPoint_Obj.transform.localPosition = ap.AtkPoint_RightObj.transform.localPosition = ap.AtkPoint_LeftObj.transform.localPosition = new Vector3 (0.3f, 0.5f, 0f);
+			Script_SpriteStudio_Root h = ap.SSRoot_Hontai;
+			h.NameParts = new[] { "HAIR_ponite", "HAIR_short", "HAIR_twin", "HAIR_long", "HAT", "EAR_right", "EAR_left", "BACK", "TAIL", "ahoge", "RPG_bullet", "Gun", "SW_saya", "SW" };
+			string[] buki = { "HG", "HG_kousen", "HG_flower", "AR", "AR_trumpet", "AR_cat", "RL", "RL_kanoke", "RL_tuna", "HG2", "HG2_sh", "RD", "SW", "SW_saya", "HG_horagai", "HG_gold",
+				"AR_dragon", "AR_gold", "HG2_revolver", "HG2_gold", "RD_star", "RD_gold", "SW_bankasa", "SW_saya_bankasa", "SW_gold", "SW_saya_gold", "RL_machine", "RL_gold", "RPG_bullet", "RPG_bullet_gold" };
+			h.DataCellMap.ListDataCellMap = new[] { null, new Library_SpriteStudio.Data.CellMap { NameCell = new[] { "HAT_ribbon", "HAT_dinosaur", "HAT_head_phone", "HAT_angel", "EAR_cat", "EAR_fox", "EAR_devil",
+				"BACK_bear", "BACK_dinosaur", "BACK_bag", "BACK_devil", "BACK_angel", "TAIL_smart", "TAIL_fox", "TAIL_dinosaur", "TAIL_devil" } },
+				new Library_SpriteStudio.Data.CellMap { NameCell = buki }, new Library_SpriteStudio.Data.CellMap { NameCell = buki } };
+			// 本体: ユーザーデータ 1 で走りへ戻る、4 で腕を出す
+			h.AnimationAdd ("anime_Run", 40);
+			h.AnimationAdd ("anime_Die", 30);
+			h.AnimationAdd ("anime_Hit", 30);
+			h.AnimationAdd ("anime_JumpStart", 20);
+			h.AnimationAdd ("anime_JumpEnd", 10, 9, 1);
+			h.AnimationAdd ("anime_Roll", 20, 19, 1);
+			h.AnimationAdd ("anime_Run_SW", 20, 19, 1);
+			h.AnimationAdd ("anime_JumpEnd_SW", 20, 19, 1);
+			foreach (string g in new[] { "_HG", "_AR", "", "_HG2", "_RD", "_SW", "_RL" }) {
+				h.AnimationAdd ("anime_JumpStart2" + g, 20, 19, 4);
+				ap.SSRoot_ArmLeft.AnimationAdd ("arm_left" + g, 10);
+				ap.SSRoot_ArmRight.AnimationAdd ("arm_right" + g, 10);
+			}
+			ap.SSRoot_ArmLeft.NameParts = ap.SSRoot_ArmRight.NameParts = new[] { "Gun", "RPG_bullet" };
+			EngineHost.RegisterResource (n, p);
+		}
+	}
+}
