@@ -156,4 +156,150 @@ public class RunTests : GameTest
 		Assert.True (Until (() => Rgm.CurrentHp == Rgm.PlayerData.HpNum, 2f));
 		Assert.False (Rgm.HeartObj.activeSelf);
 	}
+
+	[Fact]
+	public void R8R9_WavesComeInAndShootAndABulletHurtsThroughTheDefenceThenTheOthersMissAWhile ()
+	{
+		Run (9);
+		Assert.True (Until (() => UnityEngine.Object.FindObjectOfType<TekiTamaScript> () != null));
+		TekiScript teki = Teki.First (t => t.Teki_Status == EN_TEKI_STATUS.BATTLE);
+		Assert.Equal (teki.Base_Pos, teki.transform.localPosition);
+		TekiTamaScript tama = UnityEngine.Object.FindObjectOfType<TekiTamaScript> ();
+		float x = tama.transform.position.x;
+		EngineHost.Step ();
+		Assert.True (tama.transform.position.x < x);
+
+		int hp = Rgm.PlayerData.HpNum;
+		Assert.True (Until (() => Rgm.CurrentHp < hp));
+		double def = Rgm.PlayerData.Def * PData.Passive_Data[23] * PData.Passive_Data[24];
+		Assert.Equal (hp - (int)(teki.Atk * Rgm.GetTekiAtkBai () / def), Rgm.CurrentHp);
+		Assert.True (Player.GetMutekiFlg ());
+		Assert.False (Rgm.NotDamageFlg);
+
+		// 無敵の間は当たっても減らない
+		tama = ((GameObject)UnityEngine.Object.Instantiate (teki.AtkObj[0], Player.transform.position + Vector3.up * 0.5f, Quaternion.identity)).GetComponent<TekiTamaScript> ();
+		tama.SetTamaData (teki.gameObject, Vector3.left, 0f, 1000.0);
+		hp = Rgm.CurrentHp;
+		Game.Wait (0.1f);
+		Assert.True (tama == null);
+		Assert.Equal (hp, Rgm.CurrentHp);
+		Game.Wait (1.5f);
+		Assert.False (Player.GetMutekiFlg ());
+	}
+
+	[Fact]
+	public void R9_AFallCosts100AndPutsThePlayerBackInvincible ()
+	{
+		Run ();
+		Player.transform.position = new Vector3 (0f, -9f, 0f);
+		EngineHost.Step ();
+		Assert.Equal (Rgm.PlayerData.HpNum - 100, Rgm.CurrentHp);
+		Assert.Equal (new Vector3 (0f, 5f, 0f), Player.transform.position);
+		Assert.True (Player.GetMutekiFlg ());
+		Assert.Equal (14, Player.gameObject.layer);
+		Assert.True (Until (() => !Player.GetMutekiFlg (), 2f));
+		Assert.Equal (13, Player.gameObject.layer);
+		Assert.True (Until (() => Player.transform.position.y < -3.09f, 2f));
+		Assert.NotEqual (EN_GAME_STATUS.GAMEOVER, Rgm.Status);
+	}
+
+	[Fact]
+	public void R10_TheBossScoresWhenKilledAndDropsItsStagesTreasure ()
+	{
+		Run (clear: 0);
+		Assert.True (Until (() => Rgm.StageNo == 1 && Teki.Any (t => t.TekiType == EN_TEKI_TYPE.BOSS_END && t.Teki_Status == EN_TEKI_STATUS.BATTLE), 30f));
+		TekiScript boss = Teki.First (t => t.TekiType == EN_TEKI_TYPE.BOSS_END);
+		int takara = Rgm.TakaraCt;
+		ulong p = Rgm.NowPoints;
+		Assert.True (Until (() => boss.Teki_Status >= EN_TEKI_STATUS.DIE, 5f));
+		Assert.True (Rgm.NowPoints >= p + PData.ExStageData.param[1].TekiScore[0]);
+		Assert.Equal (takara + 1, Rgm.TakaraCt);
+		Assert.NotNull (GameObject.Find ("/UI Root/Camera/Takara(Clone)"));
+	}
+
+	[Fact]
+	public void R11_ClearingTheWavesLeadsThroughTheCutInToTheNextStage ()
+	{
+		Run (clear: 0);
+		StageControllerScript sc = Rgm.StageCtlSc;
+		Assert.Equal (0, sc.WaveNo);
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.RUN_END));
+		Assert.True (Until (() => sc.WaveNo == 1));
+		Assert.True (Until (() => sc.StageDatas[0].WaveObj[1].activeSelf && Rgm.Status == EN_GAME_STATUS.RUN, 3f));
+		Assert.False (sc.StageDatas[0].WaveObj[0].activeSelf);
+		Assert.True (Until (() => GameObject.Find ("/UI Root/Camera/CutIn(Clone)") != null));
+		Assert.Equal (0f, Time.timeScale);
+		Assert.Equal ("この銃も久しぶりね♪", Find<CutInScript> ("/UI Root/Camera/CutIn(Clone)").MojiLabel.text);
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.RUN_START, 5f));
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Equal (1, Rgm.StageNo);
+		Assert.Equal (1, Rgm.LoopStageNo);
+		Assert.Equal (0, sc.WaveNo);
+		Assert.True (Until (() => sc.StageDatas[1].WaveObj[0].activeSelf, 2f));
+	}
+
+	[Fact]
+	public void R12_StopPausesTheRunAndTheDialogResumesIt ()
+	{
+		Run ();
+		Game.Tap ("RunGameManager", "StopButton");
+		Assert.Equal (EN_GAME_STATUS.PAUSE, Rgm.Status);
+		Assert.Equal (0f, Time.timeScale);
+		ulong p = Rgm.NowPoints;
+		Vector3 ground = Rgm.BaseGroundObj.transform.position;
+		Game.Wait (1);
+		Assert.Equal (p, Rgm.NowPoints);
+		Assert.Equal (ground, Rgm.BaseGroundObj.transform.position);
+		Game.Tap ("/UI Root/Camera/PauseDialog(Clone)", "TapEvent");
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Null (GameObject.Find ("/UI Root/Camera/PauseDialog(Clone)"));
+		Assert.NotEqual (EN_GAME_STATUS.PAUSE, Rgm.Status);
+		Game.Wait (1);
+		Assert.True (Rgm.NowPoints > p);
+	}
+
+	[Fact]
+	public void R13_AtGameOverThePointsAndCountersAreSavedAndResultSceneLoads ()
+	{
+		Run ();
+		EngineHost.RegisterScene ("ResultScene", () => { });
+		Data.TutorialSt = -1;
+		Game.Wait (2);
+		ulong p = Rgm.NowPoints;
+		Rgm.ChangeHp (100 - Rgm.CurrentHp);
+		Player.transform.position = new Vector3 (0f, -9f, 0f);
+		EngineHost.Step ();
+		Assert.Equal (EN_GAME_STATUS.GAMEOVER, Rgm.Status);
+		Assert.True (Player == null);
+		Assert.Equal (p, PData.KonkaiPoint);
+		Assert.False (PData.AreaClearFlg);
+		Assert.True (Until (() => EngineHost.SceneName == "ResultScene", 4f));
+
+		Start ();
+		Assert.Equal ((decimal)p, Data.Point);
+		Assert.Equal (p, Data.MaxPoint);
+		Assert.Equal (1ul, Data.PlayCt);
+		Assert.Equal (1, Data.NowStageDieCt);
+		Assert.Equal (EN_AREA_STATUS.NOT_CLEAR, Data.AreaStatus[0]);
+	}
+
+	[Fact]
+	public void R11R13_TheLastStageClearsTheAreaAndSavesItsStatusAndMissions ()
+	{
+		Run (clear: 0);
+		EngineHost.RegisterScene ("ResultScene", () => { });
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.GAMEOVER, 80f));
+		Assert.Equal (4, Rgm.StageNo);
+		Assert.True (PData.AreaClearFlg && PData.StageClearFlg && PData.ResultNextAreaFlg);
+		Assert.Equal (4, PData.KonkaiClearStageNo);
+		Assert.True (Until (() => EngineHost.SceneName == "ResultScene", 2f));
+
+		Start ();
+		Assert.Equal (EN_AREA_STATUS.NORMAL_CLEAR, Data.AreaStatus[0]);
+		Assert.True (Data.ChallengeNewFlg[0]);
+		Assert.Equal (1, Data.ZenkaiAreaNo);
+		Assert.Equal (1, Data.AreaMission[0].ClearNum);
+		Assert.True (Data.AreaMission[0].M1);
+		Assert.Equal (0ul, Data.PlayCt);
+	}
 }
