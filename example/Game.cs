@@ -11,6 +11,7 @@ public static class Game
 		EngineHost.Reset (dataDir, seed);
 		EngineHost.RegisterScene ("TitleScene", TitleScene.Build);
 		EngineHost.RegisterScene ("AreaSelectScene", AreaSelectScene.Build);
+		EngineHost.RegisterScene ("ChangeMainScene", ChangeMainScene.Build);
 		EngineHost.RegisterScene ("ResultScene", ResultScene.Build);
 		ScreenPrefabs.Register ();
 		TwShare.Register ();

@@ -1,0 +1,305 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using MoreMountains.InfiniteRunnerEngine;
+using Xunit;
+
+// ChangeMainScene: the run (JOBS.md R1-R13), started from the title or loaded as the area select loads it.
+public class RunTests : GameTest
+{
+	static RunGameManager Rgm => RunGameManager.Instance;
+	static Jumper Player => Rgm.CurrentPlayableCharacters;
+	static GameDataClass Data => PData.GameData;
+
+	// 物語の出ないランを始め (エリア選択の StartButtonOn と同じく SelectArea を決めて読む)、最初のウェーブが出るまで進める
+	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0)
+	{
+		Start ();
+		Data.LuckLv = luck;
+		Data.TutorialSt = 1;
+		Data.StageClearNo = clear;
+		Data.HatuSoubiAR = true;
+		Data.Sub1Buki = sub1;
+		Data.SkinItems[(int)sub1] = 1;
+		for (int i = 0; i < 10; i++) Data.HatuAreaStart[i] = true;
+		PData.SelectArea = area;
+		EngineHost.LoadScene ("ChangeMainScene");
+		Game.Wait (3);
+	}
+
+	// 条件が成り立つまで (長くても seconds 秒) フレームを進める
+	static bool Until (Func<bool> cond, float seconds = 20f)
+	{
+		for (int i = 0; i < seconds * 30 && !cond (); i++) EngineHost.Step ();
+		return cond ();
+	}
+
+	static TekiScript[] Teki => UnityEngine.Object.FindObjectsOfType<TekiScript> ();
+
+	static void Press () { Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", true); Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", false); }
+
+	[Fact]
+	public void R1R2_TheTitleStartsTheFirstAreaAndItsStoryPausesTheRunUntilTapped ()
+	{
+		Start ();
+		Game.Wait (1);
+		Game.Tap ("TitleManager", "ModeSelectDialog");
+		Assert.True (Until (() => EngineHost.SceneName == "ChangeMainScene", 3f));
+		List<EN_GAME_STATUS> seen = new List<EN_GAME_STATUS> { Rgm.Status };
+		while (Rgm.Status != EN_GAME_STATUS.PAUSE) {
+			EngineHost.Step ();
+			if (seen.Last () != Rgm.Status) seen.Add (Rgm.Status);
+		}
+		Assert.Equal (new[] { EN_GAME_STATUS.INIT, EN_GAME_STATUS.BEFORE_RUN, EN_GAME_STATUS.GROUND_OK, EN_GAME_STATUS.PAUSE }, seen);
+		Assert.Equal (4, Rgm.StageCtlSc.StageDatas.Length);
+		Assert.Equal (0f, Time.timeScale);
+		Game.Wait (2);
+		Assert.Equal (EN_GAME_STATUS.PAUSE, Rgm.Status);
+		Assert.Equal ("ここはどこ？ 旅行に来ていたはずなのに……", Find<UILabel> ("/UI Root/Camera/StoryStart(Clone)/TextLabel").text);
+
+		// 文を送って終わりまでタップ
+		for (int i = 0; i < 4 && Time.timeScale == 0f; i++) Game.Tap ("/UI Root/Camera/StoryStart(Clone)", "OnTap");
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Equal (EN_GAME_STATUS.RUN_START, Rgm.Status);
+		Assert.True (Data.HatuAreaStart[0]);
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.RUN, 3f));
+		Game.Wait (1);
+		Assert.Equal (-3.1f, Player.transform.position.y, 2);
+		Assert.Equal (0f, Player.GetComponent<Rigidbody2D> ().velocity.y);
+		Assert.Null (GameObject.Find ("/UI Root/Camera/StoryStart(Clone)"));
+	}
+
+	[Fact]
+	public void R3_ATapJumpsAndTheJumpsRunOutUntilThePlayerLands ()
+	{
+		Run ();
+		Rigidbody2D rb = Player.GetComponent<Rigidbody2D> ();
+		float ground = Player.transform.position.y;
+		Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", true);
+		Game.Wait (0.2f);
+		Assert.True (Player.transform.position.y > ground + 1f);
+		Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", false);
+		Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", true);
+		Assert.Equal (0, Player._numberOfJumpsLeft);
+		Game.Wait (0.3f);
+		float vy = rb.velocity.y;
+		Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", true);
+		Assert.True (rb.velocity.y < vy);
+		Assert.True (Until (() => rb.velocity.y == 0f && Player.transform.position.y < ground + 0.01f, 3f));
+		Game.Wait (0.2f);
+		Assert.Equal (Rgm.PlayerData.JumpCt, Player._numberOfJumpsLeft);
+	}
+
+	[Fact]
+	public void R4_TheHandGunFiresByItselfAtTheNearestEnemy ()
+	{
+		Run ();
+		Assert.True (Until (() => Teki.Any (t => t.Teki_Status >= EN_TEKI_STATUS.DIE)));
+		Assert.Equal (new[] { "Zako0" }, Teki.Where (t => t.Teki_Status >= EN_TEKI_STATUS.DIE).Select (t => t.name));
+		Assert.True (Rgm.PlayerData.BukiNextCt > 1f);
+		Assert.True (Until (() => Teki.All (t => t.Teki_Status >= EN_TEKI_STATUS.DIE), 3f));
+		Assert.Equal (EN_ACTIVE_BUKI.HD, Rgm.PlayerData.ActiveBukiNo);
+	}
+
+	[Fact]
+	public void R5R6_AWeaponItemLoadsTheSubWeaponWhichFiresUntilEmptyThenTheHandGunTakesOver ()
+	{
+		Run (0, EN_ITEM_KIND.EN_AR);
+		int[] tama = Rgm.PlayerData.BukiTamaCt;
+		Assert.True (Until (() => tama[0] > 0));
+		Assert.Equal (Rgm.PlayerData.MaxTamaNum[0], tama[0]);
+		Assert.Equal (tama[0].ToString (), Rgm.Buki1TamaLabel.text);
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.RUN && Teki.Any (t => t.Teki_Status == EN_TEKI_STATUS.BATTLE)));
+		Game.Tap ("RunGameManager", "Buki1ButtonOn");
+		Assert.Equal (EN_ACTIVE_BUKI.BUKI1, Rgm.PlayerData.ActiveBukiNo);
+		Assert.Equal (-80f, Rgm.SetBukiWakuObj.transform.localPosition.x);
+		Assert.True (Until (() => tama[0] < Rgm.PlayerData.MaxTamaNum[0], 1f));
+		Assert.Equal (tama[0].ToString (), Rgm.Buki1TamaLabel.text);
+		Game.Tap ("RunGameManager", "HGButtonOn");
+		Assert.Equal (EN_ACTIVE_BUKI.HD, Rgm.PlayerData.ActiveBukiNo);
+		int left = tama[0];
+		Game.Wait (0.5f);
+		Assert.Equal (left, tama[0]);
+
+		// 弾が尽きるとハンドガンへ戻る
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.RUN));
+		Game.Tap ("RunGameManager", "Buki1ButtonOn");
+		tama[0] = 1;
+		Game.Wait (0.2f);
+		Assert.Equal (0, tama[0]);
+		Assert.Equal (EN_ACTIVE_BUKI.HD, Rgm.PlayerData.ActiveBukiNo);
+		Assert.True (Rgm.MaskBuki1Obj.activeSelf);
+	}
+
+	[Fact]
+	public void R6R7_CoinsAndRunningRaiseTheScoreAndTheHeartOfTheNextStageHeals ()
+	{
+		Run (luck: 8);
+		ulong p = Rgm.NowPoints;
+		Game.Wait (1);
+		Assert.True (Rgm.NowPoints >= p + 10);
+		Assert.Equal (Rgm.NowPoints.ToString ("#,##0"), Rgm.ScoreLabel.text);
+		for (int gold = 0; gold == 0 || Rgm.GoldCoinNum == gold; ) {
+			gold = Rgm.GoldCoinNum;
+			p = Rgm.NowPoints;
+			EngineHost.Step ();
+			Assert.True (Rgm.GoldCoinNum == gold || Rgm.NowPoints >= p + 50);
+		}
+
+		// 落ちて減った HP を次のステージのハートで戻す
+		Player.transform.position = new Vector3 (0f, -20f, 0f);
+		EngineHost.Step ();
+		Assert.Equal (Rgm.PlayerData.HpNum - 100, Rgm.CurrentHp);
+		Assert.True (Until (() => Rgm.StageNo == 1, 30f));
+		Assert.True (Rgm.HeartObj.activeSelf);
+		Assert.True (Until (() => Rgm.CurrentHp == Rgm.PlayerData.HpNum, 2f));
+		Assert.False (Rgm.HeartObj.activeSelf);
+	}
+
+	[Fact]
+	public void R8R9_WavesComeInAndShootAndABulletHurtsThroughTheDefenceThenTheOthersMissAWhile ()
+	{
+		Run (9);
+		Assert.True (Until (() => UnityEngine.Object.FindObjectOfType<TekiTamaScript> () != null));
+		TekiScript teki = Teki.First (t => t.Teki_Status == EN_TEKI_STATUS.BATTLE);
+		Assert.Equal (teki.Base_Pos, teki.transform.localPosition);
+		TekiTamaScript tama = UnityEngine.Object.FindObjectOfType<TekiTamaScript> ();
+		float x = tama.transform.position.x;
+		EngineHost.Step ();
+		Assert.True (tama.transform.position.x < x);
+
+		int hp = Rgm.PlayerData.HpNum;
+		Assert.True (Until (() => Rgm.CurrentHp < hp));
+		double def = Rgm.PlayerData.Def * PData.Passive_Data[23] * PData.Passive_Data[24];
+		Assert.Equal (hp - (int)(teki.Atk * Rgm.GetTekiAtkBai () / def), Rgm.CurrentHp);
+		Assert.True (Player.GetMutekiFlg ());
+		Assert.False (Rgm.NotDamageFlg);
+
+		// 無敵の間は当たっても減らない
+		tama = ((GameObject)UnityEngine.Object.Instantiate (teki.AtkObj[0], Player.transform.position + Vector3.up * 0.5f, Quaternion.identity)).GetComponent<TekiTamaScript> ();
+		tama.SetTamaData (teki.gameObject, Vector3.left, 0f, 1000.0);
+		hp = Rgm.CurrentHp;
+		Game.Wait (0.1f);
+		Assert.True (tama == null);
+		Assert.Equal (hp, Rgm.CurrentHp);
+		Game.Wait (1.5f);
+		Assert.False (Player.GetMutekiFlg ());
+	}
+
+	[Fact]
+	public void R9_AFallCosts100AndPutsThePlayerBackInvincible ()
+	{
+		Run ();
+		Player.transform.position = new Vector3 (0f, -9f, 0f);
+		EngineHost.Step ();
+		Assert.Equal (Rgm.PlayerData.HpNum - 100, Rgm.CurrentHp);
+		Assert.Equal (new Vector3 (0f, 5f, 0f), Player.transform.position);
+		Assert.True (Player.GetMutekiFlg ());
+		Assert.Equal (14, Player.gameObject.layer);
+		Assert.True (Until (() => !Player.GetMutekiFlg (), 2f));
+		Assert.Equal (13, Player.gameObject.layer);
+		Assert.True (Until (() => Player.transform.position.y < -3.09f, 2f));
+		Assert.NotEqual (EN_GAME_STATUS.GAMEOVER, Rgm.Status);
+	}
+
+	[Fact]
+	public void R10_TheBossScoresWhenKilledAndDropsItsStagesTreasure ()
+	{
+		Run (clear: 0);
+		Assert.True (Until (() => Rgm.StageNo == 1 && Teki.Any (t => t.TekiType == EN_TEKI_TYPE.BOSS_END && t.Teki_Status == EN_TEKI_STATUS.BATTLE), 30f));
+		TekiScript boss = Teki.First (t => t.TekiType == EN_TEKI_TYPE.BOSS_END);
+		int takara = Rgm.TakaraCt;
+		ulong p = Rgm.NowPoints;
+		Assert.True (Until (() => boss.Teki_Status >= EN_TEKI_STATUS.DIE, 5f));
+		Assert.True (Rgm.NowPoints >= p + PData.ExStageData.param[1].TekiScore[0]);
+		Assert.Equal (takara + 1, Rgm.TakaraCt);
+		Assert.NotNull (GameObject.Find ("/UI Root/Camera/Takara(Clone)"));
+	}
+
+	[Fact]
+	public void R11_ClearingTheWavesLeadsThroughTheCutInToTheNextStage ()
+	{
+		Run (clear: 0);
+		StageControllerScript sc = Rgm.StageCtlSc;
+		Assert.Equal (0, sc.WaveNo);
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.RUN_END));
+		Assert.True (Until (() => sc.WaveNo == 1));
+		Assert.True (Until (() => sc.StageDatas[0].WaveObj[1].activeSelf && Rgm.Status == EN_GAME_STATUS.RUN, 3f));
+		Assert.False (sc.StageDatas[0].WaveObj[0].activeSelf);
+		Assert.True (Until (() => GameObject.Find ("/UI Root/Camera/CutIn(Clone)") != null));
+		Assert.Equal (0f, Time.timeScale);
+		Assert.Equal ("この銃も久しぶりね♪", Find<CutInScript> ("/UI Root/Camera/CutIn(Clone)").MojiLabel.text);
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.RUN_START, 5f));
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Equal (1, Rgm.StageNo);
+		Assert.Equal (1, Rgm.LoopStageNo);
+		Assert.Equal (0, sc.WaveNo);
+		Assert.True (Until (() => sc.StageDatas[1].WaveObj[0].activeSelf, 2f));
+	}
+
+	[Fact]
+	public void R12_StopPausesTheRunAndTheDialogResumesIt ()
+	{
+		Run ();
+		Game.Tap ("RunGameManager", "StopButton");
+		Assert.Equal (EN_GAME_STATUS.PAUSE, Rgm.Status);
+		Assert.Equal (0f, Time.timeScale);
+		ulong p = Rgm.NowPoints;
+		Vector3 ground = Rgm.BaseGroundObj.transform.position;
+		Game.Wait (1);
+		Assert.Equal (p, Rgm.NowPoints);
+		Assert.Equal (ground, Rgm.BaseGroundObj.transform.position);
+		Game.Tap ("/UI Root/Camera/PauseDialog(Clone)", "TapEvent");
+		Assert.Equal (1f, Time.timeScale);
+		Assert.Null (GameObject.Find ("/UI Root/Camera/PauseDialog(Clone)"));
+		Assert.NotEqual (EN_GAME_STATUS.PAUSE, Rgm.Status);
+		Game.Wait (1);
+		Assert.True (Rgm.NowPoints > p);
+	}
+
+	[Fact]
+	public void R13_AtGameOverThePointsAndCountersAreSavedAndResultSceneLoads ()
+	{
+		Run ();
+		EngineHost.RegisterScene ("ResultScene", () => { });
+		Data.TutorialSt = -1;
+		Game.Wait (2);
+		ulong p = Rgm.NowPoints;
+		Rgm.ChangeHp (100 - Rgm.CurrentHp);
+		Player.transform.position = new Vector3 (0f, -9f, 0f);
+		EngineHost.Step ();
+		Assert.Equal (EN_GAME_STATUS.GAMEOVER, Rgm.Status);
+		Assert.True (Player == null);
+		Assert.Equal (p, PData.KonkaiPoint);
+		Assert.False (PData.AreaClearFlg);
+		Assert.True (Until (() => EngineHost.SceneName == "ResultScene", 4f));
+
+		Start ();
+		Assert.Equal ((decimal)p, Data.Point);
+		Assert.Equal (p, Data.MaxPoint);
+		Assert.Equal (1ul, Data.PlayCt);
+		Assert.Equal (1, Data.NowStageDieCt);
+		Assert.Equal (EN_AREA_STATUS.NOT_CLEAR, Data.AreaStatus[0]);
+	}
+
+	[Fact]
+	public void R11R13_TheLastStageClearsTheAreaAndSavesItsStatusAndMissions ()
+	{
+		Run (clear: 0);
+		EngineHost.RegisterScene ("ResultScene", () => { });
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.GAMEOVER, 80f));
+		Assert.Equal (4, Rgm.StageNo);
+		Assert.True (PData.AreaClearFlg && PData.StageClearFlg && PData.ResultNextAreaFlg);
+		Assert.Equal (4, PData.KonkaiClearStageNo);
+		Assert.True (Until (() => EngineHost.SceneName == "ResultScene", 2f));
+
+		Start ();
+		Assert.Equal (EN_AREA_STATUS.NORMAL_CLEAR, Data.AreaStatus[0]);
+		Assert.True (Data.ChallengeNewFlg[0]);
+		Assert.Equal (1, Data.ZenkaiAreaNo);
+		Assert.Equal (1, Data.AreaMission[0].ClearNum);
+		Assert.True (Data.AreaMission[0].M1);
+		Assert.Equal (0ul, Data.PlayCt);
+	}
+}
