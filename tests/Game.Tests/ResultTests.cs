@@ -65,6 +65,16 @@ public class ResultTests : GameTest
 		return s;
 	}
 
+	// 条件が成り立つまで進める (ランの途中の話はタップで送る)
+	static bool Until (Func<bool> cond, float seconds)
+	{
+		for (int i = 0; i < seconds * 30 && !cond (); i++)
+			if (!Game.Tap ("/UI Root/Camera/StoryStart(Clone)", "OnTap")) EngineHost.Step ();
+		return cond ();
+	}
+
+	static int Count (EN_ITEM_KIND k) => Array.FindAll (PData.DropSkinData, d => d == k).Length;
+
 	// Console に出たもの (OpenURL など)
 	static string Printed (Action a)
 	{
@@ -98,13 +108,13 @@ public class ResultTests : GameTest
 		Player ();
 		G.ViewClearNo = 3; G.StageClearNo = 2;
 		PData.ResultNextAreaFlg = true;
-		RunEnds (3000, 3, true);
+		RunEnds (3000, 4, true);
 		Assert.Equal ([.. Pages (3, 2), .. Pages (4, 2)], ReadStory ());
 		Game.Wait (1);
 		Assert.False (Active (Story));
 		Assert.StartsWith ("新しい章が", Label ("NewClearDialog(Clone)/SetumeiLabel"));
 		Assert.Equal ("btn_next_area", Find<UISprite> (P + "RestartButtonSprite").spriteName);
-		Assert.Equal ((3, 5), (G.StageClearNo, G.ViewClearNo));
+		Assert.Equal ((4, 5), (G.StageClearNo, G.ViewClearNo));
 	}
 
 	// 初めてのプレイが 2 ステージ目で終わった: 強化と装備の手ほどき、キツネの衣装は一度だけ
@@ -219,7 +229,7 @@ public class ResultTests : GameTest
 	public void P6_DialogsQueueInOrder ()
 	{
 		Player ();
-		G.ViewClearNo = 5; G.StageClearNo = 3;
+		G.ViewClearNo = 5; G.StageClearNo = 4;
 		G.AreaStatus[0] = EN_AREA_STATUS.C1_CLEAR; G.ChallengeNewFlg[0] = true;
 		PData.SelectShuukai = 1; PData.ResultNewClearFlg = true;
 		G.AreaMission[0].M4 = true; PData.MissionClearView[3] = true; PData.AddItem (EN_ITEM_KIND.EN_ITEM_TICKET, 10);
@@ -227,7 +237,7 @@ public class ResultTests : GameTest
 		PData.DropSkinData[1] = EN_ITEM_KIND.EN_ITEM_TICKET; PData.RareDropFlg[1] = true; PData.AddItem (EN_ITEM_KIND.EN_ITEM_TICKET, 1);
 		PData.RareTekiDialogOn = true;
 		AdManager.Instance.MovieReady = AdManager.Instance.MovieFinish = true;
-		RunEnds (3000, 3, true);
+		RunEnds (3000, 4, true);
 		Game.Wait (1);
 		const string S = "SkinDropDialog(Clone)";
 		Assert.Equal ("item_COS_CAT", Find<UISprite> (P + S + "/Skin0/Icon").spriteName);
@@ -256,6 +266,12 @@ public class ResultTests : GameTest
 	[Fact]
 	public void P7_RetryAreaSelectAndHomeLoadTheirScenes ()
 	{
+		Player ();
+		RunEnds (1200, 1);
+		Game.Wait (1);
+		Tap ("ResultManager", "RestartButton");
+		Game.Wait (2);
+		Assert.Equal ("ChangeMainScene", EngineHost.SceneName);
 		Player ();
 		RunEnds (1200, 1);
 		Game.Wait (1);
@@ -411,5 +427,62 @@ public class ResultTests : GameTest
 		Tap ("DougaNGDialog(Clone)", "OKButtonOn");
 		Assert.True (Active ("Present"));
 		Assert.Equal ((2200m, 0UL, 1), (G.Point, G.SkinTicket, G.MovieMitaCt));
+	}
+
+	// タイトル → エリア選択 → ラン (エリア 0 を初めてクリア) → リザルト → エリア選択 → タイトル、セーブを読み直す
+	[Fact]
+	public void WholeLoop_TitleAreaSelectRunResultAndBack ()
+	{
+		Start ();
+		G.TutorialSt = -1; G.StageClearNo = 3; G.ViewClearNo = 4; G.ReviewCt = 10; G.HatuAreaStart[0] = true;
+		PData.SaveData ();
+		Start ();
+		Game.Wait (2);
+		Game.Tap ("TitleManager", "ModeSelectDialog");
+		Assert.True (Until (() => EngineHost.SceneName == "AreaSelectScene", 3));
+		Game.Wait (1);
+		Game.Tap ("ScrollAreaObj0", "StartButtonOn");
+		Assert.True (Until (() => EngineHost.SceneName == "ResultScene", 120));
+		EngineHost.Step ();
+		ulong point = PData.KonkaiPoint;
+		Assert.Equal (string.Format ("{0:#,##0}", point), Label ("NowScoreLabel"));
+		Assert.True (Active ("HighScoreAnime"));
+		Assert.Equal (Pages (4, 2), ReadStory ());
+		Game.Wait (1);
+		Assert.True (Tap ("SkinDropDialog(Clone)", "CloseButtonOn"));
+		Assert.True (Active ("MissionDialog(Clone)/Mission0/Star"));
+		Tap ("MissionDialog(Clone)", "OKButtonOn");
+		Tap ("NewClearDialog(Clone)", "OKButtonOn");
+		Tap ("ResultManager", "RestartButton");
+		Assert.True (Until (() => EngineHost.SceneName == "AreaSelectScene", 3));
+		Game.Wait (1);
+		Assert.True (Active ("Scroll/ScrollAreaObj1"));
+		Game.Tap ("AreaSelectManager", "BackHomeButtonOn");
+		Assert.True (Until (() => EngineHost.SceneName == "TitleScene", 3));
+		int tickets = Count (EN_ITEM_KIND.EN_ITEM_TICKET), points = Count (EN_ITEM_KIND.EN_ITEM_POINT);
+
+		Start ();
+		Assert.Equal ((EN_AREA_STATUS.NORMAL_CLEAR, 4, 5, point), (G.AreaStatus[0], G.StageClearNo, G.ViewClearNo, G.MaxPoint));
+		Assert.True (G.AreaMission[0].M1 && G.AreaMission[0].M2);
+		Assert.Equal (point + 1000m + points, G.Point);
+		Assert.Equal (3UL + (ulong)tickets, G.SkinTicket);
+	}
+
+	// ミッションの報酬は一度だけ: 二度目のクリアでは貰えず、結果も出ない
+	[Fact]
+	public void MissionRewards_GivenOnce_NotOnASecondClear ()
+	{
+		Start ();
+		G.TutorialSt = -1; G.StageClearNo = 4; G.ViewClearNo = 5; G.ReviewCt = 10; G.HatuAreaStart[0] = true;
+		G.AreaStatus[0] = EN_AREA_STATUS.NORMAL_CLEAR;
+		G.AreaMission[0].ClearNum = 1; G.AreaMission[0].M1 = G.AreaMission[0].M2 = true;
+		EngineHost.LoadScene ("ChangeMainScene");
+		Assert.True (Until (() => EngineHost.SceneName == "ResultScene", 120));
+		Game.Wait (1);
+		Assert.True (PData.AreaClearFlg);
+		Assert.Equal (2, G.AreaMission[0].ClearNum);
+		Tap ("SkinDropDialog(Clone)", "CloseButtonOn");
+		Assert.False (Active ("MissionDialog(Clone)"));
+		Assert.Equal ((PData.KonkaiPoint + (decimal)Count (EN_ITEM_KIND.EN_ITEM_POINT), (ulong)Count (EN_ITEM_KIND.EN_ITEM_TICKET)), (G.Point, G.SkinTicket));
 	}
 }
