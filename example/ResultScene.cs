@@ -13,7 +13,7 @@ public static class ResultScene
 		Make.Fade (rms.FadeObj, rms, "FadeInEnd");
 		rms.LankingTextLabel.text = "位";
 		rms.RestartButtonSprite.spriteName = "btn_retry";
-		rms.PresentObj = Make.Inactive (Make.Obj ("Present", panel));
+		rms.PresentObj = Mark ("Present", panel, "プレゼント");
 		rms.StoreBadgeObj = Mark ("StoreBadge", panel, "!");
 		rms.NewBadgeObj = Mark ("NewBadge", panel, "NEW");
 		rms.HighScoreObj = Mark ("HighScore", panel, "HIGH SCORE");
@@ -55,7 +55,7 @@ public static class ResultScene
 		rs.TutoAtkMaskObj = Off ("TutoAtkMask", p);
 		rs.TutoCosSelectObj = Off ("TutoCosSelect", p);
 		rs.TutoCosTouchMaskObj = Off ("TutoCosTouchMask", p);
-		rs.SkipObj = Make.Obj ("Skip", p);
+		rs.SkipObj = Make.Label ("Skip", p, "SKIP").gameObject;
 		return p;
 	}
 

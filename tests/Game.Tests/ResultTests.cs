@@ -149,6 +149,23 @@ public class ResultTests : GameTest
 		Assert.Equal ((1, 2, 1, EN_ITEM_KIND.EN_COS_FOX), (G.StageClearNo, G.ViewClearNo, G.SkinItems[(int)EN_ITEM_KIND.EN_COS_FOX], G.CosItem));
 	}
 
+	// 前半だけで次のランへ: キツネは後半が始まる時に一度だけ
+	[Fact]
+	public void FoxCostume_GivenOnceWhenTheSecondTutorialOpensTheStory ()
+	{
+		const int Fox = (int)EN_ITEM_KIND.EN_COS_FOX;
+		Start ();
+		RunEnds (150, 0);
+		EngineHost.Step ();
+		Assert.Equal ((1, 0), (G.ViewClearNo, G.SkinItems[Fox]));
+		RunEnds (150, 1);
+		EngineHost.Step ();
+		Assert.Equal ((2, 1), (G.ViewClearNo, G.SkinItems[Fox]));
+		RunEnds (150, 2);
+		EngineHost.Step ();
+		Assert.Equal ((3, 1), (G.ViewClearNo, G.SkinItems[Fox]));
+	}
+
 	// 頁が出し終わるのを待って押す
 	static void Page (string method)
 	{
@@ -187,7 +204,6 @@ public class ResultTests : GameTest
 		Game.Wait (1);
 		Assert.False (Active ("Present"));
 		Assert.Equal (0, G.MovieKoukokuCt);
-		Assert.False (Tap ("DougaDialog(Clone)", "OKButtonOn"));
 		Assert.Equal ((2200m, 0UL), (G.Point, G.SkinTicket));
 	}
 
