@@ -302,4 +302,56 @@ public class RunTests : GameTest
 		Assert.True (Data.AreaMission[0].M1);
 		Assert.Equal (0ul, Data.PlayCt);
 	}
+
+	[Fact]
+	public void AnEnemyHitTakesAttackOverDefenceBetween30And500AndTheLastHitEndsTheRun ()
+	{
+		Run ();
+		Rgm.KillCharacter (Player, 1.0, false, false);
+		Game.Wait (0.1f);
+		Assert.Equal (Rgm.PlayerData.HpNum - 30, Rgm.CurrentHp);
+		Rgm.KillCharacter (Player, 100000.0, false, false);
+		Game.Wait (0.1f);
+		Assert.Equal (EN_GAME_STATUS.GAMEOVER, Rgm.Status);
+		Assert.Equal (0, Rgm.CurrentHp);
+		Assert.False (PData.StageClearFlg);
+	}
+
+	[Fact]
+	public void TreasureFollowsTheStagesTableAtMostFiveARun ()
+	{
+		Run (clear: 0);
+		Rgm.StageNo = 1;
+		Vector3 pos = new Vector3 (4f, -2f, 0f);
+		Rgm.CheckTakaraDrop (pos);
+		Data.SkinItems[(int)EN_ITEM_KIND.EN_AR] = PData.ExItemData.param[(int)EN_ITEM_KIND.EN_AR].MaxLv;
+		Rgm.CheckTakaraDrop (pos);
+		Rgm.CheckTakaraDrop (pos, true);
+		Assert.Equal (3, Rgm.TakaraCt);
+		Assert.True (PData.RareDropFlg[2] && PData.RareTekiDialogOn);
+		for (int i = 0; i < 3; i++) Rgm.CheckTakaraDrop (pos, true);
+		Assert.Equal (5, Rgm.TakaraCt);
+		Rgm.KillCharacter (Player, 100000.0, false, false);
+		Game.Wait (0.1f);
+		Assert.Equal (new[] { EN_ITEM_KIND.EN_AR, EN_ITEM_KIND.EN_ITEM_TICKET, EN_ITEM_KIND.EN_SW2, EN_ITEM_KIND.EN_SW2, EN_ITEM_KIND.EN_SW2 }, PData.DropSkinData);
+		Assert.Equal (new[] { false, false, true, false, false }, PData.NewSkinFlg);
+	}
+
+	[Fact]
+	public void TheEndlessAreaLoopsFromStage55BackTo46OneRoundHarder ()
+	{
+		Run (10);
+		Assert.Equal (10, Rgm.StageCtlSc.StageDatas.Length);
+		Assert.Equal (46, Rgm.StageNo);
+		// 出てきた敵をその場で倒してステージを進める
+		for (int stage = 46; stage < 56; stage++) {
+			Assert.Equal (stage, Rgm.StageNo);
+			Assert.True (Until (() => { foreach (TekiScript t in Teki) t.AtariTama (1e9); return Rgm.StageNo != stage; }, 10f));
+		}
+		Assert.Equal (46, Rgm.StageNo);
+		Assert.Equal (0, Rgm.LoopStageNo);
+		Assert.Equal (1, Rgm.ShuukaiNum);
+		Assert.Equal (PData.ExStageData.param[46].StageLuck[1], Rgm.StageLvNo);
+		Assert.Equal (PData.ExStageData.param[46].RunScore[1], Rgm.GetPointsPerSecond ());
+	}
 }
