@@ -31,9 +31,16 @@ public static class ChangeMainScene
 		rgm.BaseJimenObj = Make.Obj ("BaseJimen", rgm.BaseGroundObj);
 		rgm.HeartObj = RunPrefabs.Trigger (Make.Obj ("Heart", rgm.BaseGroundObj), "HeartTag");
 		rgm.HeartObj.transform.localPosition = new Vector3 (4f, 0.6f, 0f);
+		rgm.HeartObj.layer = 12;
 		rgm.StartingPosition = Make.Obj ("StartingPosition");
 		rgm.StartingPosition.transform.position = new Vector3 (0f, -2.5f, 0f);
 		rgm.AnimeParentObj = Make.Obj ("AnimeParent");
+		// 刀: 斬る絵と当たり (プレイヤーの弾のレイヤー2はプレイヤーとアイテムに当たらない)
+		foreach (int l in new[] { 12, 13, 14 }) Physics2D.IgnoreLayerCollision (2, l);
+		rgm.KatanaPlayerSc = Make.Obj ("KatanaPlayer").AddComponent<KatanaPlayerControlScript> ();
+		rgm.KatanaPlayerSc.gameObject.AddComponent<Rigidbody2D> ().isKinematic = true;
+		rgm.KatanaPlayerSc.SAnimeObj = Make.Obj ("SAnime", rgm.KatanaPlayerSc.gameObject);
+		rgm.KatanaAtkHaniSc = RunPrefabs.Shot (Make.Obj ("Hani", rgm.KatanaPlayerSc.gameObject), 1f).AddComponent<KatanaHaniScript> ();
 		Make.Obj ("jump", Make.Obj ("SecondJumpObj", Make.Obj ("View"))).AddComponent<Script_SpriteStudio_Root> ().AnimationAdd ("jump", 30);
 		BGImageManagerScript bg = Make.Obj ("BG").AddComponent<BGImageManagerScript> ();
 		bg.Backgrounds = new[] { Make.Comp<Background> ("Back", bg.gameObject), Make.Comp<Background> ("Deco", bg.gameObject) };

@@ -153,10 +153,11 @@ public static class RunPrefabs
 		return s.gameObject;
 	}
 
-	// プールのアイテム: プレイヤーの高さのトリガー、左へ出たら自分で消える
+	// プールのアイテム: プレイヤーの高さのトリガー (レイヤー12)、左へ出たら自分で消える
 	static GameObject Item (string name, string tag, GameObject[] pre, int no)
 	{
 		pre[no] = Trigger (Make.Prefab (name), tag);
+		pre[no].layer = 12;
 		pre[no].AddComponent<LeftMoveNonActiveScript> ();
 		return pre[no];
 	}
@@ -167,6 +168,17 @@ public static class RunPrefabs
 		BoxCollider2D c = g.AddComponent<BoxCollider2D> ();
 		c.isTrigger = true;
 		c.size = new Vector2 (0.5f, 0.5f);
+		return g;
+	}
+
+	// プレイヤーの弾: レイヤー2 (プレイヤーとは当たらない)、丸いトリガー、根に動かない剛体
+	public static GameObject Shot (GameObject g, float r)
+	{
+		g.layer = 2;
+		CircleCollider2D c = g.AddComponent<CircleCollider2D> ();
+		c.isTrigger = true;
+		c.radius = r;
+		if (g.transform.parent == null) g.AddComponent<Rigidbody2D> ().isKinematic = true;
 		return g;
 	}
 
@@ -213,6 +225,18 @@ public static class RunPrefabs
 		j.PreGetGunItemParticle = Fx ("GetGunItem");
 		j.PreGetHeartItemParticle = Fx ("GetHeart");
 		j.PreUseOYParticle = Fx ("UseOY");
+		j.SpSwRen = Make.Comp<SpriteRenderer> ("SwFire", p);
+		j.SpSwRen.enabled = false;
+		PlayerLauncherScript l = Shot (Make.Prefab ("Launcher"), 0.3f).AddComponent<PlayerLauncherScript> ();
+		l.LauncherImageObj = Make.Obj ("Image", l.gameObject);
+		l.TamaSprite = l.LauncherImageObj.AddComponent<SpriteRenderer> ();
+		l.GoldSprite = new Sprite { name = "rl_gold" };
+		l.LHaniSc = Shot (Make.Inactive (Make.Obj ("Hani", l.gameObject)), 1.5f).AddComponent<LuncherHaniScript> ();
+		j.PreLauncherObj = l.gameObject;
+		PlayerTamaScript rd = Make.Prefab ("RD").AddComponent<PlayerTamaScript> ();
+		rd.gameObject.AddComponent<Rigidbody2D> ().isKinematic = true;
+		Shot (Make.Obj ("Connect", rd.gameObject), 0.2f).AddComponent<RD_ConnectScript> ().PTSc = rd;
+		j.PreRDObj = rd.gameObject;
 		PlayerWaitGageScript wg = Make.Prefab ("WaitGage").AddComponent<PlayerWaitGageScript> ();
 		wg.WaitGage = Make.Sprite ("Gage", wg.gameObject, "gage");
 		wg.WaitGageBack = Make.Obj ("GageBack", wg.gameObject);
@@ -250,6 +274,7 @@ public static class RunPrefabs
 			h.AnimationAdd ("anime_Roll", 20, 19, 1);
 			h.AnimationAdd ("anime_Run_SW", 20, 19, 1);
 			h.AnimationAdd ("anime_JumpEnd_SW", 20, 19, 1);
+			h.AnimationAdd ("anime_Run_SW2", 20);
 			foreach (string g in new[] { "_HG", "_AR", "", "_HG2", "_RD", "_SW", "_RL" }) {
 				h.AnimationAdd ("anime_JumpStart2" + g, 20, 19, 4);
 				ap.SSRoot_ArmLeft.AnimationAdd ("arm_left" + g, 10);

@@ -13,15 +13,16 @@ public class RunTests : GameTest
 	static GameDataClass Data => PData.GameData;
 
 	// 物語の出ないランを始め (エリア選択の StartButtonOn と同じく SelectArea を決めて読む)、最初のウェーブが出るまで進める
-	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0)
+	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0, EN_ITEM_KIND sub2 = EN_ITEM_KIND.EN_NON_ITEM)
 	{
 		Start ();
 		Data.LuckLv = luck;
 		Data.TutorialSt = 1;
 		Data.StageClearNo = clear;
-		Data.HatuSoubiAR = true;
+		Data.HatuSoubiAR = Data.HatuSoubiRL = Data.HatuSoubiOY = true;
 		Data.Sub1Buki = sub1;
-		Data.SkinItems[(int)sub1] = 1;
+		Data.Sub2Buki = sub2;
+		Data.SkinItems[(int)sub1] = Data.SkinItems[(int)sub2] = 1;
 		for (int i = 0; i < 10; i++) Data.HatuAreaStart[i] = true;
 		PData.SelectArea = area;
 		EngineHost.LoadScene ("ChangeMainScene");
@@ -130,6 +131,35 @@ public class RunTests : GameTest
 		Assert.Equal (0, tama[0]);
 		Assert.Equal (EN_ACTIVE_BUKI.HD, Rgm.PlayerData.ActiveBukiNo);
 		Assert.True (Rgm.MaskBuki1Obj.activeSelf);
+	}
+
+	[Fact]
+	public void R4R5_TheDessertRaisesTheAttackForAWhileAndTheLauncherFlies ()
+	{
+		Run (9, EN_ITEM_KIND.EN_RL, sub2: EN_ITEM_KIND.EN_OY);
+		int[] tama = Rgm.PlayerData.BukiTamaCt;
+		tama[1] = 1;
+		double atk = Rgm.GetAtkDamage ();
+		Game.Tap ("RunGameManager", "Buki2ButtonOn");
+		Assert.True (Rgm.PlayerData.OY_Kouka_Flg);
+		Assert.Equal (EN_ACTIVE_BUKI.HD, Rgm.PlayerData.ActiveBukiNo);
+		Assert.Equal (0, tama[1]);
+		Assert.True (Player.BufferAnimeObj.activeSelf && Rgm.OY2Slider.gameObject.activeSelf);
+		Assert.Equal (atk * Rgm.PlayerData.BukiDamage[1], Rgm.GetAtkDamage (), 6);
+		Assert.True (Until (() => !Rgm.PlayerData.OY_Kouka_Flg, Rgm.PlayerData.OY_KoukaTime + 1f));
+		Assert.False (Player.BufferAnimeObj.activeSelf);
+
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.RUN));
+		tama[0] = 2;
+		Game.Tap ("RunGameManager", "Buki1ButtonOn");
+		Assert.NotNull (GameObject.Find ("/UI Root/Camera/WaitGage(Clone)"));
+		int left = tama[0];
+		Assert.True (Until (() => { bool fired = UnityEngine.Object.FindObjectOfType<PlayerLauncherScript> () != null; if (!fired) left = tama[0]; return fired; }, 3f));
+		Assert.Equal (left - 1, tama[0]);
+		Transform l = UnityEngine.Object.FindObjectOfType<PlayerLauncherScript> ().transform;
+		float x = l.position.x;
+		EngineHost.Step ();
+		Assert.True (l.position.x > x);
 	}
 
 	[Fact]
@@ -281,6 +311,11 @@ public class RunTests : GameTest
 		Assert.Equal (1ul, Data.PlayCt);
 		Assert.Equal (1, Data.NowStageDieCt);
 		Assert.Equal (EN_AREA_STATUS.NOT_CLEAR, Data.AreaStatus[0]);
+
+		// 次のランはお墓に死んだ回数を出す
+		EngineHost.LoadScene ("ChangeMainScene");
+		EngineHost.Step ();
+		Assert.Equal ("sihouette_girl_grave_0", Find<SpriteChar> ("Haka/Num/SpriteChar(Clone)").GetComponent<SpriteRenderer> ().sprite.name);
 	}
 
 	[Fact]
