@@ -13,15 +13,16 @@ public class RunTests : GameTest
 	static GameDataClass Data => PData.GameData;
 
 	// 物語の出ないランを始め (エリア選択の StartButtonOn と同じく SelectArea を決めて読む)、最初のウェーブが出るまで進める
-	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0)
+	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0, EN_ITEM_KIND sub2 = EN_ITEM_KIND.EN_NON_ITEM)
 	{
 		Start ();
 		Data.LuckLv = luck;
 		Data.TutorialSt = 1;
 		Data.StageClearNo = clear;
-		Data.HatuSoubiAR = true;
+		Data.HatuSoubiAR = Data.HatuSoubiRL = Data.HatuSoubiOY = true;
 		Data.Sub1Buki = sub1;
-		Data.SkinItems[(int)sub1] = 1;
+		Data.Sub2Buki = sub2;
+		Data.SkinItems[(int)sub1] = Data.SkinItems[(int)sub2] = 1;
 		for (int i = 0; i < 10; i++) Data.HatuAreaStart[i] = true;
 		PData.SelectArea = area;
 		EngineHost.LoadScene ("ChangeMainScene");
@@ -130,6 +131,35 @@ public class RunTests : GameTest
 		Assert.Equal (0, tama[0]);
 		Assert.Equal (EN_ACTIVE_BUKI.HD, Rgm.PlayerData.ActiveBukiNo);
 		Assert.True (Rgm.MaskBuki1Obj.activeSelf);
+	}
+
+	[Fact]
+	public void R4R5_TheDessertRaisesTheAttackForAWhileAndTheLauncherFlies ()
+	{
+		Run (9, EN_ITEM_KIND.EN_RL, sub2: EN_ITEM_KIND.EN_OY);
+		int[] tama = Rgm.PlayerData.BukiTamaCt;
+		tama[1] = 1;
+		double atk = Rgm.GetAtkDamage ();
+		Game.Tap ("RunGameManager", "Buki2ButtonOn");
+		Assert.True (Rgm.PlayerData.OY_Kouka_Flg);
+		Assert.Equal (EN_ACTIVE_BUKI.HD, Rgm.PlayerData.ActiveBukiNo);
+		Assert.Equal (0, tama[1]);
+		Assert.True (Player.BufferAnimeObj.activeSelf && Rgm.OY2Slider.gameObject.activeSelf);
+		Assert.Equal (atk * Rgm.PlayerData.BukiDamage[1], Rgm.GetAtkDamage (), 6);
+		Assert.True (Until (() => !Rgm.PlayerData.OY_Kouka_Flg, Rgm.PlayerData.OY_KoukaTime + 1f));
+		Assert.False (Player.BufferAnimeObj.activeSelf);
+
+		Assert.True (Until (() => Rgm.Status == EN_GAME_STATUS.RUN));
+		tama[0] = 2;
+		Game.Tap ("RunGameManager", "Buki1ButtonOn");
+		Assert.NotNull (GameObject.Find ("/UI Root/Camera/WaitGage(Clone)"));
+		int left = tama[0];
+		Assert.True (Until (() => { bool fired = UnityEngine.Object.FindObjectOfType<PlayerLauncherScript> () != null; if (!fired) left = tama[0]; return fired; }, 3f));
+		Assert.Equal (left - 1, tama[0]);
+		Transform l = UnityEngine.Object.FindObjectOfType<PlayerLauncherScript> ().transform;
+		float x = l.position.x;
+		EngineHost.Step ();
+		Assert.True (l.position.x > x);
 	}
 
 	[Fact]
@@ -281,6 +311,11 @@ public class RunTests : GameTest
 		Assert.Equal (1ul, Data.PlayCt);
 		Assert.Equal (1, Data.NowStageDieCt);
 		Assert.Equal (EN_AREA_STATUS.NOT_CLEAR, Data.AreaStatus[0]);
+
+		// 次のランはお墓に死んだ回数を出す
+		EngineHost.LoadScene ("ChangeMainScene");
+		EngineHost.Step ();
+		Assert.Equal ("sihouette_girl_grave_0", Find<SpriteChar> ("Haka/Num/SpriteChar(Clone)").GetComponent<SpriteRenderer> ().sprite.name);
 	}
 
 	[Fact]
@@ -301,5 +336,57 @@ public class RunTests : GameTest
 		Assert.Equal (1, Data.AreaMission[0].ClearNum);
 		Assert.True (Data.AreaMission[0].M1);
 		Assert.Equal (0ul, Data.PlayCt);
+	}
+
+	[Fact]
+	public void AnEnemyHitTakesAttackOverDefenceBetween30And500AndTheLastHitEndsTheRun ()
+	{
+		Run ();
+		Rgm.KillCharacter (Player, 1.0, false, false);
+		Game.Wait (0.1f);
+		Assert.Equal (Rgm.PlayerData.HpNum - 30, Rgm.CurrentHp);
+		Rgm.KillCharacter (Player, 100000.0, false, false);
+		Game.Wait (0.1f);
+		Assert.Equal (EN_GAME_STATUS.GAMEOVER, Rgm.Status);
+		Assert.Equal (0, Rgm.CurrentHp);
+		Assert.False (PData.StageClearFlg);
+	}
+
+	[Fact]
+	public void TreasureFollowsTheStagesTableAtMostFiveARun ()
+	{
+		Run (clear: 0);
+		Rgm.StageNo = 1;
+		Vector3 pos = new Vector3 (4f, -2f, 0f);
+		Rgm.CheckTakaraDrop (pos);
+		Data.SkinItems[(int)EN_ITEM_KIND.EN_AR] = PData.ExItemData.param[(int)EN_ITEM_KIND.EN_AR].MaxLv;
+		Rgm.CheckTakaraDrop (pos);
+		Rgm.CheckTakaraDrop (pos, true);
+		Assert.Equal (3, Rgm.TakaraCt);
+		Assert.True (PData.RareDropFlg[2] && PData.RareTekiDialogOn);
+		for (int i = 0; i < 3; i++) Rgm.CheckTakaraDrop (pos, true);
+		Assert.Equal (5, Rgm.TakaraCt);
+		Rgm.KillCharacter (Player, 100000.0, false, false);
+		Game.Wait (0.1f);
+		Assert.Equal (new[] { EN_ITEM_KIND.EN_AR, EN_ITEM_KIND.EN_ITEM_TICKET, EN_ITEM_KIND.EN_SW2, EN_ITEM_KIND.EN_SW2, EN_ITEM_KIND.EN_SW2 }, PData.DropSkinData);
+		Assert.Equal (new[] { false, false, true, false, false }, PData.NewSkinFlg);
+	}
+
+	[Fact]
+	public void TheEndlessAreaLoopsFromStage55BackTo46OneRoundHarder ()
+	{
+		Run (10);
+		Assert.Equal (10, Rgm.StageCtlSc.StageDatas.Length);
+		Assert.Equal (46, Rgm.StageNo);
+		// 出てきた敵をその場で倒してステージを進める
+		for (int stage = 46; stage < 56; stage++) {
+			Assert.Equal (stage, Rgm.StageNo);
+			Assert.True (Until (() => { foreach (TekiScript t in Teki) t.AtariTama (1e9); return Rgm.StageNo != stage; }, 10f));
+		}
+		Assert.Equal (46, Rgm.StageNo);
+		Assert.Equal (0, Rgm.LoopStageNo);
+		Assert.Equal (1, Rgm.ShuukaiNum);
+		Assert.Equal (PData.ExStageData.param[46].StageLuck[1], Rgm.StageLvNo);
+		Assert.Equal (PData.ExStageData.param[46].RunScore[1], Rgm.GetPointsPerSecond ());
 	}
 }
