@@ -404,6 +404,8 @@ public class AreaSelectTests : GameTest
 		PressItem (EN_ITEM_KIND.EN_COS_CAT);
 		PData.AddPoint (30);
 		Game.Tap ("Equipment(Clone)", "BackButton");
+		Assert.True (Active ("Equipment(Clone)"));		// 一覧を閉じる
+		Game.Tap ("Equipment(Clone)", "BackButton");
 		Assert.False (Active ("Equipment(Clone)"));
 		Assert.Equal ("30", Text ("PointLabel"));
 		Assert.True (AdManager.Instance.CustomBannerOn);

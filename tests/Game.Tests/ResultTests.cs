@@ -140,7 +140,9 @@ public class ResultTests : GameTest
 		Assert.True (Active ("Equipment(Clone)"));
 		Page ("CosSelectButtonOn"); Page ("CosTouch");
 		Assert.Equal (EN_ITEM_KIND.EN_COS_FOX, G.CosItem);
-		Page ("OnTap"); Page ("StoreModoruButtonOn"); Page ("StoreModoruButtonOn");
+		Page ("OnTap"); Page ("StoreModoruButtonOn");
+		Assert.True (Active ("Equipment(Clone)"));		// 一つ前に戻る: 一覧だけ閉じる
+		Page ("StoreModoruButtonOn");
 		Assert.False (Active ("Equipment(Clone)"));
 		Page ("OnTap"); Page ("OnTap");
 		Game.Wait (1);
@@ -333,6 +335,7 @@ public class ResultTests : GameTest
 		ItemSoubiScript soubi = Find<ItemSoubiScript> (P + "Equipment(Clone)/Soubi");
 		foreach (ItemChangeScript c in soubi.ScrollView.GetComponentsInChildren<ItemChangeScript> ())
 			if (c.ItemKind == EN_ITEM_KIND.EN_COS_CAT) Game.Tap (Game.PathOf (c.transform), "ItemButtonOn");
+		Tap ("Equipment(Clone)", "BackButton");
 		Tap ("Equipment(Clone)", "BackButton");
 		Assert.False (Active ("Equipment(Clone)"));
 		Start ();

@@ -92,9 +92,16 @@ public class EquipmentScript : MonoBehaviour
 		SetSoubiView();
 	}
 
+	//一覧が開いていれば一覧を閉じ、なければ装備画面を閉じる
 	public void BackButton()
 	{
 		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_PIKO_OK, false);
+		if (SoubiSc.gameObject.activeSelf)
+		{
+			SoubiSc.gameObject.SetActive(false);
+			SetKind = EN_SET_KIND.NON;
+			return;
+		}
 		if (BackButtonCallBack != null)
 		{
 			BackButtonCallBack(ChangeFlg);
