@@ -107,13 +107,15 @@ namespace UnityEngine
 		public static GameObject FindWithTag (string tag) => FindGameObjectsWithTag (tag).FirstOrDefault ();
 	}
 
+	public class MissingReferenceException : Exception { public MissingReferenceException (string message) : base (message) { } }
+
 	public enum SendMessageOptions { RequireReceiver, DontRequireReceiver }
 
 	public class Component : Object
 	{
 		internal GameObject go;
-		public GameObject gameObject => go;
-		public Transform transform => go.transform;
+		public GameObject gameObject => destroyed ? throw new MissingReferenceException ("The object of type '" + GetType ().Name + "' has been destroyed but you are still trying to access it.") : go;
+		public Transform transform => gameObject.transform;
 		public override string name { get => go.name; set => go.name = value; }
 		public string tag { get => go.tag; set => go.tag = value; }
 		public bool CompareTag (string t) => go.tag == t;
