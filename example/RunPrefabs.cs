@@ -4,7 +4,7 @@ using MoreMountains.InfiniteRunnerEngine;
 // ChangeMainScene's prefab assets: the areas (stages, waves, enemies, ground patterns), the player, the pools and the dialogs.
 public static class RunPrefabs
 {
-	static GameObject Tama, Hud;
+	static GameObject Tama, Hud, Kobun;
 
 	public static void Set (RunGameManager rgm)
 	{
@@ -16,6 +16,8 @@ public static class RunPrefabs
 		hud.HpBar = Make.Sprite ("HpBar", hud.gameObject, "hp_bar");
 		hud.HpBarBack = Make.Obj ("HpBarBack", hud.gameObject);
 		Hud = hud.gameObject;
+		Kobun = Make.Prefab ("Kobun");
+		Teki (Kobun, EN_TEKI_TYPE.NORMAL, 0, 3f, EN_TEKI_ATK_PATARN.ATK_LINE).HpBarFlg = true;
 		int[] ct = PlayerDataManagerScript.Instance.AreaStageCt;
 		rgm.AreaObjcts = new GameObject[ct.Length];
 		for (int i = 0; i < ct.Length; i++) rgm.AreaObjcts[i] = Area (i, ct[i]);
@@ -73,12 +75,12 @@ public static class RunPrefabs
 			img.DecoMaterial = new Material { name = key + "Deco" };
 			img.Ground_Sprite = new Sprite[8];
 			for (int k = 0; k < 8; k++) img.Ground_Sprite[k] = new Sprite { name = key + "Ground" + k };
-			GameObject boss = Wave (a, key + "Wave", Teki ("Boss", EN_TEKI_TYPE.BOSS_END, 20, 4f, EN_TEKI_ATK_PATARN.ATK_PLAYER));
+			GameObject boss = Wave (a, key + "Wave", Teki (Make.Obj ("Boss"), EN_TEKI_TYPE.BOSS_END, 20, 4f, EN_TEKI_ATK_PATARN.ATK_PLAYER, EN_TEKI_ATK_PATARN.ATK_CALL_TEKI));
 			sc.StageDatas[s] = new StageDataClass {
 				Ground1ShuuCt = 3, Ground2ShuuCt = 2, StageImageSc = img,
 				GroundBase = new[] { Ground (key + "Ground0"), Ground (key + "Ground1") },
-				WaveObj = s > 0 ? new[] { boss } : new[] { Wave (a, key + "Zako", Teki ("Zako0", EN_TEKI_TYPE.NORMAL, 10, 4f, EN_TEKI_ATK_PATARN.ATK_LINE),
-					Teki ("Zako1", EN_TEKI_TYPE.NORMAL, 10, 5.5f, EN_TEKI_ATK_PATARN.ATK_LINE)), boss }
+				WaveObj = s > 0 ? new[] { boss } : new[] { Wave (a, key + "Zako", Teki (Make.Obj ("Zako0"), EN_TEKI_TYPE.NORMAL, 10, 4f, EN_TEKI_ATK_PATARN.ATK_LINE),
+					Teki (Make.Obj ("Zako1"), EN_TEKI_TYPE.NORMAL, 10, 5.5f, EN_TEKI_ATK_PATARN.ATK_LINE)), boss }
 			};
 		}
 		return a;
@@ -95,10 +97,9 @@ public static class RunPrefabs
 		return w.gameObject;
 	}
 
-	// 敵: 右から出て Base_Pos で止まり、anime_Atk のユーザーデータ 1 で弾を撃つ
-	static TekiScript Teki (string name, EN_TEKI_TYPE type, double hp, float x, EN_TEKI_ATK_PATARN atk)
+	// 敵: 右から出て Base_Pos で止まり、anime_Atk のユーザーデータ 1 で弾を撃つか子分を呼ぶ
+	static TekiScript Teki (GameObject g, EN_TEKI_TYPE type, double hp, float x, params EN_TEKI_ATK_PATARN[] atk)
 	{
-		GameObject g = Make.Obj (name);
 		g.tag = "TekiTag";
 		g.layer = 11;
 		TekiScript t = g.AddComponent<TekiScript> ();
@@ -108,9 +109,13 @@ public static class RunPrefabs
 		t.Init_Pos = new Vector3 (12f, -2f, 0f);
 		t.Start_Pos = new Vector3 (7f, -2f, 0f);
 		t.Base_Pos = new Vector3 (x, -2f, 0f);
-		t.Atk_Patarn = new[] { atk };
-		t.AtkSpeed = new[] { 4f };
-		t.AtkObj = new[] { Tama };
+		t.Atk_Patarn = atk;
+		t.AtkSpeed = new float[atk.Length];
+		t.AtkObj = new GameObject[atk.Length];
+		for (int i = 0; i < atk.Length; i++) {
+			t.AtkSpeed[i] = 4f;
+			t.AtkObj[i] = atk[i] == EN_TEKI_ATK_PATARN.ATK_CALL_TEKI ? Kobun : Tama;
+		}
 		t.PreUIStatus = Hud;
 		t.AnimeParentObj = Make.Obj ("Anime", g);
 		t.SSRoot = Make.Comp<Script_SpriteStudio_Root> ("SS", t.AnimeParentObj);

@@ -218,6 +218,24 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void R8_TheBossCallsMinionsWithHpBarsThatFallWithIt ()
+	{
+		Run (9);
+		Assert.True (Until (() => { foreach (TekiScript t in Teki.Where (t => t.TekiType == EN_TEKI_TYPE.NORMAL)) t.AtariTama (1e9); return Rgm.StageCtlSc.WaveNo == 1; }));
+		TekiScript boss = Rgm.StageCtlSc.StageDatas[0].WaveObj[1].GetComponentsInChildren<TekiScript> (true)[0];
+		Assert.True (Until (() => boss.KobunCt > 0, 30f));
+		TekiScript kobun = Teki.First (t => t.name == "Kobun(Clone)");
+		Assert.Same (boss.transform.parent, kobun.transform.parent);
+		UnitHUD hud = kobun.MonsterUIView;
+		Assert.Equal (kobun.transform, hud.target);
+		EngineHost.Step ();
+		kobun.AtariTama (1.0);
+		Assert.True (hud.HpBar.fillAmount < 1f);
+		boss.AtariTama (1e9);
+		Assert.True (Until (() => kobun == null && hud == null, 3f));
+	}
+
+	[Fact]
 	public void R9_AFallCosts100AndPutsThePlayerBackInvincible ()
 	{
 		Run ();
