@@ -13,13 +13,13 @@ public class RunTests : GameTest
 	static GameDataClass Data => PData.GameData;
 
 	// 物語の出ないランを始め (エリア選択の StartButtonOn と同じく SelectArea を決めて読む)、最初のウェーブが出るまで進める
-	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0, EN_ITEM_KIND sub2 = EN_ITEM_KIND.EN_NON_ITEM)
+	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0, EN_ITEM_KIND sub2 = EN_ITEM_KIND.EN_NON_ITEM, bool hatu = true)
 	{
 		Start ();
 		Data.LuckLv = luck;
 		Data.TutorialSt = 1;
 		Data.StageClearNo = clear;
-		Data.HatuSoubiAR = Data.HatuSoubiRL = Data.HatuSoubiOY = true;
+		Data.HatuSoubiAR = Data.HatuSoubiRL = Data.HatuSoubiOY = hatu;
 		Data.Sub1Buki = sub1;
 		Data.Sub2Buki = sub2;
 		Data.SkinItems[(int)sub1] = Data.SkinItems[(int)sub2] = 1;
@@ -69,6 +69,26 @@ public class RunTests : GameTest
 		Assert.Equal (-3.1f, Player.transform.position.y, 2);
 		Assert.Equal (0f, Player.GetComponent<Rigidbody2D> ().velocity.y);
 		Assert.Null (GameObject.Find ("/UI Root/Camera/StoryStart(Clone)"));
+	}
+
+	[Fact]
+	public void R2_TheFirstWeaponStoryShowsItsPictureAndHoldsTheRunUntilTapped ()
+	{
+		Run (1, EN_ITEM_KIND.EN_AR, hatu: false);
+		Assert.Equal (EN_GAME_STATUS.PAUSE, Rgm.Status);
+		Assert.True (Data.HatuSoubiAR);
+		StageStartStoryScript story = Find<StageStartStoryScript> ("/UI Root/Camera/StoryStart(Clone)");
+		Assert.Equal ("アサルトライフルを装備したよ！", story.TextLabel.text);
+		for (int i = 0; i < 4 && !story.ImageSprite.gameObject.activeSelf; i++) Game.Tap ("/UI Root/Camera/StoryStart(Clone)", "OnTap");
+		Assert.Equal ("tuto_AR", story.ImageSprite.spriteName);
+		Assert.Same (story.Area2Atlas, story.ImageSprite.atlas);
+		Assert.Equal (0f, Time.timeScale);
+		Game.Tap ("/UI Root/Camera/StoryStart(Clone)", "OnTap");
+		Assert.Equal (EN_GAME_STATUS.RUN_START, Rgm.Status);
+		Game.Wait (0.6f);
+		Assert.True (story == null);
+		Start ();
+		Assert.True (Data.HatuSoubiAR);
 	}
 
 	[Fact]
