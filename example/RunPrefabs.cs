@@ -5,8 +5,24 @@ using MoreMountains.InfiniteRunnerEngine;
 public static class RunPrefabs
 {
 	static GameObject Tama, Hud, Kobun;
+	static RunGameManager P;	// プレハブを持つだけの入れ物 (アセットなのでシーンを読み直しても残る)
 
 	public static void Set (RunGameManager rgm)
+	{
+		if (P == null) Build (P = Make.Prefab ("RunPrefabs").AddComponent<RunGameManager> ());
+		rgm.AreaObjcts = P.AreaObjcts;
+		rgm.PlayableCharacters = P.PlayableCharacters;
+		rgm.PrePoolObj = P.PrePoolObj;
+		rgm.PreTekiEndParticleObj = P.PreTekiEndParticleObj;
+		rgm.PreBossEndParticleObj = P.PreBossEndParticleObj;
+		rgm.PreKireruParticle = P.PreKireruParticle;
+		rgm.PrePauseObj = P.PrePauseObj;
+		rgm.PreTakaraObj = P.PreTakaraObj;
+		rgm.PreCutInObj = P.PreCutInObj;
+		rgm.PreStoryStartObj = P.PreStoryStartObj;
+	}
+
+	static void Build (RunGameManager rgm)
 	{
 		Tama = Make.Prefab ("TekiTama");
 		Tama.AddComponent<TekiTamaScript> ();
@@ -37,6 +53,7 @@ public static class RunPrefabs
 
 		rgm.PrePauseObj = Make.Prefab ("PauseDialog");
 		rgm.PrePauseObj.AddComponent<PauseDialogScript> ();
+		Make.Label ("Label", rgm.PrePauseObj, "PAUSE");
 		TakaraScript tk = Make.Prefab ("Takara").AddComponent<TakaraScript> ();
 		tk.PreTakaraParticle = Fx ("TakaraParticle");
 		rgm.PreTakaraObj = tk.gameObject;
