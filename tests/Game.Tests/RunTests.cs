@@ -262,6 +262,7 @@ public class RunTests : GameTest
 		Player.transform.position = new Vector3 (0f, -9f, 0f);
 		EngineHost.Step ();
 		Assert.Equal (Rgm.PlayerData.HpNum - 100, Rgm.CurrentHp);
+		Assert.Equal ((float)Rgm.CurrentHp / Rgm.PlayerData.HpNum, Rgm.HpSlider.value);
 		Assert.Equal (new Vector3 (0f, 5f, 0f), Player.transform.position);
 		Assert.True (Player.GetMutekiFlg ());
 		Assert.Equal (14, Player.gameObject.layer);
