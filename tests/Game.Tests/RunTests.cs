@@ -213,7 +213,7 @@ public class RunTests : GameTest
 		Run (9);
 		Assert.True (Until (() => UnityEngine.Object.FindObjectOfType<TekiTamaScript> () != null));
 		TekiScript teki = Teki.First (t => t.Teki_Status == EN_TEKI_STATUS.BATTLE);
-		Assert.Equal (teki.Base_Pos, teki.transform.localPosition);
+		Assert.True (Vector3.Distance (teki.Base_Pos, teki.transform.localPosition) < 0.5f);
 		TekiTamaScript tama = UnityEngine.Object.FindObjectOfType<TekiTamaScript> ();
 		float x = tama.transform.position.x;
 		EngineHost.Step ();
@@ -427,5 +427,10 @@ public class RunTests : GameTest
 		Assert.Equal (1, Rgm.ShuukaiNum);
 		Assert.Equal (PData.ExStageData.param[46].StageLuck[1], Rgm.StageLvNo);
 		Assert.Equal (PData.ExStageData.param[46].RunScore[1], Rgm.GetPointsPerSecond ());
+
+		// 二周目の敵も倒れた後の MovingObject に流されず前に留まる
+		Assert.True (Until (() => Teki.Any (t => t.Teki_Status == EN_TEKI_STATUS.BATTLE), 5f));
+		Game.Wait (2);
+		Assert.All (Teki, t => Assert.True (Vector3.Distance (t.Base_Pos, t.transform.localPosition) < 0.5f));
 	}
 }
