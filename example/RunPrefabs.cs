@@ -4,9 +4,25 @@ using MoreMountains.InfiniteRunnerEngine;
 // ChangeMainScene's prefab assets: the areas (stages, waves, enemies, ground patterns), the player, the pools and the dialogs.
 public static class RunPrefabs
 {
-	static GameObject Tama, Hud;
+	static GameObject Tama, Hud, Kobun;
+	static RunGameManager P;	// プレハブを持つだけの入れ物 (アセットなのでシーンを読み直しても残る)
 
 	public static void Set (RunGameManager rgm)
+	{
+		if (P == null) Build (P = Make.Prefab ("RunPrefabs").AddComponent<RunGameManager> ());
+		rgm.AreaObjcts = P.AreaObjcts;
+		rgm.PlayableCharacters = P.PlayableCharacters;
+		rgm.PrePoolObj = P.PrePoolObj;
+		rgm.PreTekiEndParticleObj = P.PreTekiEndParticleObj;
+		rgm.PreBossEndParticleObj = P.PreBossEndParticleObj;
+		rgm.PreKireruParticle = P.PreKireruParticle;
+		rgm.PrePauseObj = P.PrePauseObj;
+		rgm.PreTakaraObj = P.PreTakaraObj;
+		rgm.PreCutInObj = P.PreCutInObj;
+		rgm.PreStoryStartObj = P.PreStoryStartObj;
+	}
+
+	static void Build (RunGameManager rgm)
 	{
 		Tama = Make.Prefab ("TekiTama");
 		Tama.AddComponent<TekiTamaScript> ();
@@ -16,6 +32,8 @@ public static class RunPrefabs
 		hud.HpBar = Make.Sprite ("HpBar", hud.gameObject, "hp_bar");
 		hud.HpBarBack = Make.Obj ("HpBarBack", hud.gameObject);
 		Hud = hud.gameObject;
+		Kobun = Make.Prefab ("Kobun");
+		Teki (Kobun, EN_TEKI_TYPE.NORMAL, 0, 3f, EN_TEKI_ATK_PATARN.ATK_LINE).HpBarFlg = true;
 		int[] ct = PlayerDataManagerScript.Instance.AreaStageCt;
 		rgm.AreaObjcts = new GameObject[ct.Length];
 		for (int i = 0; i < ct.Length; i++) rgm.AreaObjcts[i] = Area (i, ct[i]);
@@ -35,6 +53,7 @@ public static class RunPrefabs
 
 		rgm.PrePauseObj = Make.Prefab ("PauseDialog");
 		rgm.PrePauseObj.AddComponent<PauseDialogScript> ();
+		Make.Label ("Label", rgm.PrePauseObj, "PAUSE");
 		TakaraScript tk = Make.Prefab ("Takara").AddComponent<TakaraScript> ();
 		tk.PreTakaraParticle = Fx ("TakaraParticle");
 		rgm.PreTakaraObj = tk.gameObject;
@@ -73,12 +92,12 @@ public static class RunPrefabs
 			img.DecoMaterial = new Material { name = key + "Deco" };
 			img.Ground_Sprite = new Sprite[8];
 			for (int k = 0; k < 8; k++) img.Ground_Sprite[k] = new Sprite { name = key + "Ground" + k };
-			GameObject boss = Wave (a, key + "Wave", Teki ("Boss", EN_TEKI_TYPE.BOSS_END, 20, 4f, EN_TEKI_ATK_PATARN.ATK_PLAYER));
+			GameObject boss = Wave (a, key + "Wave", Teki (Make.Obj ("Boss"), EN_TEKI_TYPE.BOSS_END, 20, 4f, EN_TEKI_ATK_PATARN.ATK_PLAYER, EN_TEKI_ATK_PATARN.ATK_CALL_TEKI));
 			sc.StageDatas[s] = new StageDataClass {
 				Ground1ShuuCt = 3, Ground2ShuuCt = 2, StageImageSc = img,
 				GroundBase = new[] { Ground (key + "Ground0"), Ground (key + "Ground1") },
-				WaveObj = s > 0 ? new[] { boss } : new[] { Wave (a, key + "Zako", Teki ("Zako0", EN_TEKI_TYPE.NORMAL, 10, 4f, EN_TEKI_ATK_PATARN.ATK_LINE),
-					Teki ("Zako1", EN_TEKI_TYPE.NORMAL, 10, 5.5f, EN_TEKI_ATK_PATARN.ATK_LINE)), boss }
+				WaveObj = s > 0 ? new[] { boss } : new[] { Wave (a, key + "Zako", Teki (Make.Obj ("Zako0"), EN_TEKI_TYPE.NORMAL, 10, 4f, EN_TEKI_ATK_PATARN.ATK_LINE),
+					Teki (Make.Obj ("Zako1"), EN_TEKI_TYPE.NORMAL, 10, 5.5f, EN_TEKI_ATK_PATARN.ATK_LINE)), boss }
 			};
 		}
 		return a;
@@ -95,10 +114,9 @@ public static class RunPrefabs
 		return w.gameObject;
 	}
 
-	// 敵: 右から出て Base_Pos で止まり、anime_Atk のユーザーデータ 1 で弾を撃つ
-	static TekiScript Teki (string name, EN_TEKI_TYPE type, double hp, float x, EN_TEKI_ATK_PATARN atk)
+	// 敵: 右から出て Base_Pos で止まり、anime_Atk のユーザーデータ 1 で弾を撃つか子分を呼ぶ
+	static TekiScript Teki (GameObject g, EN_TEKI_TYPE type, double hp, float x, params EN_TEKI_ATK_PATARN[] atk)
 	{
-		GameObject g = Make.Obj (name);
 		g.tag = "TekiTag";
 		g.layer = 11;
 		TekiScript t = g.AddComponent<TekiScript> ();
@@ -108,9 +126,18 @@ public static class RunPrefabs
 		t.Init_Pos = new Vector3 (12f, -2f, 0f);
 		t.Start_Pos = new Vector3 (7f, -2f, 0f);
 		t.Base_Pos = new Vector3 (x, -2f, 0f);
-		t.Atk_Patarn = new[] { atk };
-		t.AtkSpeed = new[] { 4f };
-		t.AtkObj = new[] { Tama };
+		// Base_Pos のまわりを動き続ける (倒れた後に動き出した MovingObject に流されない)
+		t.TekiMovePatarn = EN_TEKI_MOVE.MOVE_BASEPOS_RANDOM;
+		t.Pos1 = new Vector3 (-0.3f, -0.3f, 0f);
+		t.Pos2 = new Vector3 (0.3f, 0.3f, 0f);
+		t.MoveSpeed = 1f;
+		t.Atk_Patarn = atk;
+		t.AtkSpeed = new float[atk.Length];
+		t.AtkObj = new GameObject[atk.Length];
+		for (int i = 0; i < atk.Length; i++) {
+			t.AtkSpeed[i] = 4f;
+			t.AtkObj[i] = atk[i] == EN_TEKI_ATK_PATARN.ATK_CALL_TEKI ? Kobun : Tama;
+		}
 		t.PreUIStatus = Hud;
 		t.AnimeParentObj = Make.Obj ("Anime", g);
 		t.SSRoot = Make.Comp<Script_SpriteStudio_Root> ("SS", t.AnimeParentObj);

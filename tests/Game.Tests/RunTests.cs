@@ -13,13 +13,13 @@ public class RunTests : GameTest
 	static GameDataClass Data => PData.GameData;
 
 	// 物語の出ないランを始め (エリア選択の StartButtonOn と同じく SelectArea を決めて読む)、最初のウェーブが出るまで進める
-	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0, EN_ITEM_KIND sub2 = EN_ITEM_KIND.EN_NON_ITEM)
+	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0, EN_ITEM_KIND sub2 = EN_ITEM_KIND.EN_NON_ITEM, bool hatu = true)
 	{
 		Start ();
 		Data.LuckLv = luck;
 		Data.TutorialSt = 1;
 		Data.StageClearNo = clear;
-		Data.HatuSoubiAR = Data.HatuSoubiRL = Data.HatuSoubiOY = true;
+		Data.HatuSoubiAR = Data.HatuSoubiRL = Data.HatuSoubiOY = hatu;
 		Data.Sub1Buki = sub1;
 		Data.Sub2Buki = sub2;
 		Data.SkinItems[(int)sub1] = Data.SkinItems[(int)sub2] = 1;
@@ -69,6 +69,26 @@ public class RunTests : GameTest
 		Assert.Equal (-3.1f, Player.transform.position.y, 2);
 		Assert.Equal (0f, Player.GetComponent<Rigidbody2D> ().velocity.y);
 		Assert.Null (GameObject.Find ("/UI Root/Camera/StoryStart(Clone)"));
+	}
+
+	[Fact]
+	public void R2_TheFirstWeaponStoryShowsItsPictureAndHoldsTheRunUntilTapped ()
+	{
+		Run (1, EN_ITEM_KIND.EN_AR, hatu: false);
+		Assert.Equal (EN_GAME_STATUS.PAUSE, Rgm.Status);
+		Assert.True (Data.HatuSoubiAR);
+		StageStartStoryScript story = Find<StageStartStoryScript> ("/UI Root/Camera/StoryStart(Clone)");
+		Assert.Equal ("アサルトライフルを装備したよ！", story.TextLabel.text);
+		for (int i = 0; i < 4 && !story.ImageSprite.gameObject.activeSelf; i++) Game.Tap ("/UI Root/Camera/StoryStart(Clone)", "OnTap");
+		Assert.Equal ("tuto_AR", story.ImageSprite.spriteName);
+		Assert.Same (story.Area2Atlas, story.ImageSprite.atlas);
+		Assert.Equal (0f, Time.timeScale);
+		Game.Tap ("/UI Root/Camera/StoryStart(Clone)", "OnTap");
+		Assert.Equal (EN_GAME_STATUS.RUN_START, Rgm.Status);
+		Game.Wait (0.6f);
+		Assert.True (story == null);
+		Start ();
+		Assert.True (Data.HatuSoubiAR);
 	}
 
 	[Fact]
@@ -193,7 +213,7 @@ public class RunTests : GameTest
 		Run (9);
 		Assert.True (Until (() => UnityEngine.Object.FindObjectOfType<TekiTamaScript> () != null));
 		TekiScript teki = Teki.First (t => t.Teki_Status == EN_TEKI_STATUS.BATTLE);
-		Assert.Equal (teki.Base_Pos, teki.transform.localPosition);
+		Assert.True (Vector3.Distance (teki.Base_Pos, teki.transform.localPosition) < 0.5f);
 		TekiTamaScript tama = UnityEngine.Object.FindObjectOfType<TekiTamaScript> ();
 		float x = tama.transform.position.x;
 		EngineHost.Step ();
@@ -218,12 +238,31 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
+	public void R8_TheBossCallsMinionsWithHpBarsThatFallWithIt ()
+	{
+		Run (9);
+		Assert.True (Until (() => { foreach (TekiScript t in Teki.Where (t => t.TekiType == EN_TEKI_TYPE.NORMAL)) t.AtariTama (1e9); return Rgm.StageCtlSc.WaveNo == 1; }));
+		TekiScript boss = Rgm.StageCtlSc.StageDatas[0].WaveObj[1].GetComponentsInChildren<TekiScript> (true)[0];
+		Assert.True (Until (() => boss.KobunCt > 0, 30f));
+		TekiScript kobun = Teki.First (t => t.name == "Kobun(Clone)");
+		Assert.Same (boss.transform.parent, kobun.transform.parent);
+		UnitHUD hud = kobun.MonsterUIView;
+		Assert.Equal (kobun.transform, hud.target);
+		EngineHost.Step ();
+		kobun.AtariTama (1.0);
+		Assert.True (hud.HpBar.fillAmount < 1f);
+		boss.AtariTama (1e9);
+		Assert.True (Until (() => kobun == null && hud == null, 3f));
+	}
+
+	[Fact]
 	public void R9_AFallCosts100AndPutsThePlayerBackInvincible ()
 	{
 		Run ();
 		Player.transform.position = new Vector3 (0f, -9f, 0f);
 		EngineHost.Step ();
 		Assert.Equal (Rgm.PlayerData.HpNum - 100, Rgm.CurrentHp);
+		Assert.Equal ((float)Rgm.CurrentHp / Rgm.PlayerData.HpNum, Rgm.HpSlider.value);
 		Assert.Equal (new Vector3 (0f, 5f, 0f), Player.transform.position);
 		Assert.True (Player.GetMutekiFlg ());
 		Assert.Equal (14, Player.gameObject.layer);
@@ -388,5 +427,10 @@ public class RunTests : GameTest
 		Assert.Equal (1, Rgm.ShuukaiNum);
 		Assert.Equal (PData.ExStageData.param[46].StageLuck[1], Rgm.StageLvNo);
 		Assert.Equal (PData.ExStageData.param[46].RunScore[1], Rgm.GetPointsPerSecond ());
+
+		// 二周目の敵も倒れた後の MovingObject に流されず前に留まる
+		Assert.True (Until (() => Teki.Any (t => t.Teki_Status == EN_TEKI_STATUS.BATTLE), 5f));
+		Game.Wait (2);
+		Assert.All (Teki, t => Assert.True (Vector3.Distance (t.Base_Pos, t.transform.localPosition) < 0.5f));
 	}
 }
