@@ -6,7 +6,6 @@ public static class ChangeMainScene
 {
 	public static void Build ()
 	{
-		RunPrefabs.TempAnimeBase ();
 		Camera main = Cam ("Main Camera");
 		main.gameObject.tag = "MainCamera";
 		main.cullingMask = ~(1 << 5);

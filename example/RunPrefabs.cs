@@ -270,45 +270,4 @@ public static class RunPrefabs
 		j.PreWaitGage = wg.gameObject;
 		return j;
 	}
-
-	// 仮 (TEMPORARY): エリア選択の ScreenPrefabs.Register が main に入るまで、ここで AnimeBase の3体を登録する
-	public static void TempAnimeBase ()
-	{
-		if (Resources.Load ("silhouette_girl") != null) return;
-		foreach (string n in new[] { "silhouette_girl", "fairy_girl", "skin_girl" }) {
-			GameObject p = Make.Prefab (n);
-			SsAnimePointScript ap = p.AddComponent<SsAnimePointScript> ();
-			ap.SSRoot_Hontai = Make.Comp<Script_SpriteStudio_Root> ("Hontai", p);
-			ap.SSRoot_ArmRight = Make.Comp<Script_SpriteStudio_Root> ("ArmRight", p);
-			ap.SSRoot_ArmLeft = Make.Comp<Script_SpriteStudio_Root> ("ArmLeft", p);
-			ap.AtkPoint_Obj = Make.Obj ("AtkPoint", p);
-			ap.AtkPoint_RightObj = Make.Obj ("AtkPointRight", p);
-			ap.AtkPoint_LeftObj = Make.Obj ("AtkPointLeft", p);
-			ap.AtkPoint_Obj.transform.localPosition = ap.AtkPoint_RightObj.transform.localPosition = ap.AtkPoint_LeftObj.transform.localPosition = new Vector3 (0.3f, 0.5f, 0f);
-			Script_SpriteStudio_Root h = ap.SSRoot_Hontai;
-			h.NameParts = new[] { "HAIR_ponite", "HAIR_short", "HAIR_twin", "HAIR_long", "HAT", "EAR_right", "EAR_left", "BACK", "TAIL", "ahoge", "RPG_bullet", "Gun", "SW_saya", "SW" };
-			string[] buki = { "HG", "HG_kousen", "HG_flower", "AR", "AR_trumpet", "AR_cat", "RL", "RL_kanoke", "RL_tuna", "HG2", "HG2_sh", "RD", "SW", "SW_saya", "HG_horagai", "HG_gold",
-				"AR_dragon", "AR_gold", "HG2_revolver", "HG2_gold", "RD_star", "RD_gold", "SW_bankasa", "SW_saya_bankasa", "SW_gold", "SW_saya_gold", "RL_machine", "RL_gold", "RPG_bullet", "RPG_bullet_gold" };
-			h.DataCellMap.ListDataCellMap = new[] { null, new Library_SpriteStudio.Data.CellMap { NameCell = new[] { "HAT_ribbon", "HAT_dinosaur", "HAT_head_phone", "HAT_angel", "EAR_cat", "EAR_fox", "EAR_devil",
-				"BACK_bear", "BACK_dinosaur", "BACK_bag", "BACK_devil", "BACK_angel", "TAIL_smart", "TAIL_fox", "TAIL_dinosaur", "TAIL_devil" } },
-				new Library_SpriteStudio.Data.CellMap { NameCell = buki }, new Library_SpriteStudio.Data.CellMap { NameCell = buki } };
-			// 本体: ユーザーデータ 1 で走りへ戻る、4 で腕を出す
-			h.AnimationAdd ("anime_Run", 40);
-			h.AnimationAdd ("anime_Die", 30);
-			h.AnimationAdd ("anime_Hit", 30);
-			h.AnimationAdd ("anime_JumpStart", 20);
-			h.AnimationAdd ("anime_JumpEnd", 10, 9, 1);
-			h.AnimationAdd ("anime_Roll", 20, 19, 1);
-			h.AnimationAdd ("anime_Run_SW", 20, 19, 1);
-			h.AnimationAdd ("anime_JumpEnd_SW", 20, 19, 1);
-			h.AnimationAdd ("anime_Run_SW2", 20);
-			foreach (string g in new[] { "_HG", "_AR", "", "_HG2", "_RD", "_SW", "_RL" }) {
-				h.AnimationAdd ("anime_JumpStart2" + g, 20, 19, 4);
-				ap.SSRoot_ArmLeft.AnimationAdd ("arm_left" + g, 10);
-				ap.SSRoot_ArmRight.AnimationAdd ("arm_right" + g, 10);
-			}
-			ap.SSRoot_ArmLeft.NameParts = ap.SSRoot_ArmRight.NameParts = new[] { "Gun", "RPG_bullet" };
-			EngineHost.RegisterResource (n, p);
-		}
-	}
 }

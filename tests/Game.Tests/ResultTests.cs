@@ -494,7 +494,7 @@ public class ResultTests : GameTest
 		Start ();
 		G.TutorialSt = -1; G.StageClearNo = 4; G.ViewClearNo = 5; G.ReviewCt = 10; G.HatuAreaStart[0] = true;
 		G.AreaStatus[0] = EN_AREA_STATUS.NORMAL_CLEAR;
-		G.AreaMission[0].ClearNum = 1; G.AreaMission[0].M1 = G.AreaMission[0].M2 = true;
+		G.AreaMission[0].ClearNum = 1; G.AreaMission[0].M1 = G.AreaMission[0].M2 = G.AreaMission[0].M3 = true;
 		EngineHost.LoadScene ("ChangeMainScene");
 		Assert.True (Until (() => EngineHost.SceneName == "ResultScene", 120));
 		Game.Wait (1);
