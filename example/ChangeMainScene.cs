@@ -67,6 +67,7 @@ public static class ChangeMainScene
 		rgm.HpWakuSprite = Make.Sprite ("HpWaku", rgm.HpSlider.gameObject, "hp_waku");
 		rgm.PlayerIconAnimeSSRoot = Make.Comp<Script_SpriteStudio_Root> ("PlayerIcon", ui);
 		foreach (string a in new[] { "Die", "dame", "buff", "HP_1", "HP_2", "HP_3" }) rgm.PlayerIconAnimeSSRoot.AnimationAdd (a, 30);
+		rgm.PlayerIconAnimeSSRoot.TimesPlay = 1;	// "dame" と "Die" は一度だけ
 		rgm.SetBukiWakuObj = Make.Obj ("BukiWaku", ui);
 		rgm.BukiHGSprite = Make.Sprite ("BukiHG", ui);
 		rgm.Buki1Sprite = Make.Sprite ("Buki1", ui);

@@ -39,7 +39,7 @@ public class Script_SpriteStudio_Root : MonoBehaviour
 	public string[] NameParts = new string[0];	// 添字がパーツID
 	public Material[] TableMaterial = new Material[2 * Library_SpriteStudio.Utility.TableMaterial.CountTextureBlock];
 	public int AnimationNo = -1;	// 再生中のアニメ (プレハブで0以上ならStartで自動再生)
-	public int TimesPlay = 0;		// 再生回数 (0:無限ループ)
+	public int TimesPlay = 0;		// インスペクタの再生回数 (0:無限ループ): PlayTimes -1 の再生が使う
 
 	public Library_SpriteStudio.FunctionCallBackPlayEnd FunctionPlayEnd;
 	public Library_SpriteStudio.FunctionCallBackUserData FunctionUserData;
@@ -51,7 +51,7 @@ public class Script_SpriteStudio_Root : MonoBehaviour
 	Library_SpriteStudio.Control.ColorBlendOverwrite ColorBlendOverwrite;
 	bool FlagPlaying;
 	float FrameNow;
-	int FrameDecoded, CountRemain, CountPlay;
+	int FrameDecoded, CountRemain, CountPlay, TimesPlayNow;
 
 	//	シーン組み立て用: アニメを1本足す (UserData は フレーム, 数値 の組)
 	public void AnimationAdd(string Name, int CountFrame, params int[] UserData)
@@ -74,7 +74,7 @@ public class Script_SpriteStudio_Root : MonoBehaviour
 		}
 	}
 
-	//	No/PlayTimes は -1 で今の設定のまま、FrameInitial は -1 で先頭から
+	//	No は -1 で今のアニメ、PlayTimes は -1 でインスペクタの回数 (TimesPlay)、FrameInitial は -1 で先頭から
 	public bool AnimationPlay(int No = -1, int PlayTimes = -1, int FrameInitial = -1, float RateSpeedTimeProgress = 0f, PlayStyle KindStylePlay = PlayStyle.NO_CHANGE,
 		string LabelRangeStart = "", int FrameRangeOffsetStart = int.MinValue, string LabelRangeEnd = "", int FrameRangeOffsetEnd = int.MaxValue)
 	{
@@ -84,8 +84,8 @@ public class Script_SpriteStudio_Root : MonoBehaviour
 			return false;
 		}
 		AnimationNo = (0 <= No) ? No : AnimationNo;
-		TimesPlay = (0 <= PlayTimes) ? PlayTimes : TimesPlay;
-		CountRemain = TimesPlay;
+		TimesPlayNow = (0 <= PlayTimes) ? PlayTimes : TimesPlay;
+		CountRemain = TimesPlayNow;
 		FrameNow = Mathf.Clamp(FrameInitial, 0, Mathf.Max(1, Data.CountFrame) - 1);
 		FrameDecoded = (int)FrameNow - 1;
 		FlagPlaying = true;
@@ -128,7 +128,7 @@ public class Script_SpriteStudio_Root : MonoBehaviour
 			{
 				return;
 			}
-			if (0 < TimesPlay && 0 >= --CountRemain)
+			if (0 < TimesPlayNow && 0 >= --CountRemain)
 			{
 				FlagPlaying = false;
 				if (null != FunctionPlayEnd)

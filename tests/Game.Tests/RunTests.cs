@@ -225,6 +225,7 @@ public class RunTests : GameTest
 		Assert.Equal (hp - (int)(teki.Atk * Rgm.GetTekiAtkBai () / def), Rgm.CurrentHp);
 		Assert.True (Player.GetMutekiFlg ());
 		Assert.False (Rgm.NotDamageFlg);
+		Assert.Equal ("dame", Icon ());
 
 		// 無敵の間は当たっても減らない
 		tama = ((GameObject)UnityEngine.Object.Instantiate (teki.AtkObj[0], Player.transform.position + Vector3.up * 0.5f, Quaternion.identity)).GetComponent<TekiTamaScript> ();
@@ -235,7 +236,10 @@ public class RunTests : GameTest
 		Assert.Equal (hp, Rgm.CurrentHp);
 		Game.Wait (1.5f);
 		Assert.False (Player.GetMutekiFlg ());
+		Assert.StartsWith ("HP_", Icon ());		// "dame" が終わると HP の顔へ
 	}
+
+	static string Icon () => Rgm.PlayerIconAnimeSSRoot.DataAnimation.DataGetAnimation (Rgm.PlayerIconAnimeSSRoot.AnimationNo).Name;
 
 	[Fact]
 	public void R8_TheBossCallsMinionsWithHpBarsThatFallWithIt ()
