@@ -17,6 +17,16 @@ public abstract class GameTest : IDisposable
 
 	protected static T Find<T> (string path) => GameObject.Find (path).GetComponent<T> ();
 
+	// 標準出力に出たもの (URL、シェア、ランキング)
+	protected static string Printed (Action a)
+	{
+		TextWriter o = Console.Out;
+		StringWriter w = new StringWriter ();
+		Console.SetOut (w);
+		try { a (); } finally { Console.SetOut (o); }
+		return w.ToString ();
+	}
+
 	public virtual void Dispose ()
 	{
 		Assert.Empty (EngineHost.Exceptions);

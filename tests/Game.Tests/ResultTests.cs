@@ -75,15 +75,6 @@ public class ResultTests : GameTest
 
 	static int Count (EN_ITEM_KIND k) => Array.FindAll (PData.DropSkinData, d => d == k).Length;
 
-	// Console に出たもの (OpenURL など)
-	static string Printed (Action a)
-	{
-		TextWriter o = Console.Out;
-		StringWriter w = new StringWriter ();
-		Console.SetOut (w);
-		try { a (); } finally { Console.SetOut (o); }
-		return w.ToString ();
-	}
 
 	[Fact]
 	public void P1_PointsTotalBestAndIconShown_ProgressSaved ()

@@ -25,15 +25,6 @@ public class TitleSceneTests : GameTest
 
 	void Settings () { Open (); Tap ("TitleManager", "SettingButtonOn"); }
 
-	// 標準出力に出たもの (URL、シェア、ランキング)
-	static string Out (Action a)
-	{
-		TextWriter o = Console.Out;
-		StringWriter w = new StringWriter ();
-		Console.SetOut (w);
-		try { a (); } finally { Console.SetOut (o); }
-		return w.ToString ();
-	}
 
 	[Fact]
 	public void T1_TitleOpens_ButtonsUnlockWhenTheStartAnimationEnds ()
@@ -180,7 +171,7 @@ public class TitleSceneTests : GameTest
 	public void S8_S9_S10_ShareLinksAndPortal_PrintWhatTheyOpen ()
 	{
 		Settings ();
-		string o = Out (() => {
+		string o = Printed (() => {
 			Tap (SD, "ShareButtonOn");
 			Tap (SD, "TwitterButtonOn");
 			Tap (SD, "SiteButtonOn");
@@ -218,13 +209,13 @@ public class TitleSceneTests : GameTest
 		Tap (NI, "WakuTap");
 		Assert.True (Game.Type ("みどり"));
 		Assert.Equal ("みどり", Label (NI + "/Waku/EditLabel"));
-		string o = Out (() => { Tap (NI, "InputButton"); Game.Wait (0.1f); });
+		string o = Printed (() => { Tap (NI, "InputButton"); Game.Wait (0.1f); });
 		Assert.Contains ("みどり (自分)", o);
 		Assert.Null (Obj (NI));
 		Open ();
 		Assert.Equal ("みどり", PData.GameData.LobiName);
 		Assert.True (PData.GameData.LobiNameInputOn);
-		o = Out (() => Tap ("TitleManager", "ViewLeaderButton"));
+		o = Printed (() => Tap ("TitleManager", "ViewLeaderButton"));
 		Assert.Null (Obj (NI));
 		Assert.Contains ("Ranking 1.", o);
 	}
@@ -323,7 +314,7 @@ public class TitleSceneTests : GameTest
 	public void T7_T8_ShareAndStoreLinks_ByPlatform ()
 	{
 		Open ();
-		string o = Out (() => {
+		string o = Printed (() => {
 			Tap ("TitleManager", "SharButtonOn");
 			Tap ("TitleManager", "S1Open_ButtonOn");
 			EngineHost.Platform = RuntimePlatform.IPhonePlayer;
