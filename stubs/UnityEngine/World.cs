@@ -341,7 +341,7 @@ namespace UnityEngine
 			List<FieldInfo> list = new List<FieldInfo> ();
 			for (Type k = t; k != null && k != typeof (object); k = k.BaseType)
 				list.AddRange (k.GetFields (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly)
-					.Where (f => !f.IsInitOnly && !f.IsNotSerialized && (f.IsPublic || f.IsDefined (typeof (SerializeField)))));
+					.Where (f => !f.IsInitOnly && !f.IsDefined (typeof (NonSerializedAttribute)) && (f.IsPublic || f.IsDefined (typeof (SerializeField)))));
 			return serialized[t] = list.ToArray ();
 		}
 
@@ -376,7 +376,7 @@ namespace UnityEngine
 				CopyFields (v, box, map);
 				r = box; return true;
 			}
-			if (!t.IsSerializable) return false;
+			if (!t.IsDefined (typeof (SerializableAttribute), false)) return false;
 			object c = t.GetConstructor (BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic, null, Type.EmptyTypes, null) != null
 				? Activator.CreateInstance (t, true) : RuntimeHelpers.GetUninitializedObject (t);
 			map[v] = c;
