@@ -8,15 +8,10 @@ namespace UnityEngine
 		public float x, y;
 		public Vector2 (float x, float y) { this.x = x; this.y = y; }
 		public static Vector2 zero => new Vector2 (0, 0);
-		public static Vector2 one => new Vector2 (1, 1);
-		public static Vector2 up => new Vector2 (0, 1);
 		public static Vector2 down => new Vector2 (0, -1);
-		public static Vector2 left => new Vector2 (-1, 0);
 		public static Vector2 right => new Vector2 (1, 0);
 		public float magnitude => Mathf.Sqrt (x * x + y * y);
 		public Vector2 normalized { get { float m = magnitude; return m > 1e-5f ? this / m : zero; } }
-		public static float Distance (Vector2 a, Vector2 b) => (a - b).magnitude;
-		public static Vector2 Lerp (Vector2 a, Vector2 b, float t) { t = Mathf.Clamp01 (t); return a + (b - a) * t; }
 		public static Vector2 operator + (Vector2 a, Vector2 b) => new Vector2 (a.x + b.x, a.y + b.y);
 		public static Vector2 operator - (Vector2 a, Vector2 b) => new Vector2 (a.x - b.x, a.y - b.y);
 		public static Vector2 operator - (Vector2 a) => new Vector2 (-a.x, -a.y);
@@ -36,7 +31,6 @@ namespace UnityEngine
 	{
 		public float x, y, z;
 		public Vector3 (float x, float y, float z) { this.x = x; this.y = y; this.z = z; }
-		public Vector3 (float x, float y) { this.x = x; this.y = y; z = 0; }
 		public static Vector3 zero => new Vector3 (0, 0, 0);
 		public static Vector3 one => new Vector3 (1, 1, 1);
 		public static Vector3 up => new Vector3 (0, 1, 0);
@@ -95,15 +89,6 @@ namespace UnityEngine
 			Quaternion q = new Quaternion (c.x, c.y, c.z, 1f + d); float m = Mathf.Sqrt (q.x * q.x + q.y * q.y + q.z * q.z + q.w * q.w);
 			return new Quaternion (q.x / m, q.y / m, q.z / m, q.w / m);
 		}
-		public Vector3 eulerAngles
-		{
-			get {
-				float sx = 2f * (w * x - y * z); sx = Mathf.Clamp (sx, -1f, 1f);
-				float ex = Mathf.Asin (sx), ey = Mathf.Atan2 (2f * (w * y + x * z), 1f - 2f * (x * x + y * y)), ez = Mathf.Atan2 (2f * (w * z + x * y), 1f - 2f * (x * x + z * z));
-				return new Vector3 (Mathf.Repeat (ex * Mathf.Rad2Deg, 360f), Mathf.Repeat (ey * Mathf.Rad2Deg, 360f), Mathf.Repeat (ez * Mathf.Rad2Deg, 360f));
-			}
-			set { this = Euler (value); }
-		}
 		public static Quaternion operator * (Quaternion a, Quaternion b)
 		{
 			return new Quaternion (a.w * b.x + a.x * b.w + a.y * b.z - a.z * b.y, a.w * b.y + a.y * b.w + a.z * b.x - a.x * b.z,
@@ -129,7 +114,6 @@ namespace UnityEngine
 		public static Color green => new Color (0, 1, 0);
 		public static Color blue => new Color (0, 0, 1);
 		public static Color yellow => new Color (1, 0.92f, 0.016f);
-		public static Color clear => new Color (0, 0, 0, 0);
 		public static bool operator == (Color p, Color q) => p.r == q.r && p.g == q.g && p.b == q.b && p.a == q.a;
 		public static bool operator != (Color p, Color q) => !(p == q);
 		public override bool Equals (object o) => o is Color c && c == this;
@@ -145,13 +129,6 @@ namespace UnityEngine
 		public Vector3 min => center - extents;
 		public Vector3 max => center + extents;
 		public bool Intersects (Bounds o) => min.x <= o.max.x && max.x >= o.min.x && min.y <= o.max.y && max.y >= o.min.y;
-		public bool Contains (Vector3 p) => p.x >= min.x && p.x <= max.x && p.y >= min.y && p.y <= max.y;
-	}
-
-	public struct Rect
-	{
-		public float x, y, width, height;
-		public Rect (float x, float y, float width, float height) { this.x = x; this.y = y; this.width = width; this.height = height; }
 	}
 
 	public static class Mathf
@@ -161,10 +138,8 @@ namespace UnityEngine
 		public static int Abs (int f) => Math.Abs (f);
 		public static float Sin (float f) => (float)Math.Sin (f);
 		public static float Cos (float f) => (float)Math.Cos (f);
-		public static float Asin (float f) => (float)Math.Asin (f);
 		public static float Atan2 (float y, float x) => (float)Math.Atan2 (y, x);
 		public static float Sqrt (float f) => (float)Math.Sqrt (f);
-		public static float Pow (float f, float p) => (float)Math.Pow (f, p);
 		public static float Min (float a, float b) => a < b ? a : b;
 		public static float Max (float a, float b) => a > b ? a : b;
 		public static int Min (int a, int b) => a < b ? a : b;
@@ -175,10 +150,6 @@ namespace UnityEngine
 		public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp01 (t);
 		public static float Repeat (float t, float length) => Clamp (t - (float)Math.Floor (t / length) * length, 0f, length);
 		public static int RoundToInt (float f) => (int)Math.Round (f, MidpointRounding.ToEven);
-		public static int FloorToInt (float f) => (int)Math.Floor (f);
-		public static int CeilToInt (float f) => (int)Math.Ceiling (f);
 		public static float Round (float f) => (float)Math.Round (f, MidpointRounding.ToEven);
-		public static float Floor (float f) => (float)Math.Floor (f);
-		public static float Sign (float f) => f >= 0f ? 1f : -1f;
 	}
 }

@@ -15,9 +15,7 @@ namespace UnityEngine
 		public static float unscaledDeltaTime => EngineHost.FrameTime;
 		public static float time => World.time;
 		public static float unscaledTime => World.unscaledTime;
-		public static float realtimeSinceStartup => World.unscaledTime;
 		public static float timeScale { get => World.timeScale; set => World.timeScale = value; }
-		public static int frameCount => World.frame;
 	}
 
 	public static class Random
@@ -25,7 +23,6 @@ namespace UnityEngine
 		internal static System.Random rng = new System.Random (0);
 		public static float Range (float min, float max) => min + (float)rng.NextDouble () * (max - min);
 		public static int Range (int min, int max) => max <= min ? min : rng.Next (min, max);
-		public static float value => (float)rng.NextDouble ();
 	}
 
 	public static class Debug
@@ -33,9 +30,6 @@ namespace UnityEngine
 		public static void Log (object message) => Console.WriteLine (message);
 		public static void LogWarning (object message) => Console.WriteLine ("Warning: " + message);
 		public static void LogError (object message) { EngineHost.Errors.Add (message?.ToString ()); Console.WriteLine ("Error: " + message); }
-		public static void LogException (Exception e) => World.Report (e);
-		public static void DrawLine (Vector3 start, Vector3 end, Color color) { }
-		public static void DrawRay (Vector3 start, Vector3 dir, Color color) { }
 	}
 
 	public enum RuntimePlatform { OSXEditor = 0, OSXPlayer = 1, WindowsPlayer = 2, WindowsEditor = 7, IPhonePlayer = 8, Android = 11, LinuxPlayer = 13 }
@@ -62,7 +56,6 @@ namespace UnityEngine
 	public class TextAsset : Object
 	{
 		public string text { get; internal set; }
-		public byte[] bytes { get; internal set; }
 	}
 
 	public class Texture : Object
@@ -80,7 +73,6 @@ namespace UnityEngine
 
 	public class Sprite : Object
 	{
-		public Texture2D texture { get; internal set; }
 	}
 
 	public class Material : Object
@@ -88,10 +80,7 @@ namespace UnityEngine
 		public Texture mainTexture;
 		public Color color = Color.white;
 		public Vector2 mainTextureOffset;
-		public Material () { }
-		public Material (Material source) { mainTexture = source.mainTexture; color = source.color; name = source.name; }
 		public void SetTextureOffset (string name, Vector2 value) => mainTextureOffset = value;
-		public Vector2 GetTextureOffset (string name) => mainTextureOffset;
 	}
 
 	// 名前で読むもの: ホストが登録したもの、なければ Resources/ のファイル
@@ -112,8 +101,6 @@ namespace UnityEngine
 			if (o != null) cache[path] = o;
 			return o;
 		}
-		public static T Load<T> (string path) where T : Object => Load (path) as T;
-		public static Object Load (string path, Type type) => type.IsInstanceOfType (Load (path)) ? Load (path) : null;
 
 		public static T[] LoadAll<T> (string path) where T : Object
 		{
@@ -121,7 +108,7 @@ namespace UnityEngine
 			if (!Directory.Exists (d)) return new T[0];
 			return Directory.GetFiles (d, "*.png").OrderBy (f => f).Select (f => {
 				Texture2D t = Texture (f);
-				return (Object)(typeof (T) == typeof (Sprite) ? new Sprite { name = t.name, texture = t } : t);
+				return (Object)(typeof (T) == typeof (Sprite) ? new Sprite { name = t.name } : t);
 			}).OfType<T> ().ToArray ();
 		}
 
@@ -182,7 +169,6 @@ namespace UnityEngine
 	{
 		public Material material = new Material ();
 		public Material sharedMaterial { get => material; set => material = value; }
-		public Material[] materials { get => new[] { material }; set => material = value.Length > 0 ? value[0] : null; }
 		public string sortingLayerName = "Default";
 		public int sortingOrder;
 		public Bounds bounds => new Bounds (transform.position, transform.lossyScale);
@@ -191,7 +177,6 @@ namespace UnityEngine
 	{
 		public Sprite sprite;
 		public Color color = Color.white;
-		public bool flipX, flipY;
 	}
 	public class MeshRenderer : Renderer { }
 	public class Animator : Behaviour { }
@@ -199,16 +184,13 @@ namespace UnityEngine
 	public class ParticleSystem : Component
 	{
 		public bool isPlaying { get; private set; }
-		public int emitted;
-		public void Play () => isPlaying = true;
 		public void Stop () => isPlaying = false;
-		public void Emit (int count) { emitted += count; isPlaying = true; }
+		public void Emit (int count) => isPlaying = true;
 	}
 
 	public class Camera : Behaviour
 	{
 		public float orthographicSize = 5f;
-		public bool orthographic = true;
 		public int cullingMask = -1;
 		public static Camera main => GameObject.FindGameObjectsWithTag ("MainCamera").Select (g => g.GetComponent<Camera> ()).FirstOrDefault (c => c != null && c.enabled);
 		float Unit => Screen.height / (2f * orthographicSize);
@@ -242,14 +224,13 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f, pitch = 1f;
-		public bool loop, mute, playOnAwake;
+		public float volume = 1f;
+		public bool loop, mute;
 		float end = -1f;
 		bool paused;
 		public bool isPlaying => end >= 0f && !paused && (loop || World.unscaledTime < end);
 		public void Play () { paused = false; end = World.unscaledTime + (clip != null ? clip.length : 0f); }
 		public void PlayScheduled (double time) => Play ();
-		public void PlayOneShot (AudioClip c, float volumeScale = 1f) { }
 		public void Stop () { end = -1f; paused = false; }
 		public void Pause () => paused = true;
 		public void UnPause () => paused = false;
@@ -280,11 +261,10 @@ namespace UnityEngine
 	public sealed class Event
 	{
 		public KeyCode keyCode { get; set; }
-		public static Event current { get; set; }
 	}
 
 	// Java のクラスはスタンドインが名前で登録する
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		protected string className;
 		public void CallStatic (string methodName, params object[] args)
@@ -292,7 +272,6 @@ namespace UnityEngine
 			if (EngineHost.javaClasses.TryGetValue (className, out Action<string, object[]> f)) f (methodName, args);
 			else Debug.LogError ("AndroidJavaException: java.lang.ClassNotFoundException: " + className);
 		}
-		public void Dispose () { }
 	}
 	public class AndroidJavaClass : AndroidJavaObject
 	{

@@ -33,7 +33,6 @@ namespace UnityEngine
 		public static Object Instantiate (Object original, Transform parent) => World.Instantiate (original, parent, null);
 		public static Object Instantiate (Object original, Vector3 position, Quaternion rotation) => World.Instantiate (original, null, (position, rotation));
 		public static T Instantiate<T> (T original) where T : Object => (T)World.Instantiate (original, null, null);
-		public static T Instantiate<T> (T original, Transform parent) where T : Object => (T)World.Instantiate (original, parent, null);
 		public static T FindObjectOfType<T> () where T : Object => (T)FindObjectOfType (typeof (T));
 		public static Object FindObjectOfType (Type type) => World.FindObjects (type).FirstOrDefault ();
 		public static T[] FindObjectsOfType<T> () where T : Object => World.FindObjects (typeof (T)).Cast<T> ().ToArray ();
@@ -100,11 +99,9 @@ namespace UnityEngine
 		public void SendMessage (string methodName) => World.Send (this, methodName, false, null, true);
 		public void SendMessage (string methodName, object value) => World.Send (this, methodName, true, value, true);
 		public void SendMessage (string methodName, object value, SendMessageOptions options) => World.Send (this, methodName, true, value, options == SendMessageOptions.RequireReceiver);
-		public void BroadcastMessage (string methodName, object value = null) { foreach (Transform t in transform.Tree ().ToList ()) World.Send (t.go, methodName, value != null, value, false); }
 
 		public static GameObject Find (string name) => World.Find (name);
 		public static GameObject[] FindGameObjectsWithTag (string tag) => World.SceneObjects ().Where (g => g.activeInHierarchy && g.tag == tag).ToArray ();
-		public static GameObject FindWithTag (string tag) => FindGameObjectsWithTag (tag).FirstOrDefault ();
 	}
 
 	public class MissingReferenceException : Exception { public MissingReferenceException (string message) : base (message) { } }
@@ -144,7 +141,6 @@ namespace UnityEngine
 				if (awoken && go.activeInHierarchy && go.inScene) World.Call (this, value ? "OnEnable" : "OnDisable");
 			}
 		}
-		public bool isActiveAndEnabled => m_Enabled && go.activeInHierarchy;
 	}
 
 	public class MonoBehaviour : Behaviour
@@ -153,10 +149,7 @@ namespace UnityEngine
 		public Coroutine StartCoroutine (IEnumerator routine) => World.StartCoroutine (this, routine);
 		public void StopCoroutine (IEnumerator routine) => World.StopCoroutines (c => c.owner == this && c.root == routine);
 		public void StopCoroutine (Coroutine routine) => World.StopCoroutines (c => c == routine);
-		public void StopAllCoroutines () => World.StopCoroutines (c => c.owner == this);
 		public void Invoke (string methodName, float time) => World.Invoke (this, methodName, time);
-		public void CancelInvoke () => World.CancelInvoke (this);
-		public static void print (object message) => Debug.Log (message);
 	}
 
 	public class Transform : Component, IEnumerable
@@ -192,7 +185,6 @@ namespace UnityEngine
 			return t;
 		}
 		public Transform FindChild (string n) => Find (n);
-		public bool IsChildOf (Transform p) { for (Transform t = this; t != null; t = t.parentT) if (t == p) return true; return false; }
 
 		public Vector3 localPosition { get => lpos; set => lpos = value; }
 		public Quaternion localRotation { get => lrot; set => lrot = value; }
@@ -208,19 +200,13 @@ namespace UnityEngine
 			get => parentT == null ? lrot : parentT.rotation * lrot;
 			set => lrot = parentT == null ? value : Quaternion.Inverse (parentT.rotation) * value;
 		}
-		public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler (value); }
-		public Vector3 localEulerAngles { get => lrot.eulerAngles; set => lrot = Quaternion.Euler (value); }
 		public Vector3 up { get => rotation * Vector3.up; set => rotation = Quaternion.FromToRotation (Vector3.up, value); }
-		public Vector3 right { get => rotation * Vector3.right; set => rotation = Quaternion.FromToRotation (Vector3.right, value); }
 		public Vector3 TransformPoint (Vector3 p) => position + rotation * Vector3.Scale (lossyScale, p);
 		public Vector3 InverseTransformPoint (Vector3 p)
 		{
 			Vector3 s = lossyScale, q = Quaternion.Inverse (rotation) * (p - position);
 			return new Vector3 (s.x != 0 ? q.x / s.x : 0, s.y != 0 ? q.y / s.y : 0, s.z != 0 ? q.z / s.z : 0);
 		}
-		public void Translate (Vector3 v) => position += rotation * v;
-		public void Translate (float x, float y, float z) => Translate (new Vector3 (x, y, z));
-		public void Rotate (float x, float y, float z) => lrot = lrot * Quaternion.Euler (x, y, z);
 	}
 
 	public class ScriptableObject : Object
@@ -242,7 +228,6 @@ namespace UnityEngine
 	}
 	public sealed class WaitForSeconds : YieldInstruction { internal float seconds; public WaitForSeconds (float seconds) { this.seconds = seconds; } }
 	public sealed class WaitForEndOfFrame : YieldInstruction { }
-	public sealed class WaitForFixedUpdate : YieldInstruction { }
 
 	public class AsyncOperation : YieldInstruction
 	{
@@ -257,10 +242,7 @@ namespace UnityEngine
 	[AttributeUsage (AttributeTargets.Field)] public abstract class PropertyAttribute : Attribute { }
 	public sealed class MultilineAttribute : PropertyAttribute { public MultilineAttribute () { } public MultilineAttribute (int lines) { } }
 	public class HeaderAttribute : PropertyAttribute { public HeaderAttribute (string header) { } }
-	public class RangeAttribute : PropertyAttribute { public RangeAttribute (float min, float max) { } }
-	public class TooltipAttribute : PropertyAttribute { public TooltipAttribute (string tooltip) { } }
 	[AttributeUsage (AttributeTargets.Class, AllowMultiple = true)] public sealed class RequireComponent : Attribute { public RequireComponent (Type t) { } }
 	public sealed class ExecuteInEditMode : Attribute { }
 	public sealed class AddComponentMenu : Attribute { public AddComponentMenu (string menuName) { } }
-	public sealed class DisallowMultipleComponent : Attribute { }
 }

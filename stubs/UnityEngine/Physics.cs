@@ -25,7 +25,7 @@ namespace UnityEngine
 	}
 	public class BoxCollider2D : Collider2D
 	{
-		public Vector2 size = Vector2.one;
+		public Vector2 size = new Vector2 (1f, 1f);
 		internal override Vector2 Extents => size * 0.5f;
 	}
 	public class CircleCollider2D : Collider2D
@@ -38,8 +38,8 @@ namespace UnityEngine
 	public class Rigidbody2D : Component
 	{
 		public Vector2 velocity;
-		public float gravityScale = 1f, drag, angularDrag = 0.05f, mass = 1f;
-		public bool isKinematic, simulated = true, freezeRotation;
+		public float gravityScale = 1f, drag, mass = 1f;
+		public bool isKinematic;
 		public void AddForce (Vector2 force, ForceMode2D mode = ForceMode2D.Force)
 		{
 			velocity += force / mass * (mode == ForceMode2D.Force ? Time.fixedDeltaTime : 1f);
@@ -58,8 +58,6 @@ namespace UnityEngine
 		public int value;
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI", "", "", "Ground", "BlockLayer", "TamaYukaLayer", "Teki", "Item", "Player", "PlayerMuteki" };
 		public static int NameToLayer (string layerName) => Array.IndexOf (names, layerName);
-		public static string LayerToName (int layer) => layer >= 0 && layer < names.Length ? names[layer] : "";
-		public static int GetMask (params string[] layerNames) => layerNames.Select (NameToLayer).Where (l => l >= 0).Aggregate (0, (m, l) => m | 1 << l);
 		public static implicit operator int (LayerMask mask) => mask.value;
 		public static implicit operator LayerMask (int intVal) => new LayerMask { value = intVal };
 	}
@@ -68,11 +66,8 @@ namespace UnityEngine
 	{
 		public Collider2D collider { get; internal set; }
 		public Vector2 point { get; internal set; }
-		public Vector2 normal { get; internal set; }
 		public float distance { get; internal set; }
-		public float fraction { get; internal set; }
 		public Transform transform => collider != null ? collider.transform : null;
-		public Rigidbody2D rigidbody => collider != null ? collider.attachedRigidbody : null;
 		public static implicit operator bool (RaycastHit2D hit) => hit.collider != null;
 	}
 
@@ -87,13 +82,11 @@ namespace UnityEngine
 	public static class Physics2D
 	{
 		public static Vector2 gravity = new Vector2 (0f, -9.81f);
-		public static bool queriesHitTriggers = true;
 		static readonly bool[,] ignored = new bool[32, 32];
 		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)> (), contacts = new HashSet<(Collider2D, Collider2D)> (), landed = new HashSet<(Collider2D, Collider2D)> ();
 
 		internal static void Clear () { touching.Clear (); contacts.Clear (); landed.Clear (); Array.Clear (ignored); }
 		public static void IgnoreLayerCollision (int layer1, int layer2, bool ignore = true) { ignored[layer1, layer2] = ignore; ignored[layer2, layer1] = ignore; }
-		public static bool GetIgnoreLayerCollision (int layer1, int layer2) => ignored[layer1, layer2];
 
 		static List<Collider2D> Live () => World.SceneObjects ().Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<Collider2D> ().Where (c => c.enabled && !c.destroyed).ToList ();
 
@@ -102,12 +95,12 @@ namespace UnityEngine
 			RaycastHit2D best = default;
 			Vector2 d = direction.normalized;
 			foreach (Collider2D c in Live ()) {
-				if ((layerMask & 1 << c.gameObject.layer) == 0 || (c.isTrigger && !queriesHitTriggers)) continue;
+				if ((layerMask & 1 << c.gameObject.layer) == 0) continue;
 				Bounds b = c.bounds;
 				float tmin = 0f, tmax = distance;
 				if (!Slab (origin.x, d.x, b.min.x, b.max.x, ref tmin, ref tmax) || !Slab (origin.y, d.y, b.min.y, b.max.y, ref tmin, ref tmax)) continue;
 				if (best.collider == null || tmin < best.distance)
-					best = new RaycastHit2D { collider = c, distance = tmin, point = origin + d * tmin, normal = -d, fraction = float.IsInfinity (distance) ? 0f : tmin / distance };
+					best = new RaycastHit2D { collider = c, distance = tmin, point = origin + d * tmin };
 			}
 			return best;
 		}
@@ -128,7 +121,7 @@ namespace UnityEngine
 		{
 			List<Collider2D> cols = Live ();
 			contacts = landed; landed = new HashSet<(Collider2D, Collider2D)> ();
-			foreach (Rigidbody2D rb in World.SceneObjects ().Where (g => g.activeInHierarchy).Select (g => g.GetComponent<Rigidbody2D> ()).Where (r => r != null && r.simulated && !r.isKinematic).ToList ()) {
+			foreach (Rigidbody2D rb in World.SceneObjects ().Where (g => g.activeInHierarchy).Select (g => g.GetComponent<Rigidbody2D> ()).Where (r => r != null && !r.isKinematic).ToList ()) {
 				rb.velocity += gravity * rb.gravityScale * dt;
 				if (rb.drag > 0f) rb.velocity *= 1f / (1f + rb.drag * dt);
 				List<Collider2D> own = cols.Where (c => !c.isTrigger && c.attachedRigidbody == rb).ToList ();

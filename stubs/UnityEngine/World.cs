@@ -190,7 +190,6 @@ namespace UnityEngine
 		}
 
 		internal static void Invoke (MonoBehaviour b, string m, float t) => invokes.Add ((b, m, time + t));
-		internal static void CancelInvoke (MonoBehaviour b) => invokes.RemoveAll (i => i.b == b);
 
 		// フレーム: Start, FixedUpdate, 物理, Update, Invoke, コルーチン, LateUpdate, フレーム末
 		internal static void Step ()
