@@ -35,13 +35,6 @@ public abstract class UITweener : MonoBehaviour
 	public void PlayForward() { mDirection = Direction.Forward; enabled = true; }
 	public void PlayReverse() { mDirection = Direction.Reverse; enabled = true; }
 
-	public void ResetToBeginning()
-	{
-		mStarted = false;
-		mFactor = mDirection == Direction.Reverse ? 1f : 0f;
-		OnUpdate(mFactor);
-	}
-
 	protected abstract void OnUpdate(float factor);
 }
 
