@@ -88,6 +88,8 @@ public static class RunPrefabs
 		for (int s = 0; s < stages; s++) {
 			string key = "A" + no + "S" + s;
 			StageImageDataScript img = a.AddComponent<StageImageDataScript> ();
+			// 海の底へ (ステージ10: アクアパレス) は水、月 (ステージ13: 体がふわふわ軽い) は空
+			img.StageKind = key == "A2S2" ? EN_STAGE_KIND.WATER : key == "A3S1" ? EN_STAGE_KIND.SKY : EN_STAGE_KIND.GROUND;
 			img.BackMaterial = new Material { name = key + "Back" };
 			img.DecoMaterial = new Material { name = key + "Deco" };
 			img.Ground_Sprite = new Sprite[8];

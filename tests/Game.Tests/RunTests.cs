@@ -38,6 +38,9 @@ public class RunTests : GameTest
 
 	static TekiScript[] Teki => UnityEngine.Object.FindObjectsOfType<TekiScript> ();
 
+	// 出てきた敵をその場で倒してステージを進め、stage が始まった所 (RUN_START) で止める
+	static bool Reach (int stage) => Until (() => { foreach (TekiScript t in Teki) t.AtariTama (1e9); return Rgm.StageNo == stage && Rgm.Status == EN_GAME_STATUS.RUN_START; }, 30f);
+
 	static void Press () { Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", true); Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", false); }
 
 	[Fact]
@@ -110,6 +113,63 @@ public class RunTests : GameTest
 		Assert.True (Until (() => rb.velocity.y == 0f && Player.transform.position.y < ground + 0.01f, 3f));
 		Game.Wait (0.2f);
 		Assert.Equal (Rgm.PlayerData.JumpCt, Player._numberOfJumpsLeft);
+	}
+
+	[Fact]
+	public void R3R11_OnTheWaterStageEveryTapSwimsUpWithoutUsingJumpsAndThePlayerSinksSlowly ()
+	{
+		Run (2);
+		Assert.True (Reach (10));
+		Assert.Equal (EN_STAGE_KIND.WATER, Rgm.NowStageKind);
+		Assert.Same (PData.ExSkinAnimeData.param[22], Player.SkinAnimeD);
+		Assert.Equal (2f, LevelManager.Instance.TokuSpeed);
+		Assert.True (Rgm.BaseJimenObj.activeSelf);
+		Rigidbody2D rb = Player.GetComponent<Rigidbody2D> ();
+		int jumps = Player._numberOfJumpsLeft;
+		float y = Player.transform.position.y;
+		for (int i = 0; i < Rgm.PlayerData.JumpCt + 2; i++) {
+			Press ();
+			Assert.True (Player.transform.position.y > y + 0.1f);
+			y = Player.transform.position.y;
+		}
+		Assert.Equal (jumps, Player._numberOfJumpsLeft);
+		// 水の抵抗でゆっくり (秒速2.5まで) 沈んで底に着く
+		Game.Wait (1);
+		Assert.InRange (rb.velocity.y, -2.5f, -2f);
+		Assert.True (Until (() => rb.velocity.y == 0f && Player.transform.position.y < -3.09f, 3f));
+	}
+
+	[Fact]
+	public void R3R11_OnTheSkyStageThePlayerFollowsTheFingerAndTheNextGroundStageBringsBackTheWeight ()
+	{
+		Run (3);
+		Assert.True (Reach (13));
+		Assert.Equal (EN_STAGE_KIND.SKY, Rgm.NowStageKind);
+		Assert.Same (PData.ExSkinAnimeData.param[23], Player.SkinAnimeD);
+		Assert.False (Rgm.BaseJimenObj.activeSelf || Rgm.BaseGroundObj.GetComponent<BoxCollider2D> ().enabled);
+
+		// 指を置いて動かした分だけ上下し (下の端は -5)、離すと浮いたまま止まる
+		Camera cam = Camera.main;
+		Vector3 start = Player.transform.position;
+		EngineHost.TouchPosition = cam.WorldToScreenPoint (start);
+		Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", true);
+		EngineHost.TouchPosition = cam.WorldToScreenPoint (start + Vector3.up * 3f);
+		EngineHost.Step ();
+		Assert.Equal (start.y + 3f, Player.transform.position.y, 3);
+		EngineHost.TouchPosition = cam.WorldToScreenPoint (start + Vector3.down * 5f);
+		EngineHost.Step ();
+		Assert.Equal (-5f, Player.transform.position.y, 3);
+		Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", false);
+		EngineHost.TouchPosition = cam.WorldToScreenPoint (start);
+		Game.Wait (0.5f);
+		Assert.Equal (-5f, Player.transform.position.y, 3);
+
+		// 次の地面のステージでは地面と重さが戻る
+		Assert.True (Reach (14));
+		Assert.Equal (EN_STAGE_KIND.GROUND, Rgm.NowStageKind);
+		Assert.True (Rgm.BaseJimenObj.activeSelf && Rgm.BaseGroundObj.GetComponent<BoxCollider2D> ().enabled);
+		Assert.NotSame (PData.ExSkinAnimeData.param[23], Player.SkinAnimeD);
+		Assert.True (Until (() => Player.GetComponent<Rigidbody2D> ().velocity.y == 0f && Player.transform.position.y < -3.09f, 2f));
 	}
 
 	[Fact]
