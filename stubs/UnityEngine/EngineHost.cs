@@ -35,7 +35,7 @@ namespace UnityEngine
 			Platform = RuntimePlatform.Android;
 			Language = SystemLanguage.Japanese;
 			Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
-			TouchPosition = Vector3.zero;
+			TouchPosition = new Vector3 (ScreenWidth / 2f, ScreenHeight / 2f, 0f);
 			Random.rng = new System.Random (seed);
 		}
 
