@@ -6,6 +6,7 @@ public static class TitlePrefabs
 	public static void Set (TitleManagerScript tms)
 	{
 		tms.PreOKDialogObj = Popup ("OKDialog");
+		tms.PreCodeInput = CodeInput ();
 		tms.PreTwitterPresentOKDialog = Popup ("TwitterPresentDialog", "ツイートありがとう！\nプレゼントの衣装を贈りました。");
 		SettingDialogScript s1 = Setting ("SettingDialog", false), s2 = Setting ("SettingDialog2", true);
 		tms.PreSettingDialogObj = s1.gameObject;
@@ -112,8 +113,8 @@ public static class TitlePrefabs
 		return p;
 	}
 
-	// 招待コード入力パネル: 開く画面はどこにも無い
-	public static GameObject CodeInput ()
+	// 招待コード入力パネル
+	static GameObject CodeInput ()
 	{
 		GameObject p = Make.Prefab ("CodeInput");
 		CodeInputScript c = p.AddComponent<CodeInputScript> ();

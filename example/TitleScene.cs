@@ -26,6 +26,8 @@ public static class TitleScene
 		se.StartTime = 1f; se.SeKind = EN_SE_SYSTEM.SE_GUN;
 		tms.MenuObj = Make.Obj ("Menu", panel);
 		tms.RankingObj = Make.Obj ("Ranking", tms.MenuObj);
+		tms.CodeInputButtonObj = Make.Obj ("CodeInputButton", tms.MenuObj);
+		Make.Label ("Label", tms.CodeInputButtonObj, "招待コード");
 		tms.TwitterPresentObj = Make.Obj ("TwitterPresent", panel);
 		tms.NGUIFrontObj = panel;
 		tms.TwCtlSc = Make.Obj ("TwitterController").AddComponent<TwitterController> ();

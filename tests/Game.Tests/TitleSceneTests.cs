@@ -248,33 +248,27 @@ public class TitleSceneTests : GameTest
 		Assert.False (PData.GameData.LobiNameInputOn);
 	}
 
-	// 招待コードのパネルを開いた画面の代わり
-	class CodeOpener : MonoBehaviour
-	{
-		public int ReDraw;
-		void ReDrawCodeInputButton () { ReDraw++; }
-	}
-
 	[Fact]
-	public void N2_CodePanel_OpenedUnderThePanel_AnswersItsThreeWays ()
+	public void N2_TheCodeButton_OpensThePanel_WhichAnswersItsThreeWays ()
 	{
 		Open ();
-		CodeOpener opener = Make.Obj ("Opener").AddComponent<CodeOpener> ();
 		const string CI = P + "CodeInput(Clone)";
-		string[] answers = { "FRIEND-1", RankingService.MyCode, "FRIEND-2" };
-		for (int i = 0; i < 3; i++) {
-			EngineHost.Reachability = i < 2 ? NetworkReachability.ReachableViaLocalAreaNetwork : NetworkReachability.NotReachable;
-			NGUITools.AddChild (Obj (P.TrimEnd ('/')), TitlePrefabs.CodeInput ()).GetComponent<CodeInputScript> ().SetCodeInput (opener.gameObject, "");
-			EngineHost.Step ();
+		string[] answers = { "", RankingService.MyCode, "FRIEND-2", "FRIEND-1" };
+		for (int i = 0; i < 4; i++) {
+			EngineHost.Reachability = i == 2 ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+			if (Obj (CI) == null) Tap ("TitleManager", "CodeInputButtonOn");
 			Tap (CI, "WakuTap");
 			Game.Type (answers[i]);
 			Tap (CI, "InputButton");
 			Game.Wait (0.1f);
-			if (i == 0) { Assert.Equal (1, opener.ReDraw); Assert.Null (Obj (CI)); continue; }
+			if (i == 0) { Assert.NotNull (Obj (CI + "/NonNameLabel")); continue; }
+			if (i == 3) break;
 			Assert.Equal (i == 1 ? "自分のコードは入力できません。" : "ネットワークに接続できません。通信状況を確認してください。", Label (CI + "/Message/MessageLabel"));
+			Assert.True (Tms.CodeInputButtonObj.activeSelf);
 			Tap (CI, "ErrMessageOKButton");
 		}
-		Assert.Equal (1, opener.ReDraw);
+		Assert.Null (Obj (CI));
+		Assert.False (Tms.CodeInputButtonObj.activeSelf);
 	}
 
 	[Fact]

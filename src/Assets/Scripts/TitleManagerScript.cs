@@ -15,6 +15,9 @@ public class TitleManagerScript : MonoBehaviour {
 	private	bool					StartButtonLoopFlg;
 	//	名前入力パネル
 	public	GameObject				PreNameInput;
+	//	招待コード入力パネル
+	public	GameObject				PreCodeInput;
+	public	GameObject				CodeInputButtonObj;
 	//	設定ダイアログのタッチ時
 	public	GameObject				NGUIFrontObj;
 	private	GameObject				CallBackSendObj;
@@ -232,6 +235,19 @@ public class TitleManagerScript : MonoBehaviour {
 	//	OKダイアログのコールバック
 	private void OKDialogCallBack(int kind) {
 		SoundManager.Instance.PlaySE(EN_SE_SYSTEM.SE_PIKO_OK);
+	}
+	//	招待コードボタン
+	public void CodeInputButtonOn(){
+		if (CheckButton()==true){
+			return;
+		}
+		SoundManager.Instance.PlaySE(EN_SE_SYSTEM.SE_PIKO_OK);
+		GameObject pobj = NGUITools.AddChild(NGUIFrontObj,PreCodeInput);
+		pobj.GetComponent<CodeInputScript>().SetCodeInput(gameObject,string.Empty);
+	}
+	//	招待コード入力済み
+	private void ReDrawCodeInputButton(){
+		CodeInputButtonObj.SetActive(false);
 	}
 	//	ツイッタープレゼントボタン
 	public void TwitterPresentButton(){
