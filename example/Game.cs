@@ -17,9 +17,10 @@ public static class Game
 		TwShare.Register ();
 	}
 
-	public static void Start (string dataDir = null, int seed = 0)
+	public static void Start (string dataDir = null, int seed = 0, Action settings = null)
 	{
 		Setup (dataDir, seed);
+		settings?.Invoke ();
 		EngineHost.LoadScene ("TitleScene");
 		EngineHost.Step ();
 	}
@@ -30,6 +31,17 @@ public static class Game
 		GameObject g = Find (path);
 		if (g == null) { Console.WriteLine ("no active object at " + path); return false; }
 		if (arg == null) g.SendMessage (method); else g.SendMessage (method, arg);
+		EngineHost.Step ();
+		return true;
+	}
+
+	// ドラッグの後の UICenterOnChild: path の有効な子の k 番目 (グリッドの並び) を中央にして onCenter
+	public static bool Drag (string path, int k)
+	{
+		UICenterOnChild c = Find (path)?.GetComponent<UICenterOnChild> ();
+		Transform t = c?.transform.Cast<Transform> ().Where (x => x.gameObject.activeInHierarchy).ElementAtOrDefault (k);
+		if (t == null) { Console.WriteLine ("no scroll view with an active child " + k + " at " + path); return false; }
+		c.CenterOn (t);
 		EngineHost.Step ();
 		return true;
 	}

@@ -1,31 +1,44 @@
 using System;
 using System.Collections.Generic;
 using System.Globalization;
+using UnityEngine;
 
 // The host's part: sets the engine stand-in up, loads TitleScene and reads taps from standard input.
 public static class Program
 {
 	public static int Main (string[] args)
 	{
-		Game.Start ();
+		Game.Start (settings: Settings);
 		string line;
 		while ((line = Console.ReadLine ()) != null) Command (line);
 		return 0;
 	}
 
-	// tap PATH METHOD [ARG] / wait SECONDS / type TEXT / screen
+	// 環境変数: GAME_OFFLINE=1 (ネットにつながらない), GAME_LANGUAGE (端末の言語), GAME_PLATFORM (機種)
+	static void Settings ()
+	{
+		if (Environment.GetEnvironmentVariable ("GAME_OFFLINE") == "1") EngineHost.Reachability = NetworkReachability.NotReachable;
+		if (Enum.TryParse (Environment.GetEnvironmentVariable ("GAME_LANGUAGE"), out SystemLanguage l)) EngineHost.Language = l;
+		if (Enum.TryParse (Environment.GetEnvironmentVariable ("GAME_PLATFORM"), out RuntimePlatform p)) EngineHost.Platform = p;
+	}
+
+	// tap PATH METHOD [ARG] / drag PATH K / touch X Y / wait SECONDS / type TEXT / screen
 	public static void Command (string line)
 	{
 		List<string> w = Words (line);
 		if (w.Count == 0) return;
 		switch (w[0]) {
 		case "tap" when w.Count >= 3: Game.Tap (w[1], w[2], w.Count > 3 ? Arg (w[3]) : null); break;
-		case "wait" when w.Count == 2: Game.Wait (float.Parse (w[1], CultureInfo.InvariantCulture)); break;
+		case "drag" when w.Count == 3: Game.Drag (w[1], int.Parse (w[2])); break;
+		case "touch" when w.Count == 3: EngineHost.TouchPosition = new Vector3 (Num (w[1]), Num (w[2]), 0f); break;
+		case "wait" when w.Count == 2: Game.Wait (Num (w[1])); break;
 		case "type": Console.WriteLine (Game.Type (line.Trim ().Substring (4).Trim ()) ? "typed" : "no keyboard is open"); break;
 		case "screen": Console.Write (Game.Screen ()); break;
-		default: Console.WriteLine ("commands: tap PATH METHOD [ARG] | wait SECONDS | type TEXT | screen (quote a PATH with spaces; NAME#K picks the K-th child named NAME)"); break;
+		default: Console.WriteLine ("commands: tap PATH METHOD [ARG] | drag PATH K | touch X Y | wait SECONDS | type TEXT | screen (quote a PATH with spaces; NAME#K picks the K-th child named NAME)"); break;
 		}
 	}
+
+	static float Num (string s) => float.Parse (s, CultureInfo.InvariantCulture);
 
 	static object Arg (string s)
 	{

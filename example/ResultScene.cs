@@ -21,12 +21,16 @@ public static class ResultScene
 
 		rms.PreResultStageClerObj = StageClear ();
 		rms.PreSkinDialog = SkinDrop ();
-		rms.PreReviewDialogObj = TitlePrefabs.Popup ("ReviewDialog");
+		// 文字はプレハブが持つ (ゲームは書き換えない)
+		GameObject review = rms.PreReviewDialogObj = TitlePrefabs.Popup ("ReviewDialog", "いつも遊んでくれてありがとう！\nよかったらレビューを書いてね。");
+		Make.Label ("OKButton", review, "レビューする");
+		Make.Label ("NoButton", review, "もう表示しない");
+		Make.Label ("LaterButton", review, "あとで");
 		rms.PreNewClearDialog = TitlePrefabs.Popup ("NewClearDialog");
 		rms.PreRareMonDialog = TitlePrefabs.Popup ("RareMonDialog");
 		rms.PreRareMonOKDialog = TitlePrefabs.Popup ("RareMonOKDialog");
 		rms.PreDougaDialogObj = TitlePrefabs.Popup ("DougaDialog");
-		rms.PreDougaNGDialogObj = TitlePrefabs.Popup ("DougaNGDialog");
+		rms.PreDougaNGDialogObj = TitlePrefabs.Popup ("DougaNGDialog", "ただいま動画を再生できません。\nしばらくしてからお試しください。");
 		rms.PreMissionDialog = ScreenPrefabs.MissionDialog ();
 		rms.PreUpgradeGameObj = ScreenPrefabs.Upgrade ();
 		rms.PreSoubiObj = ScreenPrefabs.Equipment ();
