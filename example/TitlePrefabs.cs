@@ -36,13 +36,14 @@ public static class TitlePrefabs
 		return s;
 	}
 
-	// 遊び方ダイアログ (リザルトの PreHowToDialog も): バナーは "Banner<n>" として子に並ぶ
+	// 遊び方ダイアログ (リザルトの PreHowToDialog も): バナーは "Scroll" の子に "Banner<n>" として並び、矢印はその外
 	public static GameObject HowTo ()
 	{
 		GameObject p = Make.Prefab ("HowToDialog");
 		p.AddComponent<SetumeiDialogScript> ();
-		p.AddComponent<UICenterOnChild> ();
-		ScrollBannerScript sb = p.AddComponent<ScrollBannerScript> ();
+		GameObject scroll = Make.Obj ("Scroll", p);
+		scroll.AddComponent<UICenterOnChild> ();
+		ScrollBannerScript sb = scroll.AddComponent<ScrollBannerScript> ();
 		sb.PreTutoSprite = Make.Prefab ("TutoSprite");
 		sb.PreTutoSprite.AddComponent<UISprite> ();
 		sb.LeftButtonObj = Make.Obj ("LeftButton", p);

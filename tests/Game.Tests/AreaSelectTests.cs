@@ -126,7 +126,8 @@ public class AreaSelectTests : GameTest
 		Assert.Equal ("ScrollAreaObj0", Centered);
 		Assert.True (Active ("ChallengeNewObj"));
 		// ドラッグで中央に来たバナー
-		Find<UICenterOnChild> ("Scroll").CenterOn (Find<Transform> ("ScrollAreaObj1"));
+		Game.Drag ("Scroll", 1);
+		Assert.Equal ("ScrollAreaObj1", Centered);
 		Assert.Equal (0f, Find<UISprite> ("ChallengeObj").alpha);
 	}
 

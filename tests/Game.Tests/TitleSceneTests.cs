@@ -341,16 +341,16 @@ public class TitleSceneTests : GameTest
 	{
 		Settings ();
 		Tap (SD, "ManualButtonOn");
-		UICenterOnChild c = Find<UICenterOnChild> (HT);
+		UICenterOnChild c = Find<UICenterOnChild> (HT + "/Scroll");
 		Assert.Null (Obj (HT + "/LeftButton"));
-		Tap (HT, "OnClickNext");
+		Tap (HT + "/Scroll", "OnClickNext");
 		Assert.Equal ("Banner1", c.centeredObject.name);
 		Assert.NotNull (Obj (HT + "/LeftButton"));
-		Tap (HT, "OnClickPrev");
-		Tap (HT, "OnClickPrev");
+		Tap (HT + "/Scroll", "OnClickPrev");
+		Tap (HT + "/Scroll", "OnClickPrev");
 		Assert.Equal ("Banner3", c.centeredObject.name);
 		Assert.Null (Obj (HT + "/RightButton"));
-		c.CenterOn (Obj (HT + "/Banner2").transform);
+		Game.Drag (HT + "/Scroll", 2);
 		Assert.NotNull (Obj (HT + "/RightButton"));
 		int back = -1;
 		Find<SetumeiDialogScript> (HT).SetButtonCallBack (k => back = k);
