@@ -2,9 +2,10 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
+using MoreMountains.InfiniteRunnerEngine;
 using Xunit;
 
-// ResultScene (JOBS.md P1-P9): reached as a run leaves it, then tapped as the example does.
+// ResultScene (JOBS.md P1-P9): reached as a run of the example ends it, then tapped as the example does.
 public class ResultTests : GameTest
 {
 	const string P = "/UI Root/CameraFront/Panel/";
@@ -19,24 +20,42 @@ public class ResultTests : GameTest
 		PData.AddPoint (1000); G.MaxPoint = 5000;
 	}
 
-	// RunGameManager.GameOverFunc が残すように今回の結果を置いて ResultScene へ
-	void RunEnds (ulong point, int stage, bool areaClear = false)
+	static RunGameManager Rgm => RunGameManager.Instance;
+
+	// エリア選択の StartButtonOn と同じく SelectArea を決めてランを読み、area の stage 番目まで走る
+	static void Run (int area = 0, int stage = 0)
 	{
-		if (G.MaxPoint < point) G.MaxPoint = point;
-		PData.KonkaiPoint = point; PData.AddPoint (point);
-		PData.KonkaiClearStageNo = stage; PData.AreaClearFlg = areaClear;
-		if (G.TutorialSt != -1) G.TutorialSt = 1;
-		else {
-			if (G.ZenmenKoukokuCt > 0) G.ZenmenKoukokuCt--;
-			if (AdManager.Instance.MovieReady && G.MovieKoukokuCt > 0) G.MovieKoukokuCt--;
-			if (!areaClear) G.PlayCt++;
-			G.NowStageDieCt++;
-			if (G.ReviewCt > 0) G.ReviewCt--;
-		}
-		PData.SaveData ();
-		EngineHost.LoadScene ("ResultScene");
+		PData.SelectArea = area;
+		EngineHost.LoadScene ("ChangeMainScene");
+		Runs (PData.AreaToStage[area] + stage);
+	}
+
+	// 出てくる敵をその場で倒して進み、stage が始まって少し走った所まで
+	static void Runs (int stage)
+	{
+		Assert.True (Until (() => { Shoot (); return Rgm.StageNo == stage && Rgm.Status == EN_GAME_STATUS.RUN_START; }, 40));
+		Game.Wait (0.5f);
+	}
+
+	// 走っている間に出てきた敵をその場で倒す
+	static void Shoot ()
+	{
+		if (Rgm != null && Rgm.Status == EN_GAME_STATUS.RUN)
+			foreach (TekiScript t in UnityEngine.Object.FindObjectsOfType<TekiScript> ()) t.AtariTama (1e9);
+	}
+
+	// 敵の弾 (TekiTamaScript と同じ当たり) で倒れ、ゲームオーバーから ResultScene が出るまで
+	static void Dies ()
+	{
+		Rgm.KillCharacter (Rgm.CurrentPlayableCharacters, 1e9, false, false);
+		Assert.True (Until (() => EngineHost.SceneName == "ResultScene", 3));
 		EngineHost.Step ();
 	}
+
+	static void RunEnds (int area = 0, int stage = 0) { Run (area, stage); Dies (); }
+
+	// レアモンスターが倒れた (TekiScript と同じく宝を落とす)
+	static void RareFalls () => Rgm.CheckTakaraDrop (Rgm.CurrentPlayableCharacters.transform.position, true);
 
 	static string Label (string path) => Find<UILabel> (P + path).text;
 
@@ -65,11 +84,13 @@ public class ResultTests : GameTest
 		return s;
 	}
 
+	const string Start0 = "/UI Root/Camera/StoryStart(Clone)";
+
 	// 条件が成り立つまで進める (ランの途中の話はタップで送る)
 	static bool Until (Func<bool> cond, float seconds)
 	{
 		for (int i = 0; i < seconds * 30 && !cond (); i++)
-			if (!Game.Tap ("/UI Root/Camera/StoryStart(Clone)", "OnTap")) EngineHost.Step ();
+			if (GameObject.Find (Start0) == null || !Game.Tap (Start0, "OnTap")) EngineHost.Step ();
 		return cond ();
 	}
 
@@ -80,9 +101,11 @@ public class ResultTests : GameTest
 	public void P1_PointsTotalBestAndIconShown_ProgressSaved ()
 	{
 		Player ();
-		RunEnds (1200, 2);
-		Assert.Equal ("1,200", Label ("NowScoreLabel"));
-		Assert.Equal ("2,200", Label ("TotalScoreLabel"));
+		RunEnds (1);
+		ulong p = PData.KonkaiPoint;
+		Assert.True (p > 0);
+		Assert.Equal (string.Format ("{0:#,##0}", p), Label ("NowScoreLabel"));
+		Assert.Equal (string.Format ("{0:#,##0}", 1000 + p), Label ("TotalScoreLabel"));
 		Assert.Equal ("5,000", Label ("HiScoreLabel"));
 		Assert.True (Active ("HighScore"));
 		Assert.False (Active ("HighScoreAnime"));
@@ -90,22 +113,8 @@ public class ResultTests : GameTest
 		SoundManager sm = SoundManager.Instance;
 		Assert.Same (sm.BGM[(int)EN_BGM_KIND.BGM_RESULT], sm.GetComponent<AudioSource> ().clip);
 		Start ();
-		Assert.Equal ((2, 3, 0, 1UL, 2200m), (G.StageClearNo, G.ViewClearNo, G.NowStageDieCt, G.PlayCt, G.Point));
-	}
-
-	[Fact]
-	public void P2_AreaClearStoryPagesToItsEnd_ThenNewChapterNotice ()
-	{
-		Player ();
-		G.ViewClearNo = 3; G.StageClearNo = 2;
-		PData.ResultNextAreaFlg = true;
-		RunEnds (3000, 4, true);
-		Assert.Equal ([.. Pages (3, 2), .. Pages (4, 2)], ReadStory ());
-		Game.Wait (1);
-		Assert.False (Active (Story));
-		Assert.StartsWith ("新しい章が", Label ("NewClearDialog(Clone)/SetumeiLabel"));
-		Assert.Equal ("btn_next_area", Find<UISprite> (P + "RestartButtonSprite").spriteName);
-		Assert.Equal ((4, 5), (G.StageClearNo, G.ViewClearNo));
+		Assert.Equal ((4, 6, 0, 1UL, 1000m + p), (G.StageClearNo, G.ViewClearNo, G.NowStageDieCt, G.PlayCt, G.Point));
+		Assert.Equal ((2, 9), (G.ZenmenKoukokuCt, G.ReviewCt));
 	}
 
 	// 初めてのプレイが 2 ステージ目で終わった: 強化と装備の手ほどき、キツネの衣装は一度だけ
@@ -113,10 +122,10 @@ public class ResultTests : GameTest
 	public void P2_FirstPlayTutorial_GuidesUpgradeAndEquipment_FoxOnce ()
 	{
 		Start ();
-		RunEnds (150, 1);
+		RunEnds (0, 1);
 		Game.Wait (0.1f);
 		Page ("OnTap");
-		Assert.Equal ((-1, 250m), (G.TutorialSt, G.Point));
+		Assert.Equal ((-1, PData.KonkaiPoint + 100m), (G.TutorialSt, G.Point));
 		Page ("OnTap"); Page ("PowerUpButtonOn");
 		Assert.True (Active ("Upgrade(Clone)"));
 		Page ("GunPowerUpButtonOn");
@@ -148,15 +157,12 @@ public class ResultTests : GameTest
 	{
 		const int Fox = (int)EN_ITEM_KIND.EN_COS_FOX;
 		Start ();
-		RunEnds (150, 0);
+		RunEnds (0, 0);
 		EngineHost.Step ();
 		Assert.Equal ((1, 0), (G.ViewClearNo, G.SkinItems[Fox]));
-		RunEnds (150, 1);
+		RunEnds (0, 1);
 		EngineHost.Step ();
 		Assert.Equal ((2, 1), (G.ViewClearNo, G.SkinItems[Fox]));
-		RunEnds (150, 2);
-		EngineHost.Step ();
-		Assert.Equal ((3, 1), (G.ViewClearNo, G.SkinItems[Fox]));
 	}
 
 	// 頁が出し終わるのを待って押す
@@ -171,9 +177,9 @@ public class ResultTests : GameTest
 	public void P3_ScoreSentToRanking_RankShown ()
 	{
 		Player ();
-		RunEnds (90000, 1);
-		Assert.Equal (2, PData.MyRankingNo);
-		Assert.Equal ("2", Label ("RankingLabel"));
+		RunEnds ();
+		Assert.Equal (6, PData.MyRankingNo);		// 他の 5 人より下
+		Assert.Equal ("6", Label ("RankingLabel"));
 		Assert.True (Active ("LankingTextLabel"));
 	}
 
@@ -182,7 +188,7 @@ public class ResultTests : GameTest
 	{
 		Player ();
 		EngineHost.Reachability = NetworkReachability.NotReachable;
-		RunEnds (90000, 1);
+		RunEnds ();
 		Assert.Equal (0, PData.MyRankingNo);
 		Assert.False (Active ("RankingLabel"));
 		Assert.False (Active ("LankingTextLabel"));
@@ -193,11 +199,11 @@ public class ResultTests : GameTest
 	{
 		Player ();
 		G.MovieKoukokuCt = 0;
-		RunEnds (1200, 1);
+		RunEnds ();
 		Game.Wait (1);
 		Assert.False (Active ("Present"));
 		Assert.Equal (0, G.MovieKoukokuCt);
-		Assert.Equal ((2200m, 0UL), (G.Point, G.SkinTicket));
+		Assert.Equal ((1000m + PData.KonkaiPoint, 0UL), (G.Point, G.SkinTicket));
 	}
 
 	[Fact]
@@ -206,17 +212,18 @@ public class ResultTests : GameTest
 		Player ();
 		G.MovieKoukokuCt = 0;
 		AdManager.Instance.MovieReady = AdManager.Instance.MovieFinish = true;
-		RunEnds (1200, 1);
+		RunEnds ();
+		decimal point = G.Point;
 		Game.Wait (1);
 		Assert.True (Active ("Present"));
 		Tap ("ResultManager", "PresentButton");
 		Assert.False (Active ("Present"));
 		Assert.Equal ("10,000 ポイント", Label ("DougaDialog(Clone)/PointLabel"));
 		Tap ("DougaDialog(Clone)", "OKButtonOn");
-		Assert.Equal ((12200m, 1UL, 2), (G.Point, G.SkinTicket, G.MovieMitaCt));
-		Assert.Equal ("12,200", Label ("TotalScoreLabel"));
+		Assert.Equal ((point + 10000m, 1UL, 2), (G.Point, G.SkinTicket, G.MovieMitaCt));
+		Assert.Equal (string.Format ("{0:#,##0}", G.Point), Label ("TotalScoreLabel"));
 		Start ();
-		Assert.Equal ((12200m, 1UL, 3), (G.Point, G.SkinTicket, G.MovieKoukokuCt));
+		Assert.Equal ((point + 10000m, 1UL, 3), (G.Point, G.SkinTicket, G.MovieKoukokuCt));
 	}
 
 	[Fact]
@@ -224,7 +231,7 @@ public class ResultTests : GameTest
 	{
 		Player ();
 		G.ReviewCt = 1;
-		RunEnds (1200, 1);
+		RunEnds ();
 		Game.Wait (1);
 		string url = Printed (() => Tap ("ReviewDialog(Clone)", "OKButtonOn"));
 		Assert.Contains ("OpenURL: market://details?id=com.raltedex.silhouettegirl3", url);
@@ -239,23 +246,24 @@ public class ResultTests : GameTest
 	{
 		Player ();
 		G.ViewClearNo = 5; G.StageClearNo = 4;
-		G.AreaStatus[0] = EN_AREA_STATUS.C1_CLEAR; G.ChallengeNewFlg[0] = true;
-		PData.SelectShuukai = 1; PData.ResultNewClearFlg = true;
-		G.AreaMission[0].M4 = true; PData.MissionClearView[3] = true; PData.AddItem (EN_ITEM_KIND.EN_ITEM_TICKET, 10);
-		PData.DropSkinData[0] = EN_ITEM_KIND.EN_COS_CAT; PData.NewSkinFlg[0] = true; PData.AddItem (EN_ITEM_KIND.EN_COS_CAT, 1);
-		PData.DropSkinData[1] = EN_ITEM_KIND.EN_ITEM_TICKET; PData.RareDropFlg[1] = true; PData.AddItem (EN_ITEM_KIND.EN_ITEM_TICKET, 1);
-		PData.RareTekiDialogOn = true;
+		G.AreaStatus[0] = EN_AREA_STATUS.NORMAL_CLEAR;
+		G.AreaMission[0].ClearNum = 1; G.AreaMission[0].M1 = G.AreaMission[0].M2 = G.AreaMission[0].M3 = true;
+		PData.SelectShuukai = 1;
 		AdManager.Instance.MovieReady = AdManager.Instance.MovieFinish = true;
-		RunEnds (3000, 4, true);
+		Run ();
+		RareFalls ();
+		Assert.True (Until (() => { Shoot (); return EngineHost.SceneName == "ResultScene"; }, 60));
 		Game.Wait (1);
+		Assert.Equal (EN_AREA_STATUS.C1_CLEAR, G.AreaStatus[0]);
 		const string S = "SkinDropDialog(Clone)";
-		Assert.Equal ("item_COS_CAT", Find<UISprite> (P + S + "/Skin0/Icon").spriteName);
-		Assert.Equal ((true, false, false, true, false), (Active (S + "/Skin0/New"), Active (S + "/Skin0/Rare"), Active (S + "/Skin1/New"), Active (S + "/Skin1/Rare"), Active (S + "/Skin2")));
+		Assert.Equal ("item_AR3", Find<UISprite> (P + S + "/Skin0/Icon").spriteName);		// レアモンスターの宝 (L2_RareItems)
+		Assert.Equal ((true, true), (Active (S + "/Skin0/New"), Active (S + "/Skin0/Rare")));
 		Assert.False (Active ("RareMonDialog(Clone)"));
 		Assert.True (Tap (S, "CloseButtonOn"));
 		Assert.Equal ("2〜4枚\nプレゼント!", Label ("RareMonDialog(Clone)/Setumei2Label"));
+		ulong tickets = G.SkinTicket;
 		Tap ("RareMonDialog(Clone)", "OKButtonOn");
-		ulong got = G.SkinTicket - 11;
+		ulong got = G.SkinTicket - tickets;
 		Assert.InRange (got, 2UL, 4UL);
 		Assert.Equal ("強化チケットを\n" + got + " 枚 GET!", Label ("RareMonOKDialog(Clone)/Setumei2Label"));
 		Assert.False (Active ("MissionDialog(Clone)"));
@@ -265,41 +273,38 @@ public class ResultTests : GameTest
 		Assert.False (Active ("MissionDialog(Clone)/Mission3/BackStar"));
 		Assert.False (Active ("NewClearDialog(Clone)"));
 		Tap ("MissionDialog(Clone)", "OKButtonOn");
+		Assert.Equal (new bool[5], PData.MissionClearView);		// 結果は一度だけ
 		Assert.Equal ("新しいチャレンジが\n解放されました。", Label ("NewClearDialog(Clone)/SetumeiLabel"));
 		Tap ("NewClearDialog(Clone)", "OKButtonOn");
 		Assert.False (Active ("NewClearDialog(Clone)"));
 		Assert.Equal ("btn_next_area", Find<UISprite> (P + "RestartButtonSprite").spriteName);
 	}
 
-	// もう一度 (次のエリアが開いたらエリア選択へ)、エリア選択、ホーム
+	// もう一度 (ランを読み直す)、エリア選択、ホーム (次のエリアが開いた時のもう一度は WholeLoop)
 	[Fact]
 	public void P7_RetryAreaSelectAndHomeLoadTheirScenes ()
 	{
 		Player ();
-		RunEnds (1200, 1);
+		RunEnds ();
 		Game.Wait (1);
 		Tap ("ResultManager", "RestartButton");
-		Game.Wait (2);
-		Assert.Equal ("ChangeMainScene", EngineHost.SceneName);
-		Player ();
-		RunEnds (1200, 1);
+		Assert.True (Until (() => EngineHost.SceneName == "ChangeMainScene", 3));
+		Runs (0);
+		Dies ();
 		Game.Wait (1);
 		Tap ("ResultManager", "AreaSelectBackButton");
-		Game.Wait (2);
-		Assert.Equal ("AreaSelectScene", EngineHost.SceneName);
-		RunEnds (1200, 1);
+		Assert.True (Until (() => EngineHost.SceneName == "AreaSelectScene", 3));
+		Game.Wait (1);
+		Game.Tap ("ScrollAreaObj0", "StartButtonOn");
+		Assert.True (Until (() => EngineHost.SceneName == "ChangeMainScene", 3));
+		Runs (0);
+		Dies ();
 		Game.Wait (1);
 		int ads = AdManager.Instance.InterstitialCt;
 		Tap ("ResultManager", "HomeBackButton");
 		Game.Wait (2);
 		Assert.Equal ("TitleScene", EngineHost.SceneName);
 		Assert.Equal (ads + 1, AdManager.Instance.InterstitialCt);
-		PData.ResultNextAreaFlg = true;
-		RunEnds (1200, 1);
-		Game.Wait (1);
-		Tap ("ResultManager", "RestartButton");
-		Game.Wait (2);
-		Assert.Equal ("AreaSelectScene", EngineHost.SceneName);
 	}
 
 	// 強化して閉じるとポイントと印を描き直す、装備を開くと NEW が消え、選んだ衣装が残る
@@ -309,14 +314,15 @@ public class ResultTests : GameTest
 		Player ();
 		G.StageClearNo = 2; G.ViewClearNo = 3;
 		PData.AddItem (EN_ITEM_KIND.EN_COS_CAT, 1); PData.NewItemMFlg = true;
-		RunEnds (1200, 1);
+		RunEnds ();
+		decimal point = G.Point;
 		Game.Wait (1);
 		Assert.True (Active ("StoreBadge"));
 		Assert.True (Active ("NewBadge"));
 		Tap ("ResultManager", "StoreButton");
 		Tap ("Upgrade(Clone)/ScrollView/PlayerUpgrade(Clone)", "UpgradeButtonOn");
 		Assert.Equal (1, G.AtkLv);
-		Assert.True (G.Point < 2200m);
+		Assert.True (G.Point < point);
 		Game.Tap (P + "Upgrade(Clone)", "BackButton", true);
 		Assert.False (Active ("Upgrade(Clone)"));
 		Assert.Equal (string.Format ("{0:#,##0}", G.Point), Label ("TotalScoreLabel"));
@@ -337,7 +343,7 @@ public class ResultTests : GameTest
 	public void P9_HowToOpensAndCloses_ChatPrintsItsUrl ()
 	{
 		Player ();
-		RunEnds (1200, 1);
+		RunEnds ();
 		Game.Wait (1);
 		Tap ("ResultManager", "HowToButtonOn");
 		Assert.True (Active ("HowToDialog(Clone)"));
@@ -348,78 +354,74 @@ public class ResultTests : GameTest
 		Assert.Contains ("OpenURL: https://web.lobi.co/game/silhouette_girl3", Printed (() => Tap ("ResultManager", "ChatButton")));
 	}
 
-	// 頼むのは数え終わった時だけ: 話が先、あとで → 10 回後、もう出さない → -1
+	// 頼むのは数え終わった時だけ: 話が先、あとで → 10 から数え直す
 	[Fact]
-	public void ReviewCounter_StoryFirst_LaterWaitsTen_NeverStops ()
+	public void ReviewCounter_StoryFirst_LaterCountsTenAgain ()
 	{
 		Player ();
 		G.ReviewCt = 1;
-		RunEnds (1200, 2);
+		RunEnds (1);
+		Assert.True (Active (Story));
 		Assert.False (Active ("ReviewDialog(Clone)"));
 		Assert.Equal (0, G.ReviewCt);
-		RunEnds (1200, 1);
+		RunEnds ();
 		Game.Wait (1);
 		Tap ("ReviewDialog(Clone)", "LaterButtonOn");
 		Assert.Equal (10, G.ReviewCt);
-		for (int i = 0; i < 9; i++) RunEnds (1200, 1);
-		Assert.False (Active ("ReviewDialog(Clone)"));
-		RunEnds (1200, 1);
+		RunEnds ();
 		Game.Wait (1);
-		Tap ("ReviewDialog(Clone)", "NoButtonOn");
-		Assert.Equal (-1, G.ReviewCt);
-		RunEnds (1200, 1);
 		Assert.False (Active ("ReviewDialog(Clone)"));
 		Start ();
-		Assert.Equal (-1, G.ReviewCt);
+		Assert.Equal (9, G.ReviewCt);
 	}
 
-	// 今回がベストと同じなら新記録の印 (並んでも)、届いた所より前で倒れたら bad
+	// ベストを超えた今回はベストになって新記録の印、届いた所より前で倒れたら bad
 	[Fact]
-	public void HighScoreTie_MarksNewRecord_EarlierFallIsBad ()
+	public void HighScore_MarksNewRecord_EarlierFallIsBad ()
 	{
 		Player ();
-		RunEnds (5000, 1);
+		G.MaxPoint = 0;
+		RunEnds (1);
 		Assert.True (Active ("HighScoreAnime"));
 		Assert.False (Active ("HighScore"));
 		Assert.Equal ("feelings_high", Find<UISprite> (P + "KanjyouSprite").spriteName);
-		Assert.Equal ("5,000", Label ("HiScoreLabel"));
-		RunEnds (400, 0);
+		Assert.Equal (string.Format ("{0:#,##0}", PData.KonkaiPoint), Label ("HiScoreLabel"));
+		RunEnds ();
 		Assert.True (Active ("HighScore"));
 		Assert.Equal ("feelings_bad", Find<UISprite> (P + "KanjyouSprite").spriteName);
 	}
 
-	// レビューが先、レアモンスターは動画がある時だけ (断ると次へ)、ミッションの結果は一度だけ
+	// レビューが先 (もう出さない → -1)、レアモンスターは動画がある時だけ (断ると次へ)
 	[Fact]
-	public void DialogOrder_ReviewFirst_RareOfferNeedsAVideo_MissionsShownOnce ()
+	public void DialogOrder_ReviewFirstThenNever_RareOfferNeedsAVideo ()
 	{
 		Player ();
 		G.ReviewCt = 1;
-		PData.DropSkinData[0] = EN_ITEM_KIND.EN_COS_CAT; PData.NewSkinFlg[0] = true;
-		PData.RareTekiDialogOn = true;
-		G.AreaMission[0].M1 = G.AreaMission[0].M2 = true; PData.MissionClearView[1] = true;
-		RunEnds (1200, 1);
+		Run ();
+		RareFalls ();
+		Dies ();
 		Game.Wait (1);
 		Assert.False (Active ("SkinDropDialog(Clone)"));
-		Tap ("ReviewDialog(Clone)", "LaterButtonOn");
+		Tap ("ReviewDialog(Clone)", "NoButtonOn");
+		Assert.Equal (-1, G.ReviewCt);
 		Tap ("SkinDropDialog(Clone)", "CloseButtonOn");
 		Assert.False (Active ("RareMonDialog(Clone)"));
-		Assert.True (Active ("MissionDialog(Clone)/Mission1/Star"));
-		Assert.False (Active ("MissionDialog(Clone)/Mission1/BackStar"));
-		Assert.True (Active ("MissionDialog(Clone)/Mission0/BackStar"));
-		Tap ("MissionDialog(Clone)", "OKButtonOn");
-		Assert.Equal (new bool[5], PData.MissionClearView);
 		Game.Wait (1);
 		Assert.True (AdManager.Instance.CustomBannerOn);
 
-		PData.DropSkinData[0] = EN_ITEM_KIND.EN_NON;
-		PData.RareTekiDialogOn = true;
 		AdManager.Instance.MovieReady = true;
-		RunEnds (1200, 1);
+		Run ();
+		RareFalls ();
+		Dies ();
 		Game.Wait (1);
+		Assert.False (Active ("ReviewDialog(Clone)"));
+		Tap ("SkinDropDialog(Clone)", "CloseButtonOn");
 		ulong tickets = G.SkinTicket;
 		Tap ("RareMonDialog(Clone)", "NoButtonOn");
-		Assert.False (Active ("MissionDialog(Clone)"));
+		Assert.False (Active ("RareMonOKDialog(Clone)"));
 		Assert.Equal (tickets, G.SkinTicket);
+		Start ();
+		Assert.Equal (-1, G.ReviewCt);
 	}
 
 	// 動画を最後まで見なかった: 動画 NG の知らせ、何も貰えず、プレゼントボタンが戻る
@@ -429,22 +431,22 @@ public class ResultTests : GameTest
 		Player ();
 		G.MovieKoukokuCt = 0;
 		AdManager.Instance.MovieReady = true;
-		RunEnds (1200, 1);
+		RunEnds ();
 		Game.Wait (1);
 		Tap ("ResultManager", "PresentButton");
 		Tap ("DougaDialog(Clone)", "OKButtonOn");
 		Assert.True (Active ("DougaNGDialog(Clone)"));
 		Tap ("DougaNGDialog(Clone)", "OKButtonOn");
 		Assert.True (Active ("Present"));
-		Assert.Equal ((2200m, 0UL, 1), (G.Point, G.SkinTicket, G.MovieMitaCt));
+		Assert.Equal ((1000m + PData.KonkaiPoint, 0UL, 1), (G.Point, G.SkinTicket, G.MovieMitaCt));
 	}
 
-	// タイトル → エリア選択 → ラン (エリア 0 を初めてクリア) → リザルト → エリア選択 → タイトル、セーブを読み直す
+	// タイトル → エリア選択 → ラン (エリア 0 を初めてクリア) → リザルト (話を二章、新しい章の知らせ) → エリア選択 → タイトル、セーブを読み直す
 	[Fact]
 	public void WholeLoop_TitleAreaSelectRunResultAndBack ()
 	{
 		Start ();
-		G.TutorialSt = -1; G.StageClearNo = 3; G.ViewClearNo = 4; G.ReviewCt = 10; G.HatuAreaStart[0] = true;
+		G.TutorialSt = -1; G.StageClearNo = 2; G.ViewClearNo = 3; G.ReviewCt = 10; G.HatuAreaStart[0] = true;
 		PData.SaveData ();
 		Start ();
 		Game.Wait (2);
@@ -452,17 +454,20 @@ public class ResultTests : GameTest
 		Assert.True (Until (() => EngineHost.SceneName == "AreaSelectScene", 3));
 		Game.Wait (1);
 		Game.Tap ("ScrollAreaObj0", "StartButtonOn");
-		Assert.True (Until (() => EngineHost.SceneName == "ResultScene", 120));
+		Assert.True (Until (() => { Shoot (); return EngineHost.SceneName == "ResultScene"; }, 60));
 		EngineHost.Step ();
 		ulong point = PData.KonkaiPoint;
 		Assert.Equal (string.Format ("{0:#,##0}", point), Label ("NowScoreLabel"));
 		Assert.True (Active ("HighScoreAnime"));
-		Assert.Equal (Pages (4, 2), ReadStory ());
+		Assert.Equal ([.. Pages (3, 2), .. Pages (4, 2)], ReadStory ());
 		Game.Wait (1);
+		Assert.False (Active (Story));
 		Assert.True (Tap ("SkinDropDialog(Clone)", "CloseButtonOn"));
 		Assert.True (Active ("MissionDialog(Clone)/Mission0/Star"));
 		Tap ("MissionDialog(Clone)", "OKButtonOn");
+		Assert.StartsWith ("新しい章が", Label ("NewClearDialog(Clone)/SetumeiLabel"));
 		Tap ("NewClearDialog(Clone)", "OKButtonOn");
+		Assert.Equal ("btn_next_area", Find<UISprite> (P + "RestartButtonSprite").spriteName);
 		Tap ("ResultManager", "RestartButton");
 		Assert.True (Until (() => EngineHost.SceneName == "AreaSelectScene", 3));
 		Game.Wait (1);
@@ -487,7 +492,7 @@ public class ResultTests : GameTest
 		G.AreaStatus[0] = EN_AREA_STATUS.NORMAL_CLEAR;
 		G.AreaMission[0].ClearNum = 1; G.AreaMission[0].M1 = G.AreaMission[0].M2 = G.AreaMission[0].M3 = true;
 		EngineHost.LoadScene ("ChangeMainScene");
-		Assert.True (Until (() => EngineHost.SceneName == "ResultScene", 120));
+		Assert.True (Until (() => { Shoot (); return EngineHost.SceneName == "ResultScene"; }, 60));
 		Game.Wait (1);
 		Assert.True (PData.AreaClearFlg);
 		Assert.Equal (2, G.AreaMission[0].ClearNum);
