@@ -17,7 +17,7 @@ public class AreaSelectTests : GameTest
 		Game.Wait (1);
 	}
 
-	// 走る場面の組み立ては別の課題: ここでは空の場面
+	// ここで見るのは読む場面の名前だけ: ChangeMainScene は空の場面にする (ランは RunTests と ResultTests の WholeLoop が通す)
 	static void PlaceholderMain () => EngineHost.RegisterScene ("ChangeMainScene", () => { });
 
 	static bool Active (string path) => GameObject.Find (path) != null;

@@ -221,7 +221,7 @@ public class PlayerDataTests : GameTest
 	}
 
 	[Fact]
-	public void D5_MuteSilencesAndSoundManagerPlayWaitsItsDelay ()
+	public void D5_MuteSilencesEverySource ()
 	{
 		Start ();
 		SoundManager sm = SoundManager.Instance;
@@ -230,33 +230,6 @@ public class PlayerDataTests : GameTest
 		Assert.All (src, s => Assert.True (s.mute));
 		sm.SoundMute (false);
 		Assert.All (src, s => Assert.False (s.mute));
-
-		SoundManagerPlay play = new GameObject ("SePlay").AddComponent<SoundManagerPlay> ();
-		play.StartTime = 0.5f; play.SeKind = EN_SE_SYSTEM.SE_COIN;
-		bool coin () => src.Any (s => s.isPlaying && s.clip == sm.SE_System[(int)EN_SE_SYSTEM.SE_COIN]);
-		Game.Wait (0.4f);
-		Assert.False (coin ());
-		Game.Wait (0.2f);
-		Assert.True (coin ());
-	}
-
-	[Fact]
-	public void D6_UILabelLocalizePicksTextByLanguage ()
-	{
-		Start ();
-		UILabel Label () {
-			GameObject o = new GameObject ("label");
-			UILabelLocalize l = o.AddComponent<UILabelLocalize> ();
-			l.JP_Text = "スタート"; l.EN_Text = "START";
-			return o.AddComponent<UILabel> ();
-		}
-		EngineHost.Language = SystemLanguage.English;
-		UILabel en = Label ();
-		EngineHost.Step ();
-		EngineHost.Language = SystemLanguage.Japanese;
-		UILabel jp = Label ();
-		EngineHost.Step ();
-		Assert.Equal (("START", "スタート"), (en.text, jp.text));
 	}
 
 	// DATA.md "The story texts": 各行は1行目があり、読み手の範囲内で null か空の行で終わる

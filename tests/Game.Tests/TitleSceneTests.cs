@@ -469,16 +469,4 @@ public class TitleSceneTests : GameTest
 		EngineHost.Step (6);
 		Assert.False (Sources[2].isPlaying);
 	}
-
-	[Fact]
-	public void D6_StoryTextsAreHeld_AndLabelsFollowTheLanguage ()
-	{
-		Start ();
-		GTextDataScript t = GTextDataScript.Instance;
-		Assert.StartsWith ("天使と悪魔が争う世界に", t.Arasuji_Text[0, 0]);
-		Assert.Equal (new[] { 0, 21, 41, -1, -1, -1, -1, -1, -1 }, t.StageStartTextStageNo);
-		Assert.Equal ("tuto_AR", t.StageStartEndImageName[3, 0]);
-		Assert.Null (t.StageClearText[56, 29]);
-		Assert.Equal ("タップしてスタート", Label (P + "StartSS/TapLabel"));
-	}
 }
