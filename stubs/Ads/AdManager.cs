@@ -9,8 +9,6 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 	public bool MovieFinish;
 
 	[HideInInspector] public bool InitAdmobZenmenFlg;
-	[HideInInspector] public bool InterstitialRequested;
-	[HideInInspector] public bool BannerOn;
 	[HideInInspector] public bool CustomBannerOn;
 	[HideInInspector] public int InterstitialCt;
 
@@ -23,13 +21,13 @@ public class AdManager : SingletonMonoBehaviour<AdManager>
 		}
 	}
 
-	public void RequestInterstitial () { InterstitialRequested = true; }
+	public void RequestInterstitial () { }
 
 	// 全面広告は出さない (頼まれた回数だけ数える)
 	public bool ShowInterstitial () { InterstitialCt++; return false; }
 
-	public void ShowBanner () { BannerOn = true; }
-	public void HideBanner () { BannerOn = false; }
+	public void ShowBanner () { }
+	public void HideBanner () { }
 	public void ShowCustomBanner () { CustomBannerOn = true; }
 	public void HideCustomBanner () { CustomBannerOn = false; }
 

@@ -5,7 +5,6 @@ using AnimationOrTween;
 
 public abstract class UITweener : MonoBehaviour
 {
-	public bool ignoreTimeScale = true;	// 実時間で進む (timeScale 0 でもフェードする)
 	public float delay = 0f;
 	public float duration = 1f;
 	public List<EventDelegate> onFinished = new List<EventDelegate>();
@@ -17,10 +16,10 @@ public abstract class UITweener : MonoBehaviour
 
 	void Update()
 	{
-		float time = ignoreTimeScale ? Time.unscaledTime : Time.time;
+		float time = Time.unscaledTime;	// 実時間で進む (timeScale 0 でもフェードする)
 		if (!mStarted) { mStarted = true; mStartTime = time + delay; }
 		if (time < mStartTime) return;
-		float delta = ignoreTimeScale ? Time.unscaledDeltaTime : Time.deltaTime;
+		float delta = Time.unscaledDeltaTime;
 		mFactor += (duration > 0f ? delta / duration : 1000f) * (int)mDirection;
 		if (duration > 0f && mFactor >= 0f && mFactor <= 1f) { OnUpdate(mFactor); return; }
 		// 終わり: 端の値を当てて止まり、onFinished を一度呼ぶ

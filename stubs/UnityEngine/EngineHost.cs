@@ -17,7 +17,6 @@ namespace UnityEngine
 		public static Vector3 TouchPosition;
 		public static int ScreenWidth = 1136, ScreenHeight = 640;
 		public static string SceneName { get; internal set; }
-		public static int FrameCount => World.frame;
 		internal static readonly Dictionary<string, Object> resources = new Dictionary<string, Object> ();
 		internal static readonly Dictionary<string, Action<string, object[]>> javaClasses = new Dictionary<string, Action<string, object[]>> ();
 		internal static TouchScreenKeyboard keyboard;

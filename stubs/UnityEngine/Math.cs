@@ -133,7 +133,7 @@ namespace UnityEngine
 
 	public static class Mathf
 	{
-		public const float PI = (float)Math.PI, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI, Infinity = float.PositiveInfinity, Epsilon = float.Epsilon;
+		public const float PI = (float)Math.PI, Deg2Rad = PI / 180f, Rad2Deg = 180f / PI;
 		public static float Abs (float f) => Math.Abs (f);
 		public static int Abs (int f) => Math.Abs (f);
 		public static float Sin (float f) => (float)Math.Sin (f);
@@ -150,6 +150,5 @@ namespace UnityEngine
 		public static float Lerp (float a, float b, float t) => a + (b - a) * Clamp01 (t);
 		public static float Repeat (float t, float length) => Clamp (t - (float)Math.Floor (t / length) * length, 0f, length);
 		public static int RoundToInt (float f) => (int)Math.Round (f, MidpointRounding.ToEven);
-		public static float Round (float f) => (float)Math.Round (f, MidpointRounding.ToEven);
 	}
 }

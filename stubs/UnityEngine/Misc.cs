@@ -284,7 +284,6 @@ namespace UnityEngine.SceneManagement
 	public static class SceneManager
 	{
 		public static AsyncOperation LoadSceneAsync (string sceneName) => World.LoadAsync (sceneName);
-		public static void LoadScene (string sceneName) { World.LoadAsync (sceneName); }
 	}
 }
 

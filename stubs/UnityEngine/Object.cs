@@ -23,7 +23,6 @@ namespace UnityEngine
 		public override bool Equals (object o) => o is Object u ? this == u : o is null && destroyed;
 		public override int GetHashCode () => System.Runtime.CompilerServices.RuntimeHelpers.GetHashCode (this);
 		public override string ToString () => name;
-		public int GetInstanceID () => GetHashCode ();
 
 		public static void Destroy (Object obj) => World.Destroy (obj, 0f);
 		public static void Destroy (Object obj, float t) => World.Destroy (obj, t);
@@ -162,7 +161,6 @@ namespace UnityEngine
 		public Transform parent { get => parentT; set => SetParent (value, true); }
 		public int childCount => children.Count;
 		public Transform GetChild (int index) => children[index];
-		public Transform root => go.root.transform;
 		public IEnumerator GetEnumerator () => children.ToList ().GetEnumerator ();
 		internal IEnumerable<Transform> Tree () { yield return this; foreach (Transform c in children.ToList ()) foreach (Transform t in c.Tree ()) yield return t; }
 
