@@ -97,7 +97,8 @@ public static class RunPrefabs
 			GameObject boss = Wave (a, key + "Wave", Teki (Make.Obj ("Boss"), EN_TEKI_TYPE.BOSS_END, 20, 4f, EN_TEKI_ATK_PATARN.ATK_PLAYER, EN_TEKI_ATK_PATARN.ATK_CALL_TEKI));
 			sc.StageDatas[s] = new StageDataClass {
 				Ground1ShuuCt = 3, Ground2ShuuCt = 2, StageImageSc = img,
-				GroundBase = new[] { Ground (key + "Ground0"), Ground (key + "Ground1") },
+				// エリア1の最初のステージの2つ目の足場パターンには穴と落ちる床
+				GroundBase = new[] { Ground (key + "Ground0"), Ground (key + "Ground1", key == "A1S0") },
 				WaveObj = s > 0 ? new[] { boss } : new[] { Wave (a, key + "Zako", Teki (Make.Obj ("Zako0"), EN_TEKI_TYPE.NORMAL, 10, 4f, EN_TEKI_ATK_PATARN.ATK_LINE),
 					Teki (Make.Obj ("Zako1"), EN_TEKI_TYPE.NORMAL, 10, 5.5f, EN_TEKI_ATK_PATARN.ATK_LINE)), boss }
 			};
@@ -113,6 +114,8 @@ public static class RunPrefabs
 			t.transform.SetParent (w.transform, false);
 			w.TekiObj.Add (t.gameObject);
 		}
+		// レア敵: 出るまでは非表示、出るかは WaveTekiInit が RareTekiKakuritu で決める
+		w.RareTekiObj = Make.Inactive (Teki (Make.Obj ("Rare", w.gameObject), EN_TEKI_TYPE.RARE, 5, 3f, EN_TEKI_ATK_PATARN.ATK_LINE).gameObject);
 		return w.gameObject;
 	}
 
@@ -154,23 +157,36 @@ public static class RunPrefabs
 	}
 
 	// 足場パターン: 幅12の床 (上面が根の高さ)、コイン4つと武器アイテム2つの置き場
-	static GameObject Ground (string name)
+	// ana: x 5-8 が穴で、その上に乗ると落ちる床 (YukaFallScript) がある
+	static GameObject Ground (string name, bool ana = false)
 	{
 		GameObject p = Make.Prefab (name);
 		GroundPatternScript gp = p.AddComponent<GroundPatternScript> ();
 		p.AddComponent<MovingObject> ();
-		GameObject yuka = Make.Obj ("Yuka", p);
-		yuka.layer = 8;
-		yuka.transform.localPosition = new Vector3 (6f, -1f, 0f);
-		yuka.AddComponent<BoxCollider2D> ().size = new Vector2 (12f, 2f);
-		GameObject sp = Make.Obj ("Sprite", yuka);
-		sp.tag = "GroundSpriteTag";
-		sp.AddComponent<SpriteRenderer> ();
-		sp.AddComponent<GroundObjScript> ().GroundKind = EN_GROUND_KIND.CENTER;
+		foreach (Vector2 w in ana ? new[] { new Vector2 (0f, 5f), new Vector2 (8f, 12f) } : new[] { new Vector2 (0f, 12f) }) {
+			GameObject yuka = Make.Obj ("Yuka", p);
+			yuka.layer = 8;
+			yuka.transform.localPosition = new Vector3 ((w.x + w.y) / 2f, -1f, 0f);
+			yuka.AddComponent<BoxCollider2D> ().size = new Vector2 (w.y - w.x, 2f);
+			GameObject sp = Make.Obj ("Sprite", yuka);
+			sp.tag = "GroundSpriteTag";
+			sp.AddComponent<SpriteRenderer> ();
+			sp.AddComponent<GroundObjScript> ().GroundKind = EN_GROUND_KIND.CENTER;
+		}
 		gp.ItemObj = new GameObject[4];
 		for (int i = 0; i < 4; i++) gp.ItemObj[i] = Oki (p, 2 + 2 * i, (EN_DROP_ITEM_KIND)(1 + i % 3));
 		gp.BukiObj = new[] { Oki (p, 10, EN_DROP_ITEM_KIND.BUKI1), Oki (p, 11, EN_DROP_ITEM_KIND.BUKI2) };
 		gp.FallYukaObj = new GameObject[0];
+		if (ana) {
+			// 上面は床と同じ高さ、根は上面より下 (乗った足元が根より上で落ちる)
+			GameObject f = Make.Obj ("YukaFall", p);
+			f.layer = 8;
+			f.transform.localPosition = new Vector3 (6.5f, -0.25f, 0f);
+			f.AddComponent<BoxCollider2D> ().size = new Vector2 (3f, 0.5f);
+			f.AddComponent<Rigidbody2D> ().isKinematic = true;
+			f.AddComponent<YukaFallScript> ();
+			gp.FallYukaObj = new[] { f };
+		}
 		return p;
 	}
 

@@ -83,9 +83,9 @@ namespace UnityEngine
 	{
 		public static Vector2 gravity = new Vector2 (0f, -9.81f);
 		static readonly bool[,] ignored = new bool[32, 32];
-		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)> (), contacts = new HashSet<(Collider2D, Collider2D)> (), landed = new HashSet<(Collider2D, Collider2D)> ();
+		static HashSet<(Collider2D, Collider2D)> touching = new HashSet<(Collider2D, Collider2D)> ();
 
-		internal static void Clear () { touching.Clear (); contacts.Clear (); landed.Clear (); Array.Clear (ignored); }
+		internal static void Clear () { touching.Clear (); Array.Clear (ignored); }
 		public static void IgnoreLayerCollision (int layer1, int layer2, bool ignore = true) { ignored[layer1, layer2] = ignore; ignored[layer2, layer1] = ignore; }
 
 		static List<Collider2D> Live () => World.SceneObjects ().Where (g => g.activeInHierarchy).SelectMany (g => g.components).OfType<Collider2D> ().Where (c => c.enabled && !c.destroyed).ToList ();
@@ -116,11 +116,10 @@ namespace UnityEngine
 
 		public static RaycastHit2D Linecast (Vector2 start, Vector2 end, int layerMask = -5) => Raycast (start, end - start, (end - start).magnitude, layerMask);
 
-		// 重力と着地、トリガーの出入り
+		// 重力と着地 (乗っている間は毎ステップ OnCollisionStay2D)、トリガーに入った時の OnTriggerEnter2D
 		internal static void Simulate (float dt)
 		{
 			List<Collider2D> cols = Live ();
-			contacts = landed; landed = new HashSet<(Collider2D, Collider2D)> ();
 			foreach (Rigidbody2D rb in World.SceneObjects ().Where (g => g.activeInHierarchy).Select (g => g.GetComponent<Rigidbody2D> ()).Where (r => r != null && !r.isKinematic).ToList ()) {
 				rb.velocity += gravity * rb.gravityScale * dt;
 				if (rb.drag > 0f) rb.velocity *= 1f / (1f + rb.drag * dt);
@@ -136,7 +135,8 @@ namespace UnityEngine
 					rb.transform.position += new Vector3 (0f, b.max.y - bottom, 0f);
 					rb.velocity = new Vector2 (rb.velocity.x, 0f);
 					bottom = b.max.y;
-					Touch (own[0], g, "OnCollisionEnter2D", true);
+					World.Send (own[0].gameObject, "OnCollisionStay2D", true, new Collision2D { collider = g }, false);
+					World.Send (g.gameObject, "OnCollisionStay2D", true, new Collision2D { collider = own[0] }, false);
 				}
 			}
 			HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)> ();
@@ -146,23 +146,18 @@ namespace UnityEngine
 					if (!a.isTrigger && !b.isTrigger) continue;
 					Rigidbody2D ra = a.attachedRigidbody, rb = b.attachedRigidbody;
 					if (ra == null && rb == null || ra == rb || ignored[a.gameObject.layer, b.gameObject.layer] || !a.bounds.Intersects (b.bounds)) continue;
+					// 同じステップで先に切られた (非アクティブ・無効の) 当たり判定には送らない
+					if (!a.enabled || !b.enabled || !a.gameObject.activeInHierarchy || !b.gameObject.activeInHierarchy) continue;
 					now.Add ((a, b));
-					if (!touching.Contains ((a, b))) Touch (a, b, "OnTriggerEnter2D", false);
+					if (!touching.Contains ((a, b))) Enter (a, b);
 				}
-			foreach (var p in touching.Where (p => !now.Contains (p) && !p.Item1.destroyed && !p.Item2.destroyed).ToList ())
-				Touch (p.Item1, p.Item2, "OnTriggerExit2D", false);
 			touching.Clear ();
 			touching.UnionWith (now);
 		}
 
-		static void Touch (Collider2D a, Collider2D b, string message, bool collision)
+		static void Enter (Collider2D a, Collider2D b)
 		{
-			if (collision) {
-				if (!landed.Add ((a, b)) | contacts.Contains ((a, b))) return;
-				World.Send (a.gameObject, message, true, new Collision2D { collider = b }, false);
-				World.Send (b.gameObject, message, true, new Collision2D { collider = a }, false);
-				return;
-			}
+			const string message = "OnTriggerEnter2D";
 			World.Send (a.gameObject, message, true, b, false);
 			if (a.attachedRigidbody != null && a.attachedRigidbody.gameObject != a.gameObject) World.Send (a.attachedRigidbody.gameObject, message, true, b, false);
 			World.Send (b.gameObject, message, true, a, false);

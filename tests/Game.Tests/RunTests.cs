@@ -13,9 +13,9 @@ public class RunTests : GameTest
 	static GameDataClass Data => PData.GameData;
 
 	// 物語の出ないランを始め (エリア選択の StartButtonOn と同じく SelectArea を決めて読む)、最初のウェーブが出るまで進める
-	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0, EN_ITEM_KIND sub2 = EN_ITEM_KIND.EN_NON_ITEM, bool hatu = true)
+	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0, EN_ITEM_KIND sub2 = EN_ITEM_KIND.EN_NON_ITEM, bool hatu = true, int seed = 1)
 	{
-		Start ();
+		Start (seed);
 		Data.LuckLv = luck;
 		Data.TutorialSt = 1;
 		Data.StageClearNo = clear;
@@ -250,27 +250,28 @@ public class RunTests : GameTest
 		Game.Wait (1);
 		Assert.True (Rgm.NowPoints >= p + 10);
 		Assert.Equal (Rgm.NowPoints.ToString ("#,##0"), Rgm.ScoreLabel.text);
-		for (int gold = 0; gold == 0 || Rgm.GoldCoinNum == gold; ) {
-			gold = Rgm.GoldCoinNum;
+
+		// 金のコインは一枚で 50 (ほかに走った分が 0.1 秒ごとに 1)
+		int gold = Rgm.GoldCoinNum;
+		for (int i = 0; i < 600 && Rgm.GoldCoinNum == gold; i++) {
 			p = Rgm.NowPoints;
 			EngineHost.Step ();
-			Assert.True (Rgm.GoldCoinNum == gold || Rgm.NowPoints >= p + 50);
 		}
+		Assert.Equal (gold + 1, Rgm.GoldCoinNum);
+		Assert.InRange (Rgm.NowPoints - p, 50ul, 51ul);
 
-		// 落ちて減った HP を次のステージのハートで戻す
-		Player.transform.position = new Vector3 (0f, -20f, 0f);
-		EngineHost.Step ();
-		Assert.Equal (Rgm.PlayerData.HpNum - 100, Rgm.CurrentHp);
-		Assert.True (Until (() => Rgm.StageNo == 1, 30f));
-		Assert.True (Rgm.HeartObj.activeSelf);
-		Assert.True (Until (() => Rgm.CurrentHp == Rgm.PlayerData.HpNum, 2f));
-		Assert.False (Rgm.HeartObj.activeSelf);
+		// 次のステージのハートで 100 戻る
+		Assert.True (Until (() => Rgm.StageNo == 1 && Rgm.HeartObj.activeSelf, 30f));
+		Rgm.ChangeHp (-250);
+		int hp = Rgm.CurrentHp;
+		Assert.True (Until (() => !Rgm.HeartObj.activeSelf, 2f));
+		Assert.Equal (hp + 100, Rgm.CurrentHp);
 	}
 
 	[Fact]
 	public void R8R9_WavesComeInAndShootAndABulletHurtsThroughTheDefenceThenTheOthersMissAWhile ()
 	{
-		Run (9);
+		Run (9, seed: 2);
 		Assert.True (Until (() => UnityEngine.Object.FindObjectOfType<TekiTamaScript> () != null));
 		TekiScript teki = Teki.First (t => t.Teki_Status == EN_TEKI_STATUS.BATTLE);
 		Assert.True (Vector3.Distance (teki.Base_Pos, teki.transform.localPosition) < 0.5f);
@@ -304,7 +305,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void R8_TheBossCallsMinionsWithHpBarsThatFallWithIt ()
 	{
-		Run (9);
+		Run (9, seed: 2);
 		Assert.True (Until (() => { foreach (TekiScript t in Teki.Where (t => t.TekiType == EN_TEKI_TYPE.NORMAL)) t.AtariTama (1e9); return Rgm.StageCtlSc.WaveNo == 1; }));
 		TekiScript boss = Rgm.StageCtlSc.StageDatas[0].WaveObj[1].GetComponentsInChildren<TekiScript> (true)[0];
 		Assert.True (Until (() => boss.KobunCt > 0, 30f));
@@ -320,11 +321,16 @@ public class RunTests : GameTest
 	}
 
 	[Fact]
-	public void R9_AFallCosts100AndPutsThePlayerBackInvincible ()
+	public void R9_TheFloorOverThePitFallsUnderThePlayerAndTheFallCosts100AndPutsHerBackInvincible ()
 	{
-		Run ();
-		Player.transform.position = new Vector3 (0f, -9f, 0f);
-		EngineHost.Step ();
+		Run (1);
+		// エリア1の穴の上の床は、乗るまでは落ちない
+		YukaFallScript yuka = null;
+		Assert.True (Until (() => (yuka = UnityEngine.Object.FindObjectsOfType<YukaFallScript> ().FirstOrDefault (y => !y.GetComponent<Rigidbody2D> ().isKinematic)) != null));
+		Assert.InRange (yuka.transform.position.x - Player.transform.position.x, -1.75f, 1.75f);
+		float y = yuka.transform.position.y;
+		Assert.True (Until (() => Rgm.CurrentHp < Rgm.PlayerData.HpNum, 3f));
+		Assert.True (yuka.transform.position.y < y - 1f);
 		Assert.Equal (Rgm.PlayerData.HpNum - 100, Rgm.CurrentHp);
 		Assert.Equal ((float)Rgm.CurrentHp / Rgm.PlayerData.HpNum, Rgm.HpSlider.value);
 		Assert.Equal (new Vector3 (0f, 5f, 0f), Player.transform.position);
@@ -348,6 +354,17 @@ public class RunTests : GameTest
 		Assert.True (Rgm.NowPoints >= p + PData.ExStageData.param[1].TekiScore[0]);
 		Assert.Equal (takara + 1, Rgm.TakaraCt);
 		Assert.NotNull (GameObject.Find ("/UI Root/Camera/Takara(Clone)"));
+	}
+
+	[Fact]
+	public void R10_TheRareEnemyComesByItsChanceAndDropsARareTreasure ()
+	{
+		Run (clear: 0, seed: 2);	// この種では最初のウェーブに RareTekiKakuritu の確率が当たる
+		TekiScript rare = null;
+		Assert.True (Until (() => (rare = Teki.FirstOrDefault (t => t.TekiType == EN_TEKI_TYPE.RARE)) != null, 3f));
+		Assert.True (Until (() => rare.Teki_Status >= EN_TEKI_STATUS.DIE, 15f));
+		Assert.Equal (1, Rgm.TakaraCt);
+		Assert.True (PData.RareDropFlg[0] && PData.RareTekiDialogOn);
 	}
 
 	[Fact]
