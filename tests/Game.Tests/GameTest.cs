@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using UnityEngine;
+using MoreMountains.InfiniteRunnerEngine;
 using Xunit;
 
 // The engine is one world: tests run one at a time.
@@ -14,6 +15,13 @@ public abstract class GameTest : IDisposable
 	protected void Start (int seed = 1) { Game.Start (Dir, seed); }
 
 	protected static PlayerDataManagerScript PData => PlayerDataManagerScript.Instance;
+
+	protected static RunGameManager Rgm => RunGameManager.Instance;
+
+	protected static TekiScript[] Teki => UnityEngine.Object.FindObjectsOfType<TekiScript> ();
+
+	// 走っている間に出てきた敵をその場で倒す
+	protected static void Shoot () { if (Rgm?.Status == EN_GAME_STATUS.RUN) foreach (TekiScript t in Teki) t.AtariTama (1e9); }
 
 	protected static T Find<T> (string path) => GameObject.Find (path).GetComponent<T> ();
 

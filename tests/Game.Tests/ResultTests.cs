@@ -13,14 +13,12 @@ public class ResultTests : GameTest
 	static GameDataClass G => PData.GameData;
 
 	// チュートリアル済みのプレイヤー: 2 ステージ目まで見た、1000 ポイント、ベスト 5000
-	void Player ()
+	void Player (int seed = 1)
 	{
-		Start ();
+		Start (seed);
 		G.TutorialSt = -1; G.ViewClearNo = 2; G.StageClearNo = 1; G.ReviewCt = 10;
 		PData.AddPoint (1000); G.MaxPoint = 5000;
 	}
-
-	static RunGameManager Rgm => RunGameManager.Instance;
 
 	// エリア選択の StartButtonOn と同じく SelectArea を決めてランを読み、area の stage 番目まで走る
 	static void Run (int area = 0, int stage = 0)
@@ -37,13 +35,6 @@ public class ResultTests : GameTest
 		Game.Wait (0.5f);
 	}
 
-	// 走っている間に出てきた敵をその場で倒す
-	static void Shoot ()
-	{
-		if (Rgm != null && Rgm.Status == EN_GAME_STATUS.RUN)
-			foreach (TekiScript t in UnityEngine.Object.FindObjectsOfType<TekiScript> ()) t.AtariTama (1e9);
-	}
-
 	// 敵の弾 (TekiTamaScript と同じ当たり) で倒れ、ゲームオーバーから ResultScene が出るまで
 	static void Dies ()
 	{
@@ -54,8 +45,13 @@ public class ResultTests : GameTest
 
 	static void RunEnds (int area = 0, int stage = 0) { Run (area, stage); Dies (); }
 
-	// レアモンスターが倒れた (TekiScript と同じく宝を落とす)
-	static void RareFalls () => Rgm.CheckTakaraDrop (Rgm.CurrentPlayableCharacters.transform.position, true);
+	// ウェーブに出てきたレアモンスター (出るかは種しだい) を倒す: 宝を落とす
+	static void RareFalls ()
+	{
+		TekiScript rare = null;
+		Assert.True (Until (() => (rare = Array.Find (Teki, t => t.TekiType == EN_TEKI_TYPE.RARE && t.gameObject.activeInHierarchy)) != null, 8));
+		Assert.True (Until (() => { Shoot (); return rare.Teki_Status >= EN_TEKI_STATUS.DIE; }, 5));
+	}
 
 	static string Label (string path) => Find<UILabel> (P + path).text;
 
@@ -244,7 +240,7 @@ public class ResultTests : GameTest
 	[Fact]
 	public void P6_DialogsQueueInOrder ()
 	{
-		Player ();
+		Player (2);	// この種では最初のウェーブにレアモンスターが出る
 		G.ViewClearNo = 5; G.StageClearNo = 4;
 		G.AreaStatus[0] = EN_AREA_STATUS.NORMAL_CLEAR;
 		G.AreaMission[0].ClearNum = 1; G.AreaMission[0].M1 = G.AreaMission[0].M2 = G.AreaMission[0].M3 = true;
@@ -395,7 +391,7 @@ public class ResultTests : GameTest
 	[Fact]
 	public void DialogOrder_ReviewFirstThenNever_RareOfferNeedsAVideo ()
 	{
-		Player ();
+		Player (2);	// この種では最初のウェーブにレアモンスターが出る
 		G.ReviewCt = 1;
 		Run ();
 		RareFalls ();
@@ -409,6 +405,7 @@ public class ResultTests : GameTest
 		Game.Wait (1);
 		Assert.True (AdManager.Instance.CustomBannerOn);
 
+		Start (2);
 		AdManager.Instance.MovieReady = true;
 		Run ();
 		RareFalls ();
@@ -478,8 +475,9 @@ public class ResultTests : GameTest
 
 		Start ();
 		Assert.Equal ((EN_AREA_STATUS.NORMAL_CLEAR, 4, 5, point), (G.AreaStatus[0], G.StageClearNo, G.ViewClearNo, G.MaxPoint));
-		Assert.True (G.AreaMission[0].M1 && G.AreaMission[0].M2);
-		Assert.Equal (point + 1000m + points, G.Point);
+		// 初クリアの報酬 (チケット 3) は貰え、金貨 10 枚 (ポイント 1000) には届かない
+		Assert.True (G.AreaMission[0].M1 && !G.AreaMission[0].M2);
+		Assert.Equal ((decimal)point + points, G.Point);
 		Assert.Equal (3UL + (ulong)tickets, G.SkinTicket);
 	}
 

@@ -8,7 +8,6 @@ using Xunit;
 // ChangeMainScene: the run (JOBS.md R1-R13), started from the title or loaded as the area select loads it.
 public class RunTests : GameTest
 {
-	static RunGameManager Rgm => RunGameManager.Instance;
 	static Jumper Player => Rgm.CurrentPlayableCharacters;
 	static GameDataClass Data => PData.GameData;
 
@@ -36,10 +35,8 @@ public class RunTests : GameTest
 		return cond ();
 	}
 
-	static TekiScript[] Teki => UnityEngine.Object.FindObjectsOfType<TekiScript> ();
-
 	// 出てきた敵をその場で倒してステージを進め、stage が始まった所 (RUN_START) で止める
-	static bool Reach (int stage) => Until (() => { foreach (TekiScript t in Teki) t.AtariTama (1e9); return Rgm.StageNo == stage && Rgm.Status == EN_GAME_STATUS.RUN_START; }, 30f);
+	static bool Reach (int stage) => Until (() => { Shoot (); return Rgm.StageNo == stage && Rgm.Status == EN_GAME_STATUS.RUN_START; }, 30f);
 
 	static void Press () { Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", true); Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", false); }
 
@@ -501,7 +498,7 @@ public class RunTests : GameTest
 		// 出てきた敵をその場で倒してステージを進める
 		for (int stage = 46; stage < 56; stage++) {
 			Assert.Equal (stage, Rgm.StageNo);
-			Assert.True (Until (() => { foreach (TekiScript t in Teki) t.AtariTama (1e9); return Rgm.StageNo != stage; }, 10f));
+			Assert.True (Until (() => { Shoot (); return Rgm.StageNo != stage; }, 10f));
 		}
 		Assert.Equal (46, Rgm.StageNo);
 		Assert.Equal (0, Rgm.LoopStageNo);
