@@ -253,20 +253,27 @@ public class TitleSceneTests : GameTest
 	{
 		Open ();
 		const string CI = P + "CodeInput(Clone)";
-		string[] answers = { "", RankingService.MyCode, "FRIEND-2", "FRIEND-1" };
-		for (int i = 0; i < 4; i++) {
-			EngineHost.Reachability = i == 2 ? NetworkReachability.NotReachable : NetworkReachability.ReachableViaLocalAreaNetwork;
+		void Answer (string code)
+		{
 			if (Obj (CI) == null) Tap ("TitleManager", "CodeInputButtonOn");
 			Tap (CI, "WakuTap");
-			Game.Type (answers[i]);
+			Game.Type (code);
 			Tap (CI, "InputButton");
 			Game.Wait (0.1f);
-			if (i == 0) { Assert.NotNull (Obj (CI + "/NonNameLabel")); continue; }
-			if (i == 3) break;
-			Assert.Equal (i == 1 ? "自分のコードは入力できません。" : "ネットワークに接続できません。通信状況を確認してください。", Label (CI + "/Message/MessageLabel"));
-			Assert.True (Tms.CodeInputButtonObj.activeSelf);
-			Tap (CI, "ErrMessageOKButton");
 		}
+		Answer ("");
+		Assert.NotNull (Obj (CI + "/NonNameLabel"));
+		Answer (RankingService.MyCode);
+		Assert.Equal ("自分のコードは入力できません。", Label (CI + "/Message/MessageLabel"));
+		Assert.True (Tms.CodeInputButtonObj.activeSelf);
+		Tap (CI, "ErrMessageOKButton");
+		EngineHost.Reachability = NetworkReachability.NotReachable;
+		Answer ("FRIEND-2");
+		Assert.Equal ("ネットワークに接続できません。通信状況を確認してください。", Label (CI + "/Message/MessageLabel"));
+		Assert.True (Tms.CodeInputButtonObj.activeSelf);
+		Tap (CI, "ErrMessageOKButton");
+		EngineHost.Reachability = NetworkReachability.ReachableViaLocalAreaNetwork;
+		Answer ("FRIEND-1");
 		Assert.Null (Obj (CI));
 		Assert.False (Tms.CodeInputButtonObj.activeSelf);
 	}
