@@ -64,7 +64,7 @@ public static class Game
 		Transform t = GameObject.Find (string.Join ("/", parts, 0, first))?.transform;
 		for (int i = first; t != null && i < parts.Length; i++) {
 			string[] nk = parts[i].Split ('#');
-			t = t.Cast<Transform> ().Where (c => c.name == nk[0] && c.gameObject.activeInHierarchy).ElementAtOrDefault (nk.Length > 1 ? int.Parse (nk[1]) : 0);
+			t = t.Cast<Transform> ().Where (c => c.name == nk[0] && c.gameObject.activeInHierarchy).ElementAtOrDefault (nk.Length < 2 ? 0 : int.TryParse (nk[1], out int k) ? k : -1);
 		}
 		return t?.gameObject;
 	}

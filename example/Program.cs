@@ -29,16 +29,17 @@ public static class Program
 		if (w.Count == 0) return;
 		switch (w[0]) {
 		case "tap" when w.Count >= 3: Game.Tap (w[1], w[2], w.Count > 3 ? Arg (w[3]) : null); break;
-		case "drag" when w.Count == 3: Game.Drag (w[1], int.Parse (w[2])); break;
-		case "touch" when w.Count == 3: EngineHost.TouchPosition = new Vector3 (Num (w[1]), Num (w[2]), 0f); break;
-		case "wait" when w.Count == 2: Game.Wait (Num (w[1])); break;
+		case "drag" when w.Count == 3 && int.TryParse (w[2], out int k): Game.Drag (w[1], k); break;
+		case "touch" when w.Count == 3 && Num (w[1], out float x) && Num (w[2], out float y): EngineHost.TouchPosition = new Vector3 (x, y, 0f); break;
+		case "wait" when w.Count == 2 && Num (w[1], out float seconds): Game.Wait (seconds); break;
 		case "type": Console.WriteLine (Game.Type (line.Trim ().Substring (4).Trim ()) ? "typed" : "no keyboard is open"); break;
 		case "screen": Console.Write (Game.Screen ()); break;
 		default: Console.WriteLine ("commands: tap PATH METHOD [ARG] | drag PATH K | touch X Y | wait SECONDS | type TEXT | screen (quote a PATH with spaces; NAME#K picks the K-th child named NAME)"); break;
 		}
 	}
 
-	static float Num (string s) => float.Parse (s, CultureInfo.InvariantCulture);
+	// 数でなければ false (コマンドの使い方を出す)
+	static bool Num (string s, out float f) => float.TryParse (s, NumberStyles.Float, CultureInfo.InvariantCulture, out f);
 
 	static object Arg (string s)
 	{

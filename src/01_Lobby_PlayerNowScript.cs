@@ -251,7 +251,9 @@ public class PreViewAnimeScript : MonoBehaviour {
 			if (parts == EN_ANIME_PARTS.EAR_LEFT) {
 				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.EAR_RIGHT], true, false);
 			}
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHO], false, false);
+			if (parts == EN_ANIME_PARTS.HAT) {
+				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHO], false, false);	//帽子がない時だけアホ毛
+			}
 		} else {
 			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)parts], false, false);
 			SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)parts], 1, AnimeCellID[(int)ExSkinData.OnAnimeCell[bui_no]], false);

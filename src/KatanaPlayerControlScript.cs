@@ -245,7 +245,10 @@ public class KatanaPlayerControlScript : MonoBehaviour
 				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)5],true);
 			}
 			
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)9],false);
+			if(parts == EN_ANIME_PARTS.HAT)
+			{
+				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)9],false);	//帽子がない時だけアホ毛
+			}
 		}
 		else
 		{

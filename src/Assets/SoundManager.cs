@@ -208,8 +208,8 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 						return;
 				}
 		
-				if (BGMIntrosource.clip == BGM [index]) {
-						//　曲が変わっていない場合は処理抜け
+				if (BGMIntrosource.clip == BGM [index] && BGMIntrosource.isPlaying) {
+						//　曲が変わっていない場合は処理抜け (鳴り終わっていたらもう一度鳴らす)
 						return;
 				}
 		

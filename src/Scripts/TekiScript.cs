@@ -333,6 +333,7 @@ public class TekiScript : MonoBehaviour
     {
         Luncher_HitCt = 0.0f;
         OyaTekiSc = oya_obj.GetComponent<TekiScript>();
+        NGUI_Parent = OyaTekiSc.NGUI_Parent;    //Startの前に呼ばれるので親のUIを使う
 
         MaxHp = OyaTekiSc.MaxHp / 5;
         Hp = MaxHp;
@@ -630,6 +631,12 @@ public class TekiScript : MonoBehaviour
 
     void RareMonsNigetaEnd()
     {
+        //Hpバー削除
+        if (ReqHpBarView() == true && MonsterUIView != null)
+        {
+            NGUITools.Destroy(MonsterUIView.gameObject);
+        }
+
         Teki_Status = EN_TEKI_STATUS.DESTROY;
         gameObject.SetActive(false);
     }
@@ -1314,7 +1321,10 @@ public class TekiScript : MonoBehaviour
         if (KobunCt >= 2)
         {
             Debug.Log("再抽選");
-            TamaCreate();
+            if (System.Array.Exists(Atk_Patarn, p => p != EN_TEKI_ATK_PATARN.ATK_CALL_TEKI))   //呼ぶ攻撃しかなければ引き直さない
+            {
+                TamaCreate();
+            }
             return;
         }
 

@@ -129,6 +129,12 @@ public class AreaSelectTests : GameTest
 		Game.Drag ("Scroll", 1);
 		Assert.Equal ("ScrollAreaObj1", Centered);
 		Assert.Equal (0f, Find<UISprite> ("ChallengeObj").alpha);
+
+		// 数の打ち間違いは使い方か見つからないと出すだけで、ホストは続く
+		foreach (string c in new[] { "drag Scroll one", "touch a 1", "wait soon" })
+			Assert.StartsWith ("commands:", Printed (() => Program.Command (c)));
+		Assert.StartsWith ("no active object", Printed (() => Program.Command ("tap Scroll/ScrollAreaObj0#x StartButtonOn")));
+		Assert.Equal ("ScrollAreaObj1", Centered);
 	}
 
 	[Fact]
@@ -300,6 +306,7 @@ public class AreaSelectTests : GameTest
 		Open (p => {
 			p.SetItem (EN_ITEM_KIND.EN_COS_CAT, 1);
 			p.SetItem (EN_ITEM_KIND.EN_COS_AKAZUKIN, 1);
+			p.SetItem (EN_ITEM_KIND.EN_COS_RIBON, 1);
 			p.GameData.StageClearNo = 2;
 			p.NewItemMFlg = true;
 		});
@@ -308,7 +315,7 @@ public class AreaSelectTests : GameTest
 		Assert.False (Active ("NewObj"));
 		Game.Tap ("Equipment(Clone)/SetItem0", "ItemButtonOn");
 		Assert.Equal ("COSTUME", Soubi.TitleLabel.text);
-		Assert.Equal (3, Items.Length);
+		Assert.Equal (4, Items.Length);
 
 		// シルエットのモデル: ネコは短い髪、ネコ耳と尻尾、帽子なし、武器は隠す
 		PressItem (EN_ITEM_KIND.EN_COS_CAT);
@@ -321,8 +328,15 @@ public class AreaSelectTests : GameTest
 		Assert.Equal ((1, 4), h.TableCellChange[h.IDGetParts ("EAR_left")]);
 		Assert.Equal ((1, 12), h.TableCellChange[h.IDGetParts ("TAIL")]);
 		Assert.True (hidden ("HAT"));
+		Assert.False (hidden ("ahoge"));
 		Assert.True (hidden ("Gun"));
 		Assert.Equal ("anime_Run", h.DataAnimation.DataGetAnimation (h.AnimationNo).Name);
+
+		// リボン: 帽子があればアホ毛は隠れたまま (背中と尻尾は空)
+		PressItem (EN_ITEM_KIND.EN_COS_RIBON);
+		h = Soubi.PlayerAnimeObj.GetComponent<SsAnimePointScript> ().SSRoot_Hontai;
+		Assert.False (hidden ("HAT"));
+		Assert.True (hidden ("ahoge") && hidden ("BACK") && hidden ("TAIL"));
 
 		// ほかのモデル: テクスチャを替えるだけ
 		PressItem (EN_ITEM_KIND.EN_COS_AKAZUKIN);

@@ -221,7 +221,7 @@ public class PlayerDataTests : GameTest
 	}
 
 	[Fact]
-	public void D5_MuteSilencesEverySource ()
+	public void D5_MuteSilencesEverySourceAndAFinishedTrackPlaysAgain ()
 	{
 		Start ();
 		SoundManager sm = SoundManager.Instance;
@@ -230,6 +230,13 @@ public class PlayerDataTests : GameTest
 		Assert.All (src, s => Assert.True (s.mute));
 		sm.SoundMute (false);
 		Assert.All (src, s => Assert.False (s.mute));
+
+		// 鳴り終わった曲をもう一度
+		sm.PlayBGM_NON_LOOP (EN_BGM_KIND.BGM_MAIN);
+		Game.Wait (61);
+		Assert.False (src[1].isPlaying);
+		sm.PlayBGM_NON_LOOP (EN_BGM_KIND.BGM_MAIN);
+		Assert.True (src[1].isPlaying);
 	}
 
 	// DATA.md "The story texts": 各行は1行目があり、読み手の範囲内で null か空の行で終わる

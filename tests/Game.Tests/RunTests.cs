@@ -12,9 +12,10 @@ public class RunTests : GameTest
 	static GameDataClass Data => PData.GameData;
 
 	// 物語の出ないランを始め (エリア選択の StartButtonOn と同じく SelectArea を決めて読む)、最初のウェーブが出るまで進める
-	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0, EN_ITEM_KIND sub2 = EN_ITEM_KIND.EN_NON_ITEM, bool hatu = true, int seed = 1)
+	void Run (int area = 0, EN_ITEM_KIND sub1 = EN_ITEM_KIND.EN_NON_ITEM, int clear = 56, int luck = 0, EN_ITEM_KIND sub2 = EN_ITEM_KIND.EN_NON_ITEM, bool hatu = true, int seed = 1, EN_ITEM_KIND cos = EN_ITEM_KIND.EN_COS_SAILOR)
 	{
 		Start (seed);
+		Data.CosItem = cos;
 		Data.LuckLv = luck;
 		Data.TutorialSt = 1;
 		Data.StageClearNo = clear;
@@ -94,7 +95,7 @@ public class RunTests : GameTest
 	[Fact]
 	public void R3_ATapJumpsAndTheJumpsRunOutUntilThePlayerLands ()
 	{
-		Run ();
+		Run (cos: EN_ITEM_KIND.EN_COS_RIBON);
 		Rigidbody2D rb = Player.GetComponent<Rigidbody2D> ();
 		float ground = Player.transform.position.y;
 		Game.Tap ("/UI Root/Camera/TouchCollider", "OnPress", true);
@@ -110,6 +111,11 @@ public class RunTests : GameTest
 		Assert.True (Until (() => rb.velocity.y == 0f && Player.transform.position.y < ground + 0.01f, 3f));
 		Game.Wait (0.2f);
 		Assert.Equal (Rgm.PlayerData.JumpCt, Player._numberOfJumpsLeft);
+
+		// リボンの帽子の下にアホ毛は出ない (背中と尻尾が空でも)
+		Script_SpriteStudio_Root h = Player.PlayerAnimeObj.GetComponentInChildren<SsAnimePointScript> ().SSRoot_Hontai;
+		Assert.False (h.TableHideForce[h.IDGetParts ("HAT")]);
+		Assert.True (h.TableHideForce[h.IDGetParts ("ahoge")]);
 	}
 
 	[Fact]
@@ -310,9 +316,19 @@ public class RunTests : GameTest
 		Assert.Same (boss.transform.parent, kobun.transform.parent);
 		UnitHUD hud = kobun.MonsterUIView;
 		Assert.Equal (kobun.transform, hud.target);
+		Assert.Equal ("/UI Root/Camera/UnitHUD(Clone)", Game.PathOf (hud.transform));
 		EngineHost.Step ();
 		kobun.AtariTama (1.0);
 		Assert.True (hud.HpBar.fillAmount < 1f);
+
+		// 子分を呼ぶ攻撃しかない敵は、子分が2体いる時は何もしない (引き直しが止まらずに落ちない)
+		boss.Atk_Patarn = new[] { EN_TEKI_ATK_PATARN.ATK_CALL_TEKI };
+		boss.AtkObj = new[] { boss.AtkObj[1] };
+		boss.AtkKankaku = 0.1f;
+		Assert.True (Until (() => boss.KobunCt == 2, 30f));
+		Assert.True (Until (() => boss.KobunCt == 2 && boss.SSRoot.DataAnimation.DataGetAnimation (boss.SSRoot.AnimationNo).Name == "anime_Atk", 30f));
+		Game.Wait (1);
+		Assert.Equal (2, boss.KobunCt);
 		boss.AtariTama (1e9);
 		Assert.True (Until (() => kobun == null && hud == null, 3f));
 	}

@@ -553,7 +553,7 @@ public class SSAnimeControllerScript : MonoBehaviour
             }
             else if(Back_AnimeAction == EN_ANIME_ACTION.JUMP_FALL)
             {
-                if (vspeed < 0.0f && old_vspeed >= 0.0f && !ground)
+                if (vspeed < 0.0f && !ground)   //まだ落ちている間は落下アニメに戻す
                 {
                     Debug.Log("Fallのアニメーション");
                     StartAnimation(Back_AnimeAction);
@@ -688,7 +688,11 @@ public class SSAnimeControllerScript : MonoBehaviour
                 SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.EAR_RIGHT], true, false);
             }
 
-            SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHODGE], false, false);
+            if (parts == EN_ANIME_PARTS.HAT)
+            {
+                //帽子がない時だけアホ毛を出す
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHODGE], false, false);
+            }
         }
         else
         {
