@@ -267,6 +267,7 @@ namespace UnityEngine
 	public class AndroidJavaObject
 	{
 		protected string className;
+		public void Dispose () { }
 		public void CallStatic (string methodName, params object[] args)
 		{
 			if (EngineHost.javaClasses.TryGetValue (className, out Action<string, object[]> f)) f (methodName, args);

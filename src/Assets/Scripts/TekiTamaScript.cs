@@ -124,7 +124,7 @@ public class TekiTamaScript : MonoBehaviour
                 {
                     UpFlg = true;
                 }
-                YTimeCt = 0.2f - YTimeCt;
+                YTimeCt = 0.2f + YTimeCt;   //過ぎた分を差し引く
             }
         }
 

@@ -19,6 +19,7 @@ public class TwitterController : MonoBehaviour {
 
 		AndroidJavaClass	javaClass = new AndroidJavaClass("raltedex.twitter.TwShare");
 		javaClass.CallStatic("LaunchTwitterActivity","「シルエット少女３」遂に完結編！\nhttps://short-link.example/promo\n\n面白すぎて毎日寝不足");
+		javaClass.Dispose();
 	}
 	
 	/// <summary>

@@ -1657,15 +1657,16 @@ namespace MoreMountains.InfiniteRunnerEngine
             SetStatus(EN_GAME_STATUS.BEFORE_RUN);
         }
 
+        Coroutine IncrementScoreCo;
         public virtual void AutoIncrementScore(bool status)
         {
             if (status)
             {
-                StartCoroutine(IncrementScore());
+                IncrementScoreCo = StartCoroutine(IncrementScore());
             }
             else
             {
-                StopCoroutine(IncrementScore());
+                StopCoroutine(IncrementScoreCo);    //動いているものを止める
             }
         }
         protected virtual IEnumerator IncrementScore()

@@ -1005,7 +1005,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 				CCollider2d.enabled = false;
 				BCollider2d.offset = new Vector2(0.05f,0.6f);
 				BCollider2d.size = new Vector2(0.2f,0.6f);
-				CCollider2d.enabled = true;
+				CCollider2d.enabled = false;
 				Player_rigidbody.isKinematic = false;
 			}
 			else

@@ -206,6 +206,20 @@ public class ResultManagerScript : MonoBehaviour {
 
 		SetAnalitics(stview_flg);		//Analiticsにのみ
 
+		// ---- エリアボス戦とFULLクリア戦以降フラグ (下のダイアログ表示より先に) ----
+		if(PDataMSc.ResultNextAreaFlg || PDataMSc.ResultNewClearFlg){
+			if(PDataMSc.ResultNewClearFlg){
+				NewClearDialogSt = 2;
+			}else{
+				NewClearDialogSt = 1;
+			}
+
+			RestartButtonSprite.spriteName = "btn_next_area";
+
+			PDataMSc.ResultNextAreaFlg = false;
+			PDataMSc.ResultNewClearFlg = false;
+		}
+
 		// ---- アップグレード+xパワーアップ表示 ----
 		if(PDataMSc.GameData.ReviewCt == 0 && stview_flg == false){
 
@@ -287,20 +301,6 @@ public class ResultManagerScript : MonoBehaviour {
 		if(save_on){
 			//ステージクリア番号は上で更新してます
 			PDataMSc.SaveData();
-		}
-
-		// ---- エリアボス戦とFULLクリア戦以降フラグ ----
-		if(PDataMSc.ResultNextAreaFlg || PDataMSc.ResultNewClearFlg){
-			if(PDataMSc.ResultNewClearFlg){
-				NewClearDialogSt = 2;
-			}else{
-				NewClearDialogSt = 1;
-			}
-
-			RestartButtonSprite.spriteName = "btn_next_area";
-
-			PDataMSc.ResultNextAreaFlg = false;
-			PDataMSc.ResultNewClearFlg = false;
 		}
 
 		PDataMSc.CheckStoreNew(StoreBadgeObj);
