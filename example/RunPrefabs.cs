@@ -131,7 +131,7 @@ public static class RunPrefabs
 		t.Init_Pos = new Vector3 (12f, -2f, 0f);
 		t.Start_Pos = new Vector3 (7f, -2f, 0f);
 		t.Base_Pos = new Vector3 (x, -2f, 0f);
-		// Base_Pos のまわりを動き続ける (倒れた後に動き出した MovingObject に流されない)
+		// Base_Pos のまわりを動き続ける
 		t.TekiMovePatarn = EN_TEKI_MOVE.MOVE_BASEPOS_RANDOM;
 		t.Pos1 = new Vector3 (-0.3f, -0.3f, 0f);
 		t.Pos2 = new Vector3 (0.3f, 0.3f, 0f);

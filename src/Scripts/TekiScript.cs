@@ -84,6 +84,7 @@ public class TekiScript : MonoBehaviour
     private TekiScript OyaTekiSc;
     [HideInInspector]
     public int KobunCt;
+    private int SaiChuusenCt;   //子分を呼ぶ攻撃の再抽選の回数
 
     //初期設定
     void Awake()
@@ -411,6 +412,7 @@ public class TekiScript : MonoBehaviour
         Teki_Status = EN_TEKI_STATUS.INIT;
         transform.localPosition = Init_Pos;
         ColliderOnOff(false);
+        GetComponent<MovingObject>().enabled = false;   //倒れた時に動かし始めたものを止める
 
         KobunCt = 0;
         RenzokuAtkCt = 0;
@@ -441,6 +443,8 @@ public class TekiScript : MonoBehaviour
         AllAtkNum = Atk * RunGameManager.Instance.GetTekiAtkBai();
 
         ShutugenTime = 0.0f;
+
+        AtkKankaku = BaseAtkKankaku;    //使い回す時は倍にした間隔を戻す
 
         //７週目以降はテキの攻撃頻度が激しくゲームバランスがおかしくなるので水ステージ以外修正をかける
         if (shuukai >= 3 && RunGameManager.Instance.NowStageKind != EN_STAGE_KIND.WATER)
@@ -1321,10 +1325,12 @@ public class TekiScript : MonoBehaviour
         if (KobunCt >= 2)
         {
             Debug.Log("再抽選");
-            if (System.Array.Exists(Atk_Patarn, p => p != EN_TEKI_ATK_PATARN.ATK_CALL_TEKI))   //呼ぶ攻撃しかなければ引き直さない
+            if (SaiChuusenCt < 10)  //呼ぶ攻撃ばかり引いても10回で止める
             {
+                SaiChuusenCt++;
                 TamaCreate();
             }
+            SaiChuusenCt = 0;
             return;
         }
 

@@ -353,6 +353,9 @@ public class RunTests : GameTest
 		Assert.Equal (13, Player.gameObject.layer);
 		Assert.True (Until (() => Player.transform.position.y < -3.09f, 2f));
 		Assert.NotEqual (EN_GAME_STATUS.GAMEOVER, Rgm.Status);
+		// 降りてきた後は元の重さ
+		Game.Wait (0.2f);
+		Assert.Equal (3f, Player.GetComponent<Rigidbody2D> ().gravityScale);
 	}
 
 	[Fact]
@@ -511,6 +514,8 @@ public class RunTests : GameTest
 		Run (10);
 		Assert.Equal (10, Rgm.StageCtlSc.StageDatas.Length);
 		Assert.Equal (46, Rgm.StageNo);
+		// 基本位置で動かない敵 (倒れた後の MovingObject が残れば流されていく)
+		foreach (TekiScript t in Rgm.StageCtlSc.GetComponentsInChildren<TekiScript> (true)) t.TekiMovePatarn = EN_TEKI_MOVE.NOT_MOVE;
 		// 出てきた敵をその場で倒してステージを進める
 		for (int stage = 46; stage < 56; stage++) {
 			Assert.Equal (stage, Rgm.StageNo);
@@ -522,9 +527,11 @@ public class RunTests : GameTest
 		Assert.Equal (PData.ExStageData.param[46].StageLuck[1], Rgm.StageLvNo);
 		Assert.Equal (PData.ExStageData.param[46].RunScore[1], Rgm.GetPointsPerSecond ());
 
-		// 二周目の敵も倒れた後の MovingObject に流されず前に留まる
+		// 二周目の敵も倒れた後の MovingObject に流されず基本位置に留まる
 		Assert.True (Until (() => Teki.Any (t => t.Teki_Status == EN_TEKI_STATUS.BATTLE), 5f));
 		Game.Wait (2);
 		Assert.All (Teki, t => Assert.True (Vector3.Distance (t.Base_Pos, t.transform.localPosition) < 0.5f));
+		// 最初のステージの倍の攻撃間隔は一周目だけ (間隔はプレハブの 3 秒)
+		Assert.All (Teki, t => Assert.Equal (3f, t.AtkKankaku));
 	}
 }

@@ -295,6 +295,13 @@ public class TitleSceneTests : GameTest
 		Assert.Equal (had + 1, PData.GameData.SkinItems[11]);
 		Assert.True (PData.GameData.TwitterPresentFlg);
 		Assert.False (Tms.TwitterPresentObj.activeSelf);
+
+		// 最大レベルのペンギンを持っていれば最大のまま
+		int max = PData.ExItemData.param[11].MaxLv;
+		Progress (g => { g.SkinItems[11] = max; g.TwitterPresentFlg = false; });
+		Tap ("TitleManager", "TwitterPresentButton");
+		Game.Wait (0.1f);
+		Assert.Equal (max, PData.GameData.SkinItems[11]);
 	}
 
 	[Fact]

@@ -35,7 +35,7 @@ public class TwitterController : MonoBehaviour {
 			// ツイートに成功した場合↓
 			Debug.Log("ツイート成功");
 			SoundManager.Instance.PlaySE(EN_SE_SYSTEM.SE_CHIRIN);
-			PlayerDataManagerScript.Instance.GameData.SkinItems[11]++;
+			PlayerDataManagerScript.Instance.AddItem(EN_ITEM_KIND.EN_COS_PENGUIN, 1);	//最大レベルは超えない
 			PlayerDataManagerScript.Instance.GameData.TwitterPresentFlg=true;
 			PlayerDataManagerScript.Instance.SaveData();
 			//	プレゼントボタンを非表示にする

@@ -2019,7 +2019,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             Vector3 test_pos = new Vector3(0.0f, 0.0f, 0.0f);
             CurrentPlayableCharacters.SetInitialPosition(test_pos);
-            CurrentPlayableCharacters.SetPlayerData(PlayerData.JumpCt);
+            CurrentPlayableCharacters.SetPlayerData(PlayerData.JumpCt, false);   //上から降ってくる (着地で重さを戻す)
             CurrentPlayableCharacters.ChangeStage(StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind, true);
         }
 
