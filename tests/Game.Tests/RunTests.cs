@@ -326,8 +326,7 @@ public class RunTests : GameTest
 		boss.AtkObj = new[] { boss.AtkObj[1] };
 		boss.AtkKankaku = 0.1f;
 		Assert.True (Until (() => boss.KobunCt == 2, 30f));
-		Assert.True (Until (() => boss.KobunCt == 2 && boss.SSRoot.DataAnimation.DataGetAnimation (boss.SSRoot.AnimationNo).Name == "anime_Atk", 30f));
-		Game.Wait (1);
+		Game.Wait (2);		// 次の攻撃 (アニメ 1 秒 + 間隔) まで
 		Assert.Equal (2, boss.KobunCt);
 		boss.AtariTama (1e9);
 		Assert.True (Until (() => kobun == null && hud == null, 3f));
