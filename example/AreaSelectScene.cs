@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// AreaSelectScene: the area banners, points and badges, and the dialogs its buttons open (shared/SCENES.md §2).
+// AreaSelectScene: the area banners, points and badges, and the dialogs its buttons open.
 public static class AreaSelectScene
 {
 	public static void Build ()

@@ -1,7 +1,7 @@
 using UnityEngine;
 using MoreMountains.InfiniteRunnerEngine;
 
-// ChangeMainScene: the run (shared/SCENES.md §3, §6): cameras, HUD, the touch collider, RunGameManager and the stage helpers.
+// ChangeMainScene: the run: cameras, HUD, the touch collider, RunGameManager and the stage helpers.
 public static class ChangeMainScene
 {
 	public static void Build ()

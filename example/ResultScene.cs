@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// ResultScene: the result screen and the dialogs it queues (shared/SCENES.md §4).
+// ResultScene: the result screen and the dialogs it queues.
 public static class ResultScene
 {
 	public static void Build ()

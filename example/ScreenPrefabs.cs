@@ -3,7 +3,7 @@ using UnityEngine;
 using CellMap = Library_SpriteStudio.Data.CellMap;
 
 // Prefab assets the area select and result screens share: upgrade, equipment and mission dialogs, and the player
-// models (SkinAnimeData.AnimeBase) that the preview and the run load by name (shared/SCENES.md §2, §3 "Player prefab").
+// models (SkinAnimeData.AnimeBase) that the preview and the run load by name.
 public static class ScreenPrefabs
 {
 	static readonly string[] Suffix = { "_HG", "_AR", "", "_HG2", "_RD", "_SW", "_RL" };

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-// TitleScene: the persistent singletons, the title screen and the prefabs its buttons open (shared/SCENES.md §0.1, §1).
+// TitleScene: the persistent singletons, the title screen and the prefabs its buttons open.
 public static class TitleScene
 {
 	public static void Build ()

@@ -239,7 +239,7 @@ public class PlayerDataTests : GameTest
 		Assert.True (src[1].isPlaying);
 	}
 
-	// DATA.md "The story texts": 各行は1行目があり、読み手の範囲内で null か空の行で終わる
+	// 物語テキスト: 各行は1行目があり、読み手の範囲内で null か空の行で終わる
 	[Fact]
 	public void D6_StoryTextsHaveTheShapesTheirReadersNeed ()
 	{
@@ -261,7 +261,7 @@ public class PlayerDataTests : GameTest
 		Assert.All (t.StageStartTextStageNo[3..], n => Assert.True (n < 0));	// 行3-8は初装備のテキスト: ステージ番号に当たらない
 	}
 
-	// Issue 6: 表の各行が守るべき形 (DATA.md "The tables")。ゲームと同じく PlayerDataManagerScript が読んだもの
+	// 表の各行が守るべき形。ゲームと同じく PlayerDataManagerScript が読んだもの
 	[Fact]
 	public void Tables_RowsFollowTheRulesTheJobsRestOn ()
 	{
