@@ -204,7 +204,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             GManagerSc = SingletonMonoBehaviour<GameManagerScript>.Instance;
             PDataMSc.SetSkinPassiveData();
             //以下、stage作
-            GameObject area_obj = (GameObject)Instantiate(AreaObjcts[PDataMSc.SelectArea]);
+            GameObject area_obj = Instantiate(AreaObjcts[PDataMSc.SelectArea]);
             area_obj.transform.parent = AnimeParentObj.transform;
             area_obj.transform.localPosition = Vector3.zero;
             StageCtlSc = area_obj.GetComponent<StageControllerScript>();
@@ -343,7 +343,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     SetPlayerIconAnime(EN_PLAYER_ICON_ANIME.BUFF);
                     return;
                 }
-                float hp_f = (float)CurrentHp / (float)PlayerData.HpNum;
+                float hp_f = (float)CurrentHp / PlayerData.HpNum;
                 if (hp_f >= 0.8f)
                 {
                     SetPlayerIconAnime(EN_PLAYER_ICON_ANIME.HP80P_UP);
@@ -361,16 +361,14 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 if (PlayerIconAcAnime != en_anime)
                 {
-                    string ac_name = string.Empty;
+                    string ac_name;
                     if (en_anime == EN_PLAYER_ICON_ANIME.DIE)
                     {
-                        int ac_newAnime = PlayerIconAnimeSSRoot.IndexGetAnimation("Die");
-                        PlayerIconAnimeSSRoot.AnimationPlay(ac_newAnime);
+                        PlayerIconAnimeSSRoot.AnimationPlay(PlayerIconAnimeSSRoot.IndexGetAnimation("Die"));
                     }
                     else if (en_anime == EN_PLAYER_ICON_ANIME.DAME)
                     {
-                        int ac_newAnime2 = PlayerIconAnimeSSRoot.IndexGetAnimation("dame");
-                        PlayerIconAnimeSSRoot.AnimationPlay(ac_newAnime2);
+                        PlayerIconAnimeSSRoot.AnimationPlay(PlayerIconAnimeSSRoot.IndexGetAnimation("dame"));
                     }
                     else
                     {
@@ -390,8 +388,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                         {
                             ac_name = "HP_3";
                         }
-                        int ac_newAnime3 = PlayerIconAnimeSSRoot.IndexGetAnimation(ac_name);
-                        PlayerIconAnimeSSRoot.AnimationPlay(ac_newAnime3, 0);
+                        PlayerIconAnimeSSRoot.AnimationPlay(PlayerIconAnimeSSRoot.IndexGetAnimation(ac_name), 0);
                     }
 
                     PlayerIconAcAnime = en_anime;
@@ -866,7 +863,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         void GunHitSoundPlay()
         {
-            EN_ITEM_KIND gun_kind = EN_ITEM_KIND.EN_NON_ITEM;
+            EN_ITEM_KIND gun_kind;
             if (PlayerData.ActiveBukiNo == EN_ACTIVE_BUKI.BUKI1)
             {
                 gun_kind = PDataMSc.GameData.Sub1Buki;
@@ -1615,7 +1612,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         public void GetGumItem(EN_BUKI_TYPE btype)
         {
-            int bno = 0;
+            int bno;
             if (btype == PlayerData.BukiType[0])
             {
                 bno = 0;
@@ -1788,7 +1785,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         {
             //new once
 
-            Jumper nextMPl = (Jumper)Instantiate(PlayableCharacters);
+            Jumper nextMPl = Instantiate(PlayableCharacters);
             nextMPl.transform.SetParent(AnimeParentObj.transform);
             if (first_flg)
             {
@@ -1819,8 +1816,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     }
                 }
             }
-            Vector3 test_pos = new Vector3(0.0f,0.0f, 0.0f);
-            nextMPl.SetInitialPosition(test_pos);
+            nextMPl.SetInitialPosition(new Vector3(0.0f,0.0f, 0.0f));
             nextMPl.SetPlayerData(PlayerData.JumpCt,first_flg);
             CurrentPlayableCharacters = nextMPl;
             CurrentPlayableCharacters.ChangeStage(StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind, !first_flg);
@@ -1849,7 +1845,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     def *= PlayerData.DSubNum1[PlayerData.OY_BukiNo];
                 }
                 //パッシブ計算
-                def = (double)PlayerData.Def * def;
+                def = PlayerData.Def * def;
                 PassiveDefHpHenka(ref def);
 
                 if (def == 0)
@@ -1880,7 +1876,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             else
             {
-                float hp_f = (float)CurrentHp / (float)PlayerData.HpNum;
+                float hp_f = (float)CurrentHp / PlayerData.HpNum;
                 if (hp_f <= 0.3f)
                 {
                     def *= (PDataMSc.Passive_Data[26] * PDataMSc.Passive_Data[27]);
@@ -2017,8 +2013,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     CurrentPlayableCharacters.transform.position = new Vector2(-1, 0);
                 }
             }
-            Vector3 test_pos = new Vector3(0.0f, 0.0f, 0.0f);
-            CurrentPlayableCharacters.SetInitialPosition(test_pos);
+            CurrentPlayableCharacters.SetInitialPosition(new Vector3(0.0f, 0.0f, 0.0f));
             CurrentPlayableCharacters.SetPlayerData(PlayerData.JumpCt, false);   //上から降ってくる (着地で重さを戻す)
             CurrentPlayableCharacters.ChangeStage(StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind, true);
         }
@@ -2154,7 +2149,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
 
             // true=新しいスキンタイプが手に入ったら
-            bool newItemFlg = false;
+            bool newItemFlg;
             if (first_flg && PDataMSc.GameData.AreaMission[PDataMSc.SelectArea].M1 == false)
             {
                 PDataMSc.GameData.AreaMission[PDataMSc.SelectArea].M1 = true;
@@ -2411,10 +2406,8 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         float ReqGunNextCt()
         {
-            float next_t = 1.0f;
             EN_BUKI_TYPE btype = GetActiveBukiType();
-            next_t = ReqBukiKankaku(btype);
-            return next_t;
+            return ReqBukiKankaku(btype);
         }
 
 
@@ -2422,7 +2415,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         //rare_flgは武器アイテムと区別するためのフラグ
         public void CheckTakaraDrop(Vector3 pos, bool rare_flg = false)
         {
-            EN_ITEM_KIND drop_skin = EN_ITEM_KIND.EN_NON_ITEM;
+            EN_ITEM_KIND drop_skin;
             if (rare_flg == true) {PDataMSc.RareTekiDialogOn = true;}
             if (TakaraCt >= 5)
             {
@@ -2756,7 +2749,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         //シザーすべーる用
         public double GetAtkDamage()
         {
-            double ret = 0.0d;
+            double ret;
             if (PlayerData.ActiveBukiNo == EN_ACTIVE_BUKI.HD)
             {
                 ret = PlayerData.HGDamage;
@@ -2783,7 +2776,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             else
             {
-                float hp_f = (float)CurrentHp / (float)PlayerData.HpNum;
+                float hp_f = (float)CurrentHp / PlayerData.HpNum;
                 if (hp_f <= 0.3f)
                 {
                     damage *= (PDataMSc.Passive_Data[25] * PDataMSc.Passive_Data[27]);
