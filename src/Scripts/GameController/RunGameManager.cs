@@ -993,29 +993,29 @@ namespace MoreMountains.InfiniteRunnerEngine
             float kankaku = 0.0f;
             if (btype == EN_BUKI_TYPE.HG)
             {
-                kankaku = HGKankaku * (float)PDataMSc.Passive_Data[12];
+                kankaku = HGKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_HG_KANKAKU_UP];
             }
             else if (btype == EN_BUKI_TYPE.AR)
             {
-                kankaku = ARKankaku * (float)PDataMSc.Passive_Data[13];
+                kankaku = ARKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_AR_KANKAKU_UP];
             }
             else if (btype == EN_BUKI_TYPE.RL)
             {
-                kankaku = RLKankaku * (float)PDataMSc.Passive_Data[14];
+                kankaku = RLKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_RL_KANKAKU_UP];
             }
             else if (btype == EN_BUKI_TYPE.RS)
             {
-                kankaku = RSKankaku * (float)PDataMSc.Passive_Data[15];
+                kankaku = RSKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_RS_KANKAKU_UP];
             }
             else if (btype == EN_BUKI_TYPE.RD)
             {
-                kankaku = RDKankaku * (float)PDataMSc.Passive_Data[16];
+                kankaku = RDKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_RD_KANKAKU_UP];
             }
             else if (btype == EN_BUKI_TYPE.SW)
             {
-                kankaku = SWKankaku * (float)PDataMSc.Passive_Data[17];
+                kankaku = SWKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_SW_KANKAKU_UP];
             }
-            kankaku *= (float)PDataMSc.Passive_Data[19];
+            kankaku *= (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_ATK_KANKAKU_UP];
 
             return kankaku;
         }
@@ -1632,7 +1632,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         public void GetHeartItem()
         {
-            ChangeHp((int)(100 * PDataMSc.Passive_Data[36]));
+            ChangeHp((int)(100 * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_KAIFUKU_UP]));
             SetPlayerIconAnime(EN_PLAYER_ICON_ANIME.CHANGE);
         }
 
@@ -1872,14 +1872,14 @@ namespace MoreMountains.InfiniteRunnerEngine
         {
             if (CurrentHp == PlayerData.HpNum)
             {
-                def *= (PDataMSc.Passive_Data[23] * PDataMSc.Passive_Data[24]);
+                def *= (PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_DEF_UP] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_ATK_DEF_UP]);
             }
             else
             {
                 float hp_f = (float)CurrentHp / PlayerData.HpNum;
                 if (hp_f <= 0.3f)
                 {
-                    def *= (PDataMSc.Passive_Data[26] * PDataMSc.Passive_Data[27]);
+                    def *= (PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_30PHP_DEF_UP] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_30PHP_ATK_DEF_UP]);
                 }
             }
         }
@@ -1941,7 +1941,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         //パッシブの計算をここでしようit
         float GetMutekiTime()
         {
-            return (float)(1.5f * PDataMSc.Passive_Data[30]);
+            return (float)(1.5f * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_MUTEKI_TIME_UP]);
         }
         IEnumerator DieEnshutu()
         {
@@ -2260,10 +2260,10 @@ namespace MoreMountains.InfiniteRunnerEngine
         {
             if (ShuukaiNum < 4)
             {
-                coin_score = (ulong)(PDataMSc.ExStageData.param[StageNo].CoinScore[ShuukaiNum] * PDataMSc.Passive_Data[4]);
+                coin_score = (ulong)(PDataMSc.ExStageData.param[StageNo].CoinScore[ShuukaiNum] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_COIN_UP]);
             }
             else { 
-                coin_score = (ulong)(PDataMSc.ExStageData.param[StageNo].CoinScore[3] * MugenCoinBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[4]);
+                coin_score = (ulong)(PDataMSc.ExStageData.param[StageNo].CoinScore[3] * MugenCoinBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_COIN_UP]);
             }
         }
         public void GetBossScore(ref ulong boss_score, bool passive_flg = true)
@@ -2272,7 +2272,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 if (passive_flg)
                 {
-                    boss_score = (ulong)(PDataMSc.ExStageData.param[StageNo].TekiScore[ShuukaiNum] * PDataMSc.Passive_Data[3]);
+                    boss_score = (ulong)(PDataMSc.ExStageData.param[StageNo].TekiScore[ShuukaiNum] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_BOSS_UP]);
                 }
                 else
                 {
@@ -2281,7 +2281,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             else
             {
-                boss_score = (ulong)(PDataMSc.ExStageData.param[StageNo].TekiScore[3] * MugenCoinBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[3]);
+                boss_score = (ulong)(PDataMSc.ExStageData.param[StageNo].TekiScore[3] * MugenCoinBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_BOSS_UP]);
             }
         }
         public double GetTekiAtkBai()
@@ -2504,7 +2504,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     break;
                 }
                 float temp;
-                if (rare_flg == false) { temp = kaku[i] * (float)PDataMSc.Passive_Data[37]; }
+                if (rare_flg == false) { temp = kaku[i] * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_TAKARA_KAKU_UP]; }
                 else { temp = kaku[i]; }
                 if (StageNo >= 46) { temp /= 2.0f; }
                 sum += temp ;
@@ -2547,11 +2547,11 @@ namespace MoreMountains.InfiniteRunnerEngine
             ulong get_points;
             if (ShuukaiNum < 4)
             {
-                get_points = (ulong)(PDataMSc.ExStageData.param[StageNo].RunScore[ShuukaiNum] * PDataMSc.Passive_Data[2]);
+                get_points = (ulong)(PDataMSc.ExStageData.param[StageNo].RunScore[ShuukaiNum] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_RUN_UP]);
             }
             else
             {
-                get_points = (ulong)(PDataMSc.ExStageData.param[StageNo].RunScore[3] * MugenRunBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[2]);
+                get_points = (ulong)(PDataMSc.ExStageData.param[StageNo].RunScore[3] * MugenRunBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_RUN_UP]);
             }
             return get_points;
         }
@@ -2772,24 +2772,24 @@ namespace MoreMountains.InfiniteRunnerEngine
         {
             if (CurrentHp == PlayerData.HpNum)
             {
-                damage *= (PDataMSc.Passive_Data[22] * PDataMSc.Passive_Data[24]);
+                damage *= (PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_ATK_UP] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_ATK_DEF_UP]);
             }
             else
             {
                 float hp_f = (float)CurrentHp / PlayerData.HpNum;
                 if (hp_f <= 0.3f)
                 {
-                    damage *= (PDataMSc.Passive_Data[25] * PDataMSc.Passive_Data[27]);
+                    damage *= (PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_30PHP_ATK_UP] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_30PHP_ATK_DEF_UP]);
                 }
             }
 
             if (NowStageKind == EN_STAGE_KIND.WATER)
             {
-                damage *= PDataMSc.Passive_Data[31];
+                damage *= PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_USAGI_ATK_UP];
             }
             else if (NowStageKind == EN_STAGE_KIND.SKY)
             {
-                damage *= PDataMSc.Passive_Data[32];
+                damage *= PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_YOUSEI_ATK_UP];
             }
 
         }
