@@ -409,28 +409,28 @@ namespace MoreMountains.InfiniteRunnerEngine
             PlayerPoolObj = new PoolScript[10];
             if (CheckBukiType(EN_BUKI_TYPE.RL))
             {
-                PlayerPoolObj[0] = PoolScript.GetObjectPool(PrePoolObj[0],3,2,5);
+                PlayerPoolObj[(int)EN_POOL_OBJ.RL_BAKUHATU] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.RL_BAKUHATU],3,2,5);
             }
             if (CheckBukiType(EN_BUKI_TYPE.RD))
             {
-                PlayerPoolObj[1] = PoolScript.GetObjectPool(PrePoolObj[1], 9, 5, 5);
+                PlayerPoolObj[(int)EN_POOL_OBJ.RD_HIT] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.RD_HIT], 9, 5, 5);
             }
             if (CheckBukiType(EN_BUKI_TYPE.SW))
             {
-                PlayerPoolObj[2] = PoolScript.GetObjectPool(PrePoolObj[2], 9, 6, 5);
+                PlayerPoolObj[(int)EN_POOL_OBJ.SWORD_HIT] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.SWORD_HIT], 9, 6, 5);
             }
 
-            PlayerPoolObj[3] = PoolScript.GetObjectPool(PrePoolObj[3], 50, 30, 5);
-            PlayerPoolObj[4] = PoolScript.GetObjectPool(PrePoolObj[4], 60, 30, 5);
-            PlayerPoolObj[5] = PoolScript.GetObjectPool(PrePoolObj[5], 300, 150, 5);
-            PlayerPoolObj[6] = PoolScript.GetObjectPool(PrePoolObj[6], 60, 40, 5);
-            PlayerPoolObj[7] = PoolScript.GetObjectPool(PrePoolObj[7], 20, 10, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.HIT_PA] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.HIT_PA], 50, 30, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GET_PA] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_GET_PA], 60, 30, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.COIN_BRONZE] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_BRONZE], 300, 150, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.COIN_SILVER] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_SILVER], 60, 40, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GOLD] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_GOLD], 20, 10, 5);
 
             //シザーサーベルと小鍵
             int temp_bno = (int)PlayerData.BukiType[0] - 1 + 8;
-            PlayerPoolObj[8] = PoolScript.GetObjectPool(PrePoolObj[temp_bno], 10, 8, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.BUKI1] = PoolScript.GetObjectPool(PrePoolObj[temp_bno], 10, 8, 5);
             temp_bno = (int)PlayerData.BukiType[1] - 1 + 8;
-            PlayerPoolObj[9] = PoolScript.GetObjectPool(PrePoolObj[temp_bno], 10, 8, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.BUKI2] = PoolScript.GetObjectPool(PrePoolObj[temp_bno], 10, 8, 5);
             Vector3 pos_temp = new Vector3(-20,0,0);
 
             GameObject obj_wk;
@@ -441,12 +441,12 @@ namespace MoreMountains.InfiniteRunnerEngine
             //プレイヤー弾
             for (int i = 0; i < 30; i++)
             {
-                obj_wk = Instance.PlayerPoolObj[4].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GET_PA].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
                 }
-                obj_wk = Instance.PlayerPoolObj[3].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.HIT_PA].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
@@ -455,7 +455,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             //敵HIT成功すると消えるやつ
             for (int i = 0; i < 150; i++)
             {
-                obj_wk = Instance.PlayerPoolObj[5].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_BRONZE].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
@@ -464,7 +464,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             for (int i = 0; i < 10; i++)
             {
-                obj_wk = Instance.PlayerPoolObj[6].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_SILVER].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
@@ -472,17 +472,17 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             for (int i = 0; i < 5; i++)
             {
-                obj_wk = Instance.PlayerPoolObj[7].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GOLD].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
                 }
-                obj_wk2 = Instance.PlayerPoolObj[8].GetInstance();
+                obj_wk2 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.BUKI1].GetInstance();
                 if (obj_wk2 != null)
                 {
                     obj_wk2.transform.position = pos_temp;
                 }
-                obj_wk3 = Instance.PlayerPoolObj[9].GetInstance();
+                obj_wk3 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.BUKI2].GetInstance();
                 if (obj_wk3 != null)
                 {
                     obj_wk3.transform.position = pos_temp;
@@ -491,17 +491,17 @@ namespace MoreMountains.InfiniteRunnerEngine
             if (CheckBukiType(EN_BUKI_TYPE.RD))
             {
                 //Atkが押されたタイミングで作る子機ミサイル
-                obj_wk = Instance.PlayerPoolObj[1].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.RD_HIT].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
                 }
-                obj_wk2 = Instance.PlayerPoolObj[1].GetInstance();
+                obj_wk2 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.RD_HIT].GetInstance();
                 if (obj_wk2 != null)
                 {
                     obj_wk2.transform.position = pos_temp;
                 }
-                obj_wk3 = Instance.PlayerPoolObj[1].GetInstance();
+                obj_wk3 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.RD_HIT].GetInstance();
                 if (obj_wk3 != null)
                 {
                     obj_wk3.transform.position = pos_temp;
@@ -513,17 +513,17 @@ namespace MoreMountains.InfiniteRunnerEngine
             if (CheckBukiType(EN_BUKI_TYPE.SW))
             {
                 //Atkが押されたタイミングで作る子機ミサイル
-                obj_wk = Instance.PlayerPoolObj[2].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.SWORD_HIT].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
                 }
-                obj_wk2 = Instance.PlayerPoolObj[2].GetInstance();
+                obj_wk2 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.SWORD_HIT].GetInstance();
                 if (obj_wk2 != null)
                 {
                     obj_wk2.transform.position = pos_temp;
                 }
-                obj_wk3 = Instance.PlayerPoolObj[2].GetInstance();
+                obj_wk3 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.SWORD_HIT].GetInstance();
                 if (obj_wk3 != null)
                 {
                     obj_wk3.transform.position = pos_temp;
@@ -535,7 +535,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             if (CheckBukiType(EN_BUKI_TYPE.RL))
             {
                 //Atkが押されたタイミングで作るランチャー
-                obj_wk = Instance.PlayerPoolObj[0].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.RL_BAKUHATU].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
