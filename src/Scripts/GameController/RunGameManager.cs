@@ -1019,7 +1019,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
             return kankaku;
         }
-        void SetGunTamaNum(EN_ACTIVE_BUKI ac_buki, bool oy_flg = false)
+        void ChangeBuki(EN_ACTIVE_BUKI ac_buki, bool oy_flg = false)
         {
             if(CurrentPlayableCharacters == null)
             {
@@ -1109,15 +1109,15 @@ namespace MoreMountains.InfiniteRunnerEngine
         bool ChangeGunTamaNum(long num)
         {
             bool hdflg = false;
-            int temp_bukiType = (int)PlayerData.ActiveBukiNo;
-            if (temp_bukiType < 0)
+            int ac_bno = (int)PlayerData.ActiveBukiNo;
+            if (ac_bno < 0)
             {
                 return hdflg;
             }
-            PlayerData.BukiTamaCt[temp_bukiType] += (int)num;
-            if (PlayerData.BukiTamaCt[temp_bukiType] <= 0)
+            PlayerData.BukiTamaCt[ac_bno] += (int)num;
+            if (PlayerData.BukiTamaCt[ac_bno] <= 0)
             {
-                SetGunTamaNum(EN_ACTIVE_BUKI.HD);
+                ChangeBuki(EN_ACTIVE_BUKI.HD);
                 hdflg = true;
             }
             BukiTamaView();
@@ -2488,12 +2488,12 @@ namespace MoreMountains.InfiniteRunnerEngine
         EN_ITEM_KIND DropSkinData(EN_ITEM_KIND[] skin ,float[] kaku, bool rare_flg = false)
         {
             EN_ITEM_KIND ret = EN_ITEM_KIND.EN_NON_ITEM;
-            float numm = Random.Range(0.0f,100.0f);
+            float rnd_kaku = Random.Range(0.0f,100.0f);
             float sum = 0.0f;
             if ((StageNo == 1 && PDataMSc.GameData.StageClearNo <= 1) || 
                 (StageNo == 3 && PDataMSc.GameData.StageClearNo <= 3))
             {
-                numm = 1.0f;
+                rnd_kaku = 1.0f;
             }
 
             int max = skin.Length;
@@ -2512,7 +2512,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                 {
                     break;
                 }                
-                else if (numm < sum)
+                else if (rnd_kaku < sum)
                 {
                     if (skin[i] == EN_ITEM_KIND.EN_ITEM_POINT || skin[i] == EN_ITEM_KIND.EN_ITEM_TICKET)
                     {
@@ -2644,7 +2644,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 return;
             }
-            SetGunTamaNum(EN_ACTIVE_BUKI.HD);
+            ChangeBuki(EN_ACTIVE_BUKI.HD);
             ReloadSoundPlay(EN_BUKI_TYPE.HG);
         }
         public void Buki1ButtonOn()
@@ -2658,13 +2658,13 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 if (PlayerData.OY_Kouka_Flg == false && PlayerData.BukiTamaCt[0] != 0)
                 {
-                    SetGunTamaNum(EN_ACTIVE_BUKI.BUKI1, true);
+                    ChangeBuki(EN_ACTIVE_BUKI.BUKI1, true);
                     ReloadSoundPlay(PlayerData.BukiType[0], true);
                 }
             }
             else
             {
-                SetGunTamaNum(EN_ACTIVE_BUKI.BUKI1);
+                ChangeBuki(EN_ACTIVE_BUKI.BUKI1);
                 ReloadSoundPlay(PlayerData.BukiType[0]);
             }            
         }
@@ -2679,13 +2679,13 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 if (PlayerData.OY_Kouka_Flg == false && PlayerData.BukiTamaCt[1] != 0)
                 {
-                    SetGunTamaNum(EN_ACTIVE_BUKI.BUKI2, true);
+                    ChangeBuki(EN_ACTIVE_BUKI.BUKI2, true);
                     ReloadSoundPlay(PlayerData.BukiType[1], true);
                 }
             }
             else
             {
-                SetGunTamaNum(EN_ACTIVE_BUKI.BUKI2);
+                ChangeBuki(EN_ACTIVE_BUKI.BUKI2);
                 ReloadSoundPlay(PlayerData.BukiType[1]);
             }
         }
