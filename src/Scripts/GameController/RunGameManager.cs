@@ -204,7 +204,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             GManagerSc = SingletonMonoBehaviour<GameManagerScript>.Instance;
             PDataMSc.SetSkinPassiveData();
             //以下、stage作
-            GameObject area_obj = (GameObject)Instantiate(AreaObjcts[PDataMSc.SelectArea]);
+            GameObject area_obj = Instantiate(AreaObjcts[PDataMSc.SelectArea]);
             area_obj.transform.parent = AnimeParentObj.transform;
             area_obj.transform.localPosition = Vector3.zero;
             StageCtlSc = area_obj.GetComponent<StageControllerScript>();
@@ -343,7 +343,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     SetPlayerIconAnime(EN_PLAYER_ICON_ANIME.BUFF);
                     return;
                 }
-                float hp_f = (float)CurrentHp / (float)PlayerData.HpNum;
+                float hp_f = (float)CurrentHp / PlayerData.HpNum;
                 if (hp_f >= 0.8f)
                 {
                     SetPlayerIconAnime(EN_PLAYER_ICON_ANIME.HP80P_UP);
@@ -361,16 +361,14 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 if (PlayerIconAcAnime != en_anime)
                 {
-                    string ac_name = string.Empty;
+                    string ac_name;
                     if (en_anime == EN_PLAYER_ICON_ANIME.DIE)
                     {
-                        int ac_newAnime = PlayerIconAnimeSSRoot.IndexGetAnimation("Die");
-                        PlayerIconAnimeSSRoot.AnimationPlay(ac_newAnime);
+                        PlayerIconAnimeSSRoot.AnimationPlay(PlayerIconAnimeSSRoot.IndexGetAnimation("Die"));
                     }
                     else if (en_anime == EN_PLAYER_ICON_ANIME.DAME)
                     {
-                        int ac_newAnime2 = PlayerIconAnimeSSRoot.IndexGetAnimation("dame");
-                        PlayerIconAnimeSSRoot.AnimationPlay(ac_newAnime2);
+                        PlayerIconAnimeSSRoot.AnimationPlay(PlayerIconAnimeSSRoot.IndexGetAnimation("dame"));
                     }
                     else
                     {
@@ -390,8 +388,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                         {
                             ac_name = "HP_3";
                         }
-                        int ac_newAnime3 = PlayerIconAnimeSSRoot.IndexGetAnimation(ac_name);
-                        PlayerIconAnimeSSRoot.AnimationPlay(ac_newAnime3, 0);
+                        PlayerIconAnimeSSRoot.AnimationPlay(PlayerIconAnimeSSRoot.IndexGetAnimation(ac_name), 0);
                     }
 
                     PlayerIconAcAnime = en_anime;
@@ -412,28 +409,28 @@ namespace MoreMountains.InfiniteRunnerEngine
             PlayerPoolObj = new PoolScript[10];
             if (CheckBukiType(EN_BUKI_TYPE.RL))
             {
-                PlayerPoolObj[0] = PoolScript.GetObjectPool(PrePoolObj[0],3,2,5);
+                PlayerPoolObj[(int)EN_POOL_OBJ.RL_BAKUHATU] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.RL_BAKUHATU],3,2,5);
             }
             if (CheckBukiType(EN_BUKI_TYPE.RD))
             {
-                PlayerPoolObj[1] = PoolScript.GetObjectPool(PrePoolObj[1], 9, 5, 5);
+                PlayerPoolObj[(int)EN_POOL_OBJ.RD_HIT] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.RD_HIT], 9, 5, 5);
             }
             if (CheckBukiType(EN_BUKI_TYPE.SW))
             {
-                PlayerPoolObj[2] = PoolScript.GetObjectPool(PrePoolObj[2], 9, 6, 5);
+                PlayerPoolObj[(int)EN_POOL_OBJ.SWORD_HIT] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.SWORD_HIT], 9, 6, 5);
             }
 
-            PlayerPoolObj[3] = PoolScript.GetObjectPool(PrePoolObj[3], 50, 30, 5);
-            PlayerPoolObj[4] = PoolScript.GetObjectPool(PrePoolObj[4], 60, 30, 5);
-            PlayerPoolObj[5] = PoolScript.GetObjectPool(PrePoolObj[5], 300, 150, 5);
-            PlayerPoolObj[6] = PoolScript.GetObjectPool(PrePoolObj[6], 60, 40, 5);
-            PlayerPoolObj[7] = PoolScript.GetObjectPool(PrePoolObj[7], 20, 10, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.HIT_PA] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.HIT_PA], 50, 30, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GET_PA] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_GET_PA], 60, 30, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.COIN_BRONZE] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_BRONZE], 300, 150, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.COIN_SILVER] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_SILVER], 60, 40, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GOLD] = PoolScript.GetObjectPool(PrePoolObj[(int)EN_POOL_OBJ.COIN_GOLD], 20, 10, 5);
 
             //シザーサーベルと小鍵
             int temp_bno = (int)PlayerData.BukiType[0] - 1 + 8;
-            PlayerPoolObj[8] = PoolScript.GetObjectPool(PrePoolObj[temp_bno], 10, 8, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.BUKI1] = PoolScript.GetObjectPool(PrePoolObj[temp_bno], 10, 8, 5);
             temp_bno = (int)PlayerData.BukiType[1] - 1 + 8;
-            PlayerPoolObj[9] = PoolScript.GetObjectPool(PrePoolObj[temp_bno], 10, 8, 5);
+            PlayerPoolObj[(int)EN_POOL_OBJ.BUKI2] = PoolScript.GetObjectPool(PrePoolObj[temp_bno], 10, 8, 5);
             Vector3 pos_temp = new Vector3(-20,0,0);
 
             GameObject obj_wk;
@@ -444,12 +441,12 @@ namespace MoreMountains.InfiniteRunnerEngine
             //プレイヤー弾
             for (int i = 0; i < 30; i++)
             {
-                obj_wk = Instance.PlayerPoolObj[4].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GET_PA].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
                 }
-                obj_wk = Instance.PlayerPoolObj[3].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.HIT_PA].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
@@ -458,7 +455,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             //敵HIT成功すると消えるやつ
             for (int i = 0; i < 150; i++)
             {
-                obj_wk = Instance.PlayerPoolObj[5].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_BRONZE].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
@@ -467,7 +464,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             for (int i = 0; i < 10; i++)
             {
-                obj_wk = Instance.PlayerPoolObj[6].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_SILVER].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
@@ -475,17 +472,17 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             for (int i = 0; i < 5; i++)
             {
-                obj_wk = Instance.PlayerPoolObj[7].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GOLD].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
                 }
-                obj_wk2 = Instance.PlayerPoolObj[8].GetInstance();
+                obj_wk2 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.BUKI1].GetInstance();
                 if (obj_wk2 != null)
                 {
                     obj_wk2.transform.position = pos_temp;
                 }
-                obj_wk3 = Instance.PlayerPoolObj[9].GetInstance();
+                obj_wk3 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.BUKI2].GetInstance();
                 if (obj_wk3 != null)
                 {
                     obj_wk3.transform.position = pos_temp;
@@ -494,17 +491,17 @@ namespace MoreMountains.InfiniteRunnerEngine
             if (CheckBukiType(EN_BUKI_TYPE.RD))
             {
                 //Atkが押されたタイミングで作る子機ミサイル
-                obj_wk = Instance.PlayerPoolObj[1].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.RD_HIT].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
                 }
-                obj_wk2 = Instance.PlayerPoolObj[1].GetInstance();
+                obj_wk2 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.RD_HIT].GetInstance();
                 if (obj_wk2 != null)
                 {
                     obj_wk2.transform.position = pos_temp;
                 }
-                obj_wk3 = Instance.PlayerPoolObj[1].GetInstance();
+                obj_wk3 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.RD_HIT].GetInstance();
                 if (obj_wk3 != null)
                 {
                     obj_wk3.transform.position = pos_temp;
@@ -516,17 +513,17 @@ namespace MoreMountains.InfiniteRunnerEngine
             if (CheckBukiType(EN_BUKI_TYPE.SW))
             {
                 //Atkが押されたタイミングで作る子機ミサイル
-                obj_wk = Instance.PlayerPoolObj[2].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.SWORD_HIT].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
                 }
-                obj_wk2 = Instance.PlayerPoolObj[2].GetInstance();
+                obj_wk2 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.SWORD_HIT].GetInstance();
                 if (obj_wk2 != null)
                 {
                     obj_wk2.transform.position = pos_temp;
                 }
-                obj_wk3 = Instance.PlayerPoolObj[2].GetInstance();
+                obj_wk3 = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.SWORD_HIT].GetInstance();
                 if (obj_wk3 != null)
                 {
                     obj_wk3.transform.position = pos_temp;
@@ -538,7 +535,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             if (CheckBukiType(EN_BUKI_TYPE.RL))
             {
                 //Atkが押されたタイミングで作るランチャー
-                obj_wk = Instance.PlayerPoolObj[0].GetInstance();
+                obj_wk = Instance.PlayerPoolObj[(int)EN_POOL_OBJ.RL_BAKUHATU].GetInstance();
                 if (obj_wk != null)
                 {
                     obj_wk.transform.position = pos_temp;
@@ -866,7 +863,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         void GunHitSoundPlay()
         {
-            EN_ITEM_KIND gun_kind = EN_ITEM_KIND.EN_NON_ITEM;
+            EN_ITEM_KIND gun_kind;
             if (PlayerData.ActiveBukiNo == EN_ACTIVE_BUKI.BUKI1)
             {
                 gun_kind = PDataMSc.GameData.Sub1Buki;
@@ -996,33 +993,33 @@ namespace MoreMountains.InfiniteRunnerEngine
             float kankaku = 0.0f;
             if (btype == EN_BUKI_TYPE.HG)
             {
-                kankaku = HGKankaku * (float)PDataMSc.Passive_Data[12];
+                kankaku = HGKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_HG_KANKAKU_UP];
             }
             else if (btype == EN_BUKI_TYPE.AR)
             {
-                kankaku = ARKankaku * (float)PDataMSc.Passive_Data[13];
+                kankaku = ARKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_AR_KANKAKU_UP];
             }
             else if (btype == EN_BUKI_TYPE.RL)
             {
-                kankaku = RLKankaku * (float)PDataMSc.Passive_Data[14];
+                kankaku = RLKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_RL_KANKAKU_UP];
             }
             else if (btype == EN_BUKI_TYPE.RS)
             {
-                kankaku = RSKankaku * (float)PDataMSc.Passive_Data[15];
+                kankaku = RSKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_RS_KANKAKU_UP];
             }
             else if (btype == EN_BUKI_TYPE.RD)
             {
-                kankaku = RDKankaku * (float)PDataMSc.Passive_Data[16];
+                kankaku = RDKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_RD_KANKAKU_UP];
             }
             else if (btype == EN_BUKI_TYPE.SW)
             {
-                kankaku = SWKankaku * (float)PDataMSc.Passive_Data[17];
+                kankaku = SWKankaku * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_SW_KANKAKU_UP];
             }
-            kankaku *= (float)PDataMSc.Passive_Data[19];
+            kankaku *= (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_ATK_KANKAKU_UP];
 
             return kankaku;
         }
-        void SetGunTamaNum(EN_ACTIVE_BUKI ac_buki, bool oy_flg = false)
+        void ChangeBuki(EN_ACTIVE_BUKI ac_buki, bool oy_flg = false)
         {
             if(CurrentPlayableCharacters == null)
             {
@@ -1112,15 +1109,15 @@ namespace MoreMountains.InfiniteRunnerEngine
         bool ChangeGunTamaNum(long num)
         {
             bool hdflg = false;
-            int temp_bukiType = (int)PlayerData.ActiveBukiNo;
-            if (temp_bukiType < 0)
+            int ac_bno = (int)PlayerData.ActiveBukiNo;
+            if (ac_bno < 0)
             {
                 return hdflg;
             }
-            PlayerData.BukiTamaCt[temp_bukiType] += (int)num;
-            if (PlayerData.BukiTamaCt[temp_bukiType] <= 0)
+            PlayerData.BukiTamaCt[ac_bno] += (int)num;
+            if (PlayerData.BukiTamaCt[ac_bno] <= 0)
             {
-                SetGunTamaNum(EN_ACTIVE_BUKI.HD);
+                ChangeBuki(EN_ACTIVE_BUKI.HD);
                 hdflg = true;
             }
             BukiTamaView();
@@ -1615,7 +1612,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         public void GetGumItem(EN_BUKI_TYPE btype)
         {
-            int bno = 0;
+            int bno;
             if (btype == PlayerData.BukiType[0])
             {
                 bno = 0;
@@ -1635,7 +1632,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         public void GetHeartItem()
         {
-            ChangeHp((int)(100 * PDataMSc.Passive_Data[36]));
+            ChangeHp((int)(100 * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_KAIFUKU_UP]));
             SetPlayerIconAnime(EN_PLAYER_ICON_ANIME.CHANGE);
         }
 
@@ -1788,7 +1785,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         {
             //new once
 
-            Jumper nextMPl = (Jumper)Instantiate(PlayableCharacters);
+            Jumper nextMPl = Instantiate(PlayableCharacters);
             nextMPl.transform.SetParent(AnimeParentObj.transform);
             if (first_flg)
             {
@@ -1819,8 +1816,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     }
                 }
             }
-            Vector3 test_pos = new Vector3(0.0f,0.0f, 0.0f);
-            nextMPl.SetInitialPosition(test_pos);
+            nextMPl.SetInitialPosition(new Vector3(0.0f,0.0f, 0.0f));
             nextMPl.SetPlayerData(PlayerData.JumpCt,first_flg);
             CurrentPlayableCharacters = nextMPl;
             CurrentPlayableCharacters.ChangeStage(StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind, !first_flg);
@@ -1849,7 +1845,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     def *= PlayerData.DSubNum1[PlayerData.OY_BukiNo];
                 }
                 //パッシブ計算
-                def = (double)PlayerData.Def * def;
+                def = PlayerData.Def * def;
                 PassiveDefHpHenka(ref def);
 
                 if (def == 0)
@@ -1876,14 +1872,14 @@ namespace MoreMountains.InfiniteRunnerEngine
         {
             if (CurrentHp == PlayerData.HpNum)
             {
-                def *= (PDataMSc.Passive_Data[23] * PDataMSc.Passive_Data[24]);
+                def *= (PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_DEF_UP] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_ATK_DEF_UP]);
             }
             else
             {
-                float hp_f = (float)CurrentHp / (float)PlayerData.HpNum;
+                float hp_f = (float)CurrentHp / PlayerData.HpNum;
                 if (hp_f <= 0.3f)
                 {
-                    def *= (PDataMSc.Passive_Data[26] * PDataMSc.Passive_Data[27]);
+                    def *= (PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_30PHP_DEF_UP] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_30PHP_ATK_DEF_UP]);
                 }
             }
         }
@@ -1945,7 +1941,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         //パッシブの計算をここでしようit
         float GetMutekiTime()
         {
-            return (float)(1.5f * PDataMSc.Passive_Data[30]);
+            return (float)(1.5f * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_MUTEKI_TIME_UP]);
         }
         IEnumerator DieEnshutu()
         {
@@ -2017,8 +2013,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     CurrentPlayableCharacters.transform.position = new Vector2(-1, 0);
                 }
             }
-            Vector3 test_pos = new Vector3(0.0f, 0.0f, 0.0f);
-            CurrentPlayableCharacters.SetInitialPosition(test_pos);
+            CurrentPlayableCharacters.SetInitialPosition(new Vector3(0.0f, 0.0f, 0.0f));
             CurrentPlayableCharacters.SetPlayerData(PlayerData.JumpCt, false);   //上から降ってくる (着地で重さを戻す)
             CurrentPlayableCharacters.ChangeStage(StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind, true);
         }
@@ -2154,7 +2149,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
 
             // true=新しいスキンタイプが手に入ったら
-            bool newItemFlg = false;
+            bool newItemFlg;
             if (first_flg && PDataMSc.GameData.AreaMission[PDataMSc.SelectArea].M1 == false)
             {
                 PDataMSc.GameData.AreaMission[PDataMSc.SelectArea].M1 = true;
@@ -2265,10 +2260,10 @@ namespace MoreMountains.InfiniteRunnerEngine
         {
             if (ShuukaiNum < 4)
             {
-                coin_score = (ulong)(PDataMSc.ExStageData.param[StageNo].CoinScore[ShuukaiNum] * PDataMSc.Passive_Data[4]);
+                coin_score = (ulong)(PDataMSc.ExStageData.param[StageNo].CoinScore[ShuukaiNum] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_COIN_UP]);
             }
             else { 
-                coin_score = (ulong)(PDataMSc.ExStageData.param[StageNo].CoinScore[3] * MugenCoinBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[4]);
+                coin_score = (ulong)(PDataMSc.ExStageData.param[StageNo].CoinScore[3] * MugenCoinBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_COIN_UP]);
             }
         }
         public void GetBossScore(ref ulong boss_score, bool passive_flg = true)
@@ -2277,7 +2272,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 if (passive_flg)
                 {
-                    boss_score = (ulong)(PDataMSc.ExStageData.param[StageNo].TekiScore[ShuukaiNum] * PDataMSc.Passive_Data[3]);
+                    boss_score = (ulong)(PDataMSc.ExStageData.param[StageNo].TekiScore[ShuukaiNum] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_BOSS_UP]);
                 }
                 else
                 {
@@ -2286,7 +2281,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             else
             {
-                boss_score = (ulong)(PDataMSc.ExStageData.param[StageNo].TekiScore[3] * MugenCoinBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[3]);
+                boss_score = (ulong)(PDataMSc.ExStageData.param[StageNo].TekiScore[3] * MugenCoinBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_BOSS_UP]);
             }
         }
         public double GetTekiAtkBai()
@@ -2411,10 +2406,8 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         float ReqGunNextCt()
         {
-            float next_t = 1.0f;
             EN_BUKI_TYPE btype = GetActiveBukiType();
-            next_t = ReqBukiKankaku(btype);
-            return next_t;
+            return ReqBukiKankaku(btype);
         }
 
 
@@ -2422,7 +2415,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         //rare_flgは武器アイテムと区別するためのフラグ
         public void CheckTakaraDrop(Vector3 pos, bool rare_flg = false)
         {
-            EN_ITEM_KIND drop_skin = EN_ITEM_KIND.EN_NON_ITEM;
+            EN_ITEM_KIND drop_skin;
             if (rare_flg == true) {PDataMSc.RareTekiDialogOn = true;}
             if (TakaraCt >= 5)
             {
@@ -2495,12 +2488,12 @@ namespace MoreMountains.InfiniteRunnerEngine
         EN_ITEM_KIND DropSkinData(EN_ITEM_KIND[] skin ,float[] kaku, bool rare_flg = false)
         {
             EN_ITEM_KIND ret = EN_ITEM_KIND.EN_NON_ITEM;
-            float numm = Random.Range(0.0f,100.0f);
+            float rnd_kaku = Random.Range(0.0f,100.0f);
             float sum = 0.0f;
             if ((StageNo == 1 && PDataMSc.GameData.StageClearNo <= 1) || 
                 (StageNo == 3 && PDataMSc.GameData.StageClearNo <= 3))
             {
-                numm = 1.0f;
+                rnd_kaku = 1.0f;
             }
 
             int max = skin.Length;
@@ -2511,7 +2504,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     break;
                 }
                 float temp;
-                if (rare_flg == false) { temp = kaku[i] * (float)PDataMSc.Passive_Data[37]; }
+                if (rare_flg == false) { temp = kaku[i] * (float)PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_TAKARA_KAKU_UP]; }
                 else { temp = kaku[i]; }
                 if (StageNo >= 46) { temp /= 2.0f; }
                 sum += temp ;
@@ -2519,7 +2512,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                 {
                     break;
                 }                
-                else if (numm < sum)
+                else if (rnd_kaku < sum)
                 {
                     if (skin[i] == EN_ITEM_KIND.EN_ITEM_POINT || skin[i] == EN_ITEM_KIND.EN_ITEM_TICKET)
                     {
@@ -2554,11 +2547,11 @@ namespace MoreMountains.InfiniteRunnerEngine
             ulong get_points;
             if (ShuukaiNum < 4)
             {
-                get_points = (ulong)(PDataMSc.ExStageData.param[StageNo].RunScore[ShuukaiNum] * PDataMSc.Passive_Data[2]);
+                get_points = (ulong)(PDataMSc.ExStageData.param[StageNo].RunScore[ShuukaiNum] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_RUN_UP]);
             }
             else
             {
-                get_points = (ulong)(PDataMSc.ExStageData.param[StageNo].RunScore[3] * MugenRunBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[2]);
+                get_points = (ulong)(PDataMSc.ExStageData.param[StageNo].RunScore[3] * MugenRunBai[ShuukaiNum - 4] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_RUN_UP]);
             }
             return get_points;
         }
@@ -2651,7 +2644,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 return;
             }
-            SetGunTamaNum(EN_ACTIVE_BUKI.HD);
+            ChangeBuki(EN_ACTIVE_BUKI.HD);
             ReloadSoundPlay(EN_BUKI_TYPE.HG);
         }
         public void Buki1ButtonOn()
@@ -2665,13 +2658,13 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 if (PlayerData.OY_Kouka_Flg == false && PlayerData.BukiTamaCt[0] != 0)
                 {
-                    SetGunTamaNum(EN_ACTIVE_BUKI.BUKI1, true);
+                    ChangeBuki(EN_ACTIVE_BUKI.BUKI1, true);
                     ReloadSoundPlay(PlayerData.BukiType[0], true);
                 }
             }
             else
             {
-                SetGunTamaNum(EN_ACTIVE_BUKI.BUKI1);
+                ChangeBuki(EN_ACTIVE_BUKI.BUKI1);
                 ReloadSoundPlay(PlayerData.BukiType[0]);
             }            
         }
@@ -2686,13 +2679,13 @@ namespace MoreMountains.InfiniteRunnerEngine
             {
                 if (PlayerData.OY_Kouka_Flg == false && PlayerData.BukiTamaCt[1] != 0)
                 {
-                    SetGunTamaNum(EN_ACTIVE_BUKI.BUKI2, true);
+                    ChangeBuki(EN_ACTIVE_BUKI.BUKI2, true);
                     ReloadSoundPlay(PlayerData.BukiType[1], true);
                 }
             }
             else
             {
-                SetGunTamaNum(EN_ACTIVE_BUKI.BUKI2);
+                ChangeBuki(EN_ACTIVE_BUKI.BUKI2);
                 ReloadSoundPlay(PlayerData.BukiType[1]);
             }
         }
@@ -2756,7 +2749,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         //シザーすべーる用
         public double GetAtkDamage()
         {
-            double ret = 0.0d;
+            double ret;
             if (PlayerData.ActiveBukiNo == EN_ACTIVE_BUKI.HD)
             {
                 ret = PlayerData.HGDamage;
@@ -2779,24 +2772,24 @@ namespace MoreMountains.InfiniteRunnerEngine
         {
             if (CurrentHp == PlayerData.HpNum)
             {
-                damage *= (PDataMSc.Passive_Data[22] * PDataMSc.Passive_Data[24]);
+                damage *= (PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_ATK_UP] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_ATK_DEF_UP]);
             }
             else
             {
-                float hp_f = (float)CurrentHp / (float)PlayerData.HpNum;
+                float hp_f = (float)CurrentHp / PlayerData.HpNum;
                 if (hp_f <= 0.3f)
                 {
-                    damage *= (PDataMSc.Passive_Data[25] * PDataMSc.Passive_Data[27]);
+                    damage *= (PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_30PHP_ATK_UP] * PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_30PHP_ATK_DEF_UP]);
                 }
             }
 
             if (NowStageKind == EN_STAGE_KIND.WATER)
             {
-                damage *= PDataMSc.Passive_Data[31];
+                damage *= PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_USAGI_ATK_UP];
             }
             else if (NowStageKind == EN_STAGE_KIND.SKY)
             {
-                damage *= PDataMSc.Passive_Data[32];
+                damage *= PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_YOUSEI_ATK_UP];
             }
 
         }
