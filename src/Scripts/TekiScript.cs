@@ -262,7 +262,7 @@ public class TekiScript : MonoBehaviour
         }
         else
         {
-            GameObject ObjIns = (GameObject)Instantiate(RunGameManager.Instance.PreKireruParticle);
+            GameObject ObjIns = Instantiate(RunGameManager.Instance.PreKireruParticle);
             ObjIns.transform.parent = gameObject.transform;
             ObjIns.transform.localPosition = Vector3.zero;
 
@@ -532,8 +532,7 @@ public class TekiScript : MonoBehaviour
             tKankaku *= tTimeOver / 100;
         }
 
-        float retKankaku = Random.Range(tKankaku * 0.8f, tKankaku * 1.2f);
-        return retKankaku;
+        return Random.Range(tKankaku * 0.8f, tKankaku * 1.2f);
     }
 
     //出現位置へ移動
@@ -1041,8 +1040,7 @@ public class TekiScript : MonoBehaviour
             }
         }
 
-        int AtkNo = Random.Range(0, atkCt);
-        return AtkNo;
+        return Random.Range(0, atkCt);
     }
 
     //攻撃アニメのタイミングで弾を作成
@@ -1335,14 +1333,14 @@ public class TekiScript : MonoBehaviour
         }
 
         KobunCt++;
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         ObjIns.transform.parent = gameObject.transform.parent;
         ObjIns.GetComponent<TekiScript>().CallInitTeki(gameObject);
     }
 
     void CreateBarrier(int atkno)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         ObjIns.transform.position = AtkPointObj.transform.position;
 
         ObjIns.transform.parent = gameObject.transform;
@@ -1370,7 +1368,7 @@ public class TekiScript : MonoBehaviour
         {
             if (ct != PassCt)
             {
-                GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+                GameObject ObjIns = Instantiate(AtkObj[atkno]);
                 if (view_on == true)
                 {
                     ObjIns.transform.parent = AnimeViewObj.transform;
@@ -1387,7 +1385,7 @@ public class TekiScript : MonoBehaviour
     //放物線の弾を作る
     void CreateHoubutuTama(int atkno)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         ObjIns.transform.position = AtkPointObj.transform.position;
 
         TekiTamaScript tamaSc = ObjIns.GetComponent<TekiTamaScript>();
@@ -1397,7 +1395,7 @@ public class TekiScript : MonoBehaviour
     //一つだけ出現させて接触、もしくは時間経過で自滅する
     void Create1TamaShutugen(int atkno, EN_TAMADOUSA dousa)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         ObjIns.transform.position = AtkPointObj.transform.position;
 
         TekiTamaScript tamaSc = ObjIns.GetComponent<TekiTamaScript>();
@@ -1417,7 +1415,7 @@ public class TekiScript : MonoBehaviour
     {
         for (int ct = 0; ct < 3; ct++)
         {
-            GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            GameObject ObjIns = Instantiate(AtkObj[atkno]);
             if (ct == 0)
             {
                 ObjIns.transform.position = new Vector3(AtkPointObj.transform.position.x, AtkPointObj.transform.position.y + 1.0f, AtkPointObj.transform.position.z);
@@ -1438,7 +1436,7 @@ public class TekiScript : MonoBehaviour
             }
             else
             {
-                tamaSc.SetTamaData(gameObject, Vector3.zero, AtkSpeed[atkno], AllAtkNum, true, false, dousa, (float)(ct * 0.5f + 1.0f));
+                tamaSc.SetTamaData(gameObject, Vector3.zero, AtkSpeed[atkno], AllAtkNum, true, false, dousa, (ct * 0.5f + 1.0f));
             }
         }
     }
@@ -1448,7 +1446,7 @@ public class TekiScript : MonoBehaviour
     {
         for (int ct = 0; ct < 9; ct++)
         {
-            GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            GameObject ObjIns = Instantiate(AtkObj[atkno]);
 
             if (ct == 0)
             {
@@ -1507,7 +1505,7 @@ public class TekiScript : MonoBehaviour
     {
         for (int ct = 0; ct < 5; ct++)
         {
-            GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            GameObject ObjIns = Instantiate(AtkObj[atkno]);
             if (ct == 0)
             {
                 ObjIns.transform.position = new Vector3(AtkPointObj.transform.position.x, AtkPointObj.transform.position.y + 2.0f, AtkPointObj.transform.position.z);
@@ -1537,7 +1535,7 @@ public class TekiScript : MonoBehaviour
             }
             else
             {
-                tamaSc.SetTamaData(gameObject, Vector3.zero, AtkSpeed[atkno], AllAtkNum, true, false, dousa, (float)(ct * 0.5f + 1.0f));
+                tamaSc.SetTamaData(gameObject, Vector3.zero, AtkSpeed[atkno], AllAtkNum, true, false, dousa, (ct * 0.5f + 1.0f));
             }
         }
     }
@@ -1555,7 +1553,7 @@ public class TekiScript : MonoBehaviour
     //ブレス攻撃 画面を常時右から左まで横断
     void CreateBress(int atkno)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         ObjIns.transform.parent = AtkPointObj.transform;
         ObjIns.transform.localPosition = Vector3.zero;
         ObjIns.transform.localRotation = Quaternion.identity; //重要・・これを指定しないと進行方向にするために回転したのがそのまま移動に使われる
@@ -1591,7 +1589,7 @@ public class TekiScript : MonoBehaviour
 
         for (int ct = 0; ct < 5; ct++)
         {
-            GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            GameObject ObjIns = Instantiate(AtkObj[atkno]);
             if (view_on == true)
             {
                 ObjIns.transform.parent = AnimeViewObj.transform;
@@ -1642,7 +1640,7 @@ public class TekiScript : MonoBehaviour
 
             Vector3 tPlayerPos = RunGameManager.Instance.CurrentPlayableCharacters.transform.position;
             tPlayerPos.y += 0.4f;
-            ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            ObjIns = Instantiate(AtkObj[atkno]);
             Vector3 tCreatePos = ObjIns.transform.position;
             tCreatePos.x = 8;
             tCreatePos.y = tPlayerPos.y + tPlus;
@@ -1650,7 +1648,7 @@ public class TekiScript : MonoBehaviour
         }
         else
         {
-            ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            ObjIns = Instantiate(AtkObj[atkno]);
             if (KindNum == 0)
             {
                 ObjIns.transform.position = new Vector3(8, 1 + tPlus, 0);
@@ -1693,7 +1691,7 @@ public class TekiScript : MonoBehaviour
     //斜め外から打ち込む
     void CreateNanameTama(int atkno, int kind)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         if (kind == 0)
         {
             ObjIns.transform.position = new Vector3(8, 5, 0);
@@ -1715,7 +1713,7 @@ public class TekiScript : MonoBehaviour
     //地面から攻撃
     void CretateYuka(int atkno)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         ObjIns.transform.position = AtkPointObj.transform.position;
         ObjIns.transform.localRotation = Quaternion.identity;
         TekiTamaScript tamaSc = ObjIns.GetComponent<TekiTamaScript>();
@@ -1725,7 +1723,7 @@ public class TekiScript : MonoBehaviour
     //攻撃ポイントのオブジェクトを作る
     void CreateObject(int atkno, bool pos_atk_flg = true ,bool view_on=false)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         if (view_on == true)
         {
             ObjIns.transform.parent = AnimeViewObj.transform;
@@ -1753,7 +1751,7 @@ public class TekiScript : MonoBehaviour
 
         for (int ct = 0; ct < 5; ct++)
         {
-            GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            GameObject ObjIns = Instantiate(AtkObj[atkno]);
             if (view_on == true)
             {
                 ObjIns.transform.parent = AnimeViewObj.transform;
@@ -1777,7 +1775,7 @@ public class TekiScript : MonoBehaviour
 
         for (int ct = 0; ct < 4; ct++)
         {
-            GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            GameObject ObjIns = Instantiate(AtkObj[atkno]);
             if (view_on == true)
             {
                 ObjIns.transform.parent = AnimeViewObj.transform;
@@ -1792,7 +1790,7 @@ public class TekiScript : MonoBehaviour
     //攻撃ポイントで攻撃生成
     void CreateGizaGiza1Tama(int atkno)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         ObjIns.transform.position = AtkPointObj.transform.position;
         ObjIns.transform.localRotation = Quaternion.identity;
         TekiTamaScript tamaSc = ObjIns.GetComponent<TekiTamaScript>();
@@ -1802,7 +1800,7 @@ public class TekiScript : MonoBehaviour
     //横平行線
     void CreateLine(int atkno,bool view_on=false)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         if (view_on == true)
         {
             ObjIns.transform.parent = AnimeViewObj.transform;
@@ -1815,7 +1813,7 @@ public class TekiScript : MonoBehaviour
 
     void CreateRandom1Tama(int atkno)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         ObjIns.transform.position = AtkPointObj.transform.position;
         ObjIns.transform.localRotation = Quaternion.identity;
         TekiTamaScript tamaSc = ObjIns.GetComponent<TekiTamaScript>();
@@ -1834,7 +1832,7 @@ public class TekiScript : MonoBehaviour
     //弾が初めからあり迫って来る
     void CreateFix1Tama(int atkno, bool atkpos_flg, bool view_on=false)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         if (view_on == true)
         {
             ObjIns.transform.parent = AnimeViewObj.transform;
@@ -1862,7 +1860,7 @@ public class TekiScript : MonoBehaviour
         {
             return;
         }
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         if (view_on == true)
         {
             ObjIns.transform.parent = AnimeViewObj.transform;
@@ -1892,7 +1890,7 @@ public class TekiScript : MonoBehaviour
 
         for (int ct = 0; ct < 3; ct++)
         {
-            GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            GameObject ObjIns = Instantiate(AtkObj[atkno]);
             ObjIns.transform.position = AtkPointObj.transform.position;
             ObjIns.transform.localRotation = Quaternion.Euler(0, 0, tvecFlp[ct]);
             TekiTamaScript tamaSc = ObjIns.GetComponent<TekiTamaScript>();
@@ -1926,7 +1924,7 @@ public class TekiScript : MonoBehaviour
 
         for (int ct = 0; ct < 3; ct++)
         {
-            ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            ObjIns = Instantiate(AtkObj[atkno]);
             if (view_on == true)
             {
                 ObjIns.transform.parent = AnimeViewObj.transform;
@@ -1951,7 +1949,7 @@ public class TekiScript : MonoBehaviour
 
         for (int ct = 0; ct < 4; ct++)
         {
-            GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+            GameObject ObjIns = Instantiate(AtkObj[atkno]);
             ObjIns.transform.position = AtkPointObj.transform.position;
             ObjIns.transform.localRotation = Quaternion.Euler(0, 0, tvecFlp[ct]);
             TekiTamaScript tamaSc = ObjIns.GetComponent<TekiTamaScript>();
@@ -1962,15 +1960,14 @@ public class TekiScript : MonoBehaviour
     //主人公の下側から飛び出してくる弾
     void CreateUnderPos(int atkno, bool view_on=false)
     {
-        GameObject ObjIns = (GameObject)Instantiate(AtkObj[atkno]);
+        GameObject ObjIns = Instantiate(AtkObj[atkno]);
         if (view_on == true)
         {
             ObjIns.transform.parent = AnimeViewObj.transform;
         }
 
         Vector3 tPos = AtkPointObj.transform.position;
-        float yPos = Random.Range(-9.40f, -13.00f);
-        tPos.y = yPos;
+        tPos.y = Random.Range(-9.40f, -13.00f);
 
         //強制的に後ろ気味に飛び出す
         tPos.x += 3.0f;
