@@ -229,7 +229,7 @@ public class TekiScript : MonoBehaviour
     //Hpバーの表示
     bool ReqHpBarView()
     {
-        if (HpBarFlg == true || PlayerDataManagerScript.Instance.Passive_Data[33] != 0)
+        if (HpBarFlg == true || PlayerDataManagerScript.Instance.Passive_Data[(int)EN_PASSIVE_KIND.EN_HP_VIEW] != 0)
         {
             return true;
         }
@@ -850,7 +850,7 @@ public class TekiScript : MonoBehaviour
         if (TekiType == EN_TEKI_TYPE.RARE)
         {
             //レアモンスターは固定ダメージを受ける
-            damage = PlayerDataManagerScript.Instance.Passive_Data[39];
+            damage = PlayerDataManagerScript.Instance.Passive_Data[(int)EN_PASSIVE_KIND.EN_RAREMONS_DAMAGE_UP];
         }
 
         //状態による処理
@@ -1912,9 +1912,9 @@ public class TekiScript : MonoBehaviour
 
         float tCenterRot = GetAim(AtkPointObj.transform.position, tPlayerPos);
 
-        float tLeftRot = 0.017453292f * (tCenterRot - 70);
-        float tCenterRotR = 0.017453292f * (tCenterRot);
-        float tRightRot = 0.017453292f * (tCenterRot + 70);
+        float tLeftRot = Mathf.Deg2Rad * (tCenterRot - 70);
+        float tCenterRotR = Mathf.Deg2Rad * (tCenterRot);
+        float tRightRot = Mathf.Deg2Rad * (tCenterRot + 70);
 
         Vector3[] tVecArray ={
                 new Vector3(Mathf.Cos(tLeftRot),Mathf.Sin(tLeftRot),0.0f),

@@ -104,7 +104,7 @@ public class WaveObjScript : MonoBehaviour {
                 float zz = Random.Range(0f, 100f);
 
                 //レア敵を出現率を、消費肉管理人で増やすことが出来る
-                if (zz < RareTekiKakuritu * (float)SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.Passive_Data[38])
+                if (zz < RareTekiKakuritu * (float)SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.Passive_Data[(int)EN_PASSIVE_KIND.EN_RAREMONS_KAKU_UP])
                 {
                     TekiSc.Add(RareTekiObj.GetComponent<TekiScript>());
                 }

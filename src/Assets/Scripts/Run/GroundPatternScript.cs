@@ -47,7 +47,7 @@ public class GroundPatternScript : MonoBehaviour {
 		//武器の表示チェック
 		if ( BukiObj.Length > 0 ) {
 			if ( OnBukiRandom > 0 ) {
-				if ( Random.Range( 0.0f , 1.0f ) <= ( OnBukiRandom * (float)SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.Passive_Data[ 34 ] ) ) {
+				if ( Random.Range( 0.0f , 1.0f ) <= ( OnBukiRandom * (float)SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.Passive_Data[ (int)EN_PASSIVE_KIND.EN_TAMA_KAKU_UP ] ) ) {
 					OnFlg = true;
 				}
 			}
