@@ -40,7 +40,7 @@ public class TekiScript : MonoBehaviour
     //----アニメーション発色用ワーク----
     private Color Moto_Color;
     private Color Atari_Color;
-    private Library_SpriteStudio.Control.ColorBlendOverwrite AnimeColorBelnd;
+    private Library_SpriteStudio.Control.ColorBlendOverwrite AnimeColorBlend;
 
     public float AtkKankaku = 3.0f;
 
@@ -105,10 +105,10 @@ public class TekiScript : MonoBehaviour
         KobunCt = 0;
 
         SSRoot.FunctionAtariKaraUketa = FunctionAtariKaraUketa;
-        AnimeColorBelnd = SSRoot.DataGetColorBlendOverwrite();
+        AnimeColorBlend = SSRoot.DataGetColorBlendOverwrite();
         Moto_Color = Color.white;
         Atari_Color = new Color(1,0.3f,0.3f);
-        AnimeColorBelnd.SetOverall(Library_SpriteStudio.KindColorOperation.NON, ref Moto_Color);
+        AnimeColorBlend.SetOverall(Library_SpriteStudio.KindColorOperation.NON, ref Moto_Color);
 
         SSRoot.FunctionUserData = AnimeUserFunc;
         SSRoot.FunctionPlayEnd = FunctionCallBackPlayEnd;
@@ -149,7 +149,7 @@ public class TekiScript : MonoBehaviour
             HitColorCt -= Time.deltaTime;
             if (HitColorCt <= 0.0f)
             {
-                AnimeColorBelnd.SetOverall(Library_SpriteStudio.KindColorOperation.NON, ref Moto_Color);
+                AnimeColorBlend.SetOverall(Library_SpriteStudio.KindColorOperation.NON, ref Moto_Color);
                 HitColorFlg = false;
                 HitColorCt = 0.0f;
             }
@@ -873,7 +873,7 @@ public class TekiScript : MonoBehaviour
             //該当時は発色
             if (HitColorFlg == false)
             {
-                AnimeColorBelnd.SetOverall(Library_SpriteStudio.KindColorOperation.MIX, ref Atari_Color);
+                AnimeColorBlend.SetOverall(Library_SpriteStudio.KindColorOperation.MIX, ref Atari_Color);
                 HitColorFlg = true;
                 HitColorCt = 0.1f;
             }
@@ -1051,7 +1051,7 @@ public class TekiScript : MonoBehaviour
 
         if (Atk_Patarn[AtkNo] == EN_TEKI_ATK_PATARN.ATK_YUKA)					//地面から一発
         {
-            CretateYuka(AtkNo);
+            CreateYuka(AtkNo);
         }
         else if (Atk_Patarn[AtkNo] == EN_TEKI_ATK_PATARN.ATK_BLOCK_OTOSI)		//ブロック落とし地面表示
         {
@@ -1711,7 +1711,7 @@ public class TekiScript : MonoBehaviour
     }
 
     //地面から攻撃
-    void CretateYuka(int atkno)
+    void CreateYuka(int atkno)
     {
         GameObject ObjIns = Instantiate(AtkObj[atkno]);
         ObjIns.transform.position = AtkPointObj.transform.position;

@@ -40,8 +40,8 @@ public class TekiTamaScript : MonoBehaviour
         HoubutuFlg = houbutu;
         if (GizaGizaFlg)
         {
-            int zz = Random.Range(0, 2);
-            if(zz == 0)
+            int rnd = Random.Range(0, 2);
+            if(rnd == 0)
             {
                 UpFlg = true;
             }
@@ -150,28 +150,28 @@ public class TekiTamaScript : MonoBehaviour
                 }
             }
 
-            bool flg = false;
+            bool move_flg = false;
             AutoMoveTime -= Time.deltaTime;
             if(AutoMoveTime <= 0f)
             {
-                flg = true;
+                move_flg = true;
             }
 
             //Lineはプレイヤーと横軸が近かったら
-            if(TamaDousa == EN_TAMADOUSA.LINE && flg == false)
+            if(TamaDousa == EN_TAMADOUSA.LINE && move_flg == false)
             {
                 if(RunGameManager.Instance.CurrentPlayableCharacters != null)
                 {
-                    float pl = RunGameManager.Instance.CurrentPlayableCharacters.transform.position.y;
-                    float tya = this.gameObject.transform.position.y;
-                    if(tya - 0.5f < pl && pl < tya + 0.5f)
+                    float player_y = RunGameManager.Instance.CurrentPlayableCharacters.transform.position.y;
+                    float tama_y = this.gameObject.transform.position.y;
+                    if(tama_y - 0.5f < player_y && player_y < tama_y + 0.5f)
                     {
-                        flg = true;
+                        move_flg = true;
                     }
                 }
             }
 
-            if (flg)
+            if (move_flg)
             {
                 if (TamaDousa == EN_TAMADOUSA.LINE || TamaDousa == EN_TAMADOUSA.WAIT)
                 {

@@ -47,26 +47,26 @@ public class WaveObjScript : MonoBehaviour {
             MsTimeCt += Time.deltaTime;
             if (MsTimeCt >= 0.1f)
             {
-                bool flg = true;
-                bool flg2 = true;
+                bool zenmetu_flg = true;
+                bool clear_flg = true;
                 for (int i = 0; i < TekiCt; i++)
                 {
                     if (TekiSc[i].Teki_Status != EN_TEKI_STATUS.DESTROY)
                     {
-                        flg = false;
+                        zenmetu_flg = false;
                     }
                     if(TekiSc[i].Teki_Status < EN_TEKI_STATUS.TATAKARETA)
                     {
-                        flg2 = false;
+                        clear_flg = false;
                         break;
                     }
                 }
-                if(StageClearFlg == false && flg2 == true)
+                if(StageClearFlg == false && clear_flg == true)
                 {
                     StageClearFlg = true;
                     RunGameManager.Instance.SetStatus(EN_GAME_STATUS.RUN_END);
                 }
-                if (flg == true)
+                if (zenmetu_flg == true)
                 {
                     StageCtlSc.NowWaveTekiZenmetu();
                     ZenmetuFlg = true;
@@ -101,10 +101,10 @@ public class WaveObjScript : MonoBehaviour {
 
             if (RunGameManager.Instance.TakaraCt < 5)
             {
-                float zz = Random.Range(0f, 100f);
+                float rare_rnd = Random.Range(0f, 100f);
 
                 //レア敵を出現率を、消費肉管理人で増やすことが出来る
-                if (zz < RareTekiKakuritu * (float)SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.Passive_Data[(int)EN_PASSIVE_KIND.EN_RAREMONS_KAKU_UP])
+                if (rare_rnd < RareTekiKakuritu * (float)SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.Passive_Data[(int)EN_PASSIVE_KIND.EN_RAREMONS_KAKU_UP])
                 {
                     TekiSc.Add(RareTekiObj.GetComponent<TekiScript>());
                 }
