@@ -300,13 +300,13 @@ namespace MoreMountains.InfiniteRunnerEngine
 			{
 				if(_rigidbodyInterface.Velocity.y>0)
 				{
-					float test01;
-					test01 = _rigidbodyInterface.Velocity.y - JumpReleaseSpeed * Time.deltaTime;
-					if(test01 < 0)
+					float speed_y;
+					speed_y = _rigidbodyInterface.Velocity.y - JumpReleaseSpeed * Time.deltaTime;
+					if(speed_y < 0)
 					{
-						test01 = 0;
+						speed_y = 0;
 					}
-					Vector3 test02 = Vector3.up *test01;
+					Vector3 test02 = Vector3.up *speed_y;
 					TempVector3.x = _rigidbodyInterface.Velocity.x;
 					TempVector3.y = test02.y;
 					TempVector3.z = _rigidbodyInterface.Velocity.z;
@@ -316,14 +316,14 @@ namespace MoreMountains.InfiniteRunnerEngine
 			}
 
 			//VelocityReset
-			float test03 = 4.2f;
+			float max_y = 4.2f;
 			if(RGManager.StageCtlSc.ZoomOutFlg == true)
 			{
-				test03 = 6.6f;
+				max_y = 6.6f;
 			}
 
 
-			if (this.gameObject.transform.position.y > test03)
+			if (this.gameObject.transform.position.y > max_y)
 			{
 				if(_rigidbodyInterface.Velocity.y > 0)
 				{
@@ -350,12 +350,12 @@ namespace MoreMountains.InfiniteRunnerEngine
 
 		protected virtual void StageWaterFixedUpdate()
 		{
-			float test03 = 2.5f;
+			float max_y = 2.5f;
 			if(RGManager.StageCtlSc.ZoomOutFlg == true)
 			{
-				test03 = 4.2f;
+				max_y = 4.2f;
 			}
-			if (this.gameObject.transform.position.y > test03)
+			if (this.gameObject.transform.position.y > max_y)
 			{
 				if(_rigidbodyInterface.Velocity.y > 0)
 				{
@@ -387,33 +387,33 @@ namespace MoreMountains.InfiniteRunnerEngine
 				{
 					if(StartYPos > -99998f)
 					{
-						Vector3 test02;
-						test02 = GodTouches.GodTouch.GetPosition();
-						test02.z = 0;
-						Vector3 test01 = MCamera.ScreenToWorldPoint(test02);	
+						Vector3 touch_pos;
+						touch_pos = GodTouches.GodTouch.GetPosition();
+						touch_pos.z = 0;
+						Vector3 touch_world_pos = MCamera.ScreenToWorldPoint(touch_pos);	
 						
-						float test03 = test01.y - StartYPos;
+						float move_y = touch_world_pos.y - StartYPos;
 						TempResetVec = this.transform.position;
-						TempResetVec.y = TempResetVec.y + test03;
+						TempResetVec.y = TempResetVec.y + move_y;
 						
-						float test04 = 2f;
-						float test05 = -5f;
+						float max_y = 2f;
+						float min_y = -5f;
 						if(RGManager.StageCtlSc.ZoomOutFlg == true)
 						{
-							test04 = 3.9f;
-							test05 = -6.9f;
+							max_y = 3.9f;
+							min_y = -6.9f;
 						}
-						if(TempResetVec.y > test04)
+						if(TempResetVec.y > max_y)
 						{
-							TempResetVec.y = test04;
+							TempResetVec.y = max_y;
 						}
-						else if(TempResetVec.y < test05)
+						else if(TempResetVec.y < min_y)
 						{
-							TempResetVec.y = test05;
+							TempResetVec.y = min_y;
 						}
 						
 						this.transform.position = TempResetVec;
-						StartYPos = test01.y;
+						StartYPos = touch_world_pos.y;
 					}
 				}
 			}
@@ -530,12 +530,12 @@ namespace MoreMountains.InfiniteRunnerEngine
 			else if(RGManager.NowStageKind == EN_STAGE_KIND.SKY)
 			{
 				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_JUMP_SKY);
-				Vector3 test02;
-				test02 = GodTouches.GodTouch.GetPosition();
-				StartYPos = test02.y;
-				test02.z = 0;
-				Vector3 test01 = MCamera.ScreenToWorldPoint(test02);
-				StartYPos = test01.y;
+				Vector3 touch_pos;
+				touch_pos = GodTouches.GodTouch.GetPosition();
+				StartYPos = touch_pos.y;
+				touch_pos.z = 0;
+				Vector3 touch_world_pos = MCamera.ScreenToWorldPoint(touch_pos);
+				StartYPos = touch_world_pos.y;
 				MoveYFlg = true;
 			}
 			else
