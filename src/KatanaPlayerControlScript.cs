@@ -210,16 +210,16 @@ public class KatanaPlayerControlScript : MonoBehaviour
 		
 		EN_BUKI_CELL_KIND cell_kind = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.ExBukiData.param[(int)head_buki].AnimeCellName;
 		
-		int tama_dan = 3;
+		int buki_cellmap_no = 3;
 		
 		if(RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.SKY)
 		{
-			tama_dan = 2;
+			buki_cellmap_no = 2;
 		}
 		
-		SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[13],tama_dan,BukiCellID[(int)cell_kind],false);
+		SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[13],buki_cellmap_no,BukiCellID[(int)cell_kind],false);
 		
-		SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[12],tama_dan,BukiCellID[(int)cell_kind+1],false);	
+		SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[12],buki_cellmap_no,BukiCellID[(int)cell_kind+1],false);	
 	}
 	
 	private void SetAnimePartsAll()

@@ -282,26 +282,26 @@ public class SSAnimeControllerScript : MonoBehaviour
                 SsAnimePointSc.SSRoot_ArmRight.AnimationPlay(arm_id, 1, start_label);
             }
 
-            int ID = 3;
+            int buki_cellmap_no = 3;
             if (RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.SKY)
             {
-                ID = 2;
+                buki_cellmap_no = 2;
             }
 
             if(LastArmKind == EN_LAST_ARM_KIND.LEFT)
             {
-                SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[0], ID, LastBCellID);
+                SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[0], buki_cellmap_no, LastBCellID);
             }
             else if(LastArmKind == EN_LAST_ARM_KIND.RIGHT)
             {
-                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[0], ID, LastBCellID);
+                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[0], buki_cellmap_no, LastBCellID);
             }
 
             if (GoldRPGBulletFlg)
             {
                 if (RunGameManager.Instance.GetActiveBuki() == EN_BUKI_KIND.EN_RL_GOLD)
                 {
-                    SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[1], ID, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
+                    SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[1], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
                 }
             }
         }
@@ -740,10 +740,10 @@ public class SSAnimeControllerScript : MonoBehaviour
     void SetBukiAnimeParts(EN_BUKI_KIND bkind, EN_BUKI_TYPE btype, bool arm_flg)
     {
         EN_BUKI_CELL_KIND bcell = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.ExBukiData.param[(int)bkind].AnimeCellName;
-        int bukicellID = 3;
+        int buki_cellmap_no = 3;
         if (RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.SKY)
         {
-            bukicellID = 2;
+            buki_cellmap_no = 2;
         }
         if (btype == EN_BUKI_TYPE.RL)
         {
@@ -762,7 +762,7 @@ public class SSAnimeControllerScript : MonoBehaviour
                 SsAnimePointSc.SSRoot_ArmLeft.AnimationPlay(arm_id, 1, start_label - 1);
 
 
-                SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], bukicellID, BukiCellID[(int)bcell]);
+                SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], buki_cellmap_no, BukiCellID[(int)bcell]);
 
                 LastArmKind = EN_LAST_ARM_KIND.LEFT;
                 LastBCellID = BukiCellID[(int)bcell];
@@ -771,7 +771,7 @@ public class SSAnimeControllerScript : MonoBehaviour
                 {
                     if (RunGameManager.Instance.GetActiveBuki() == EN_BUKI_KIND.EN_RL_GOLD)
                     {
-                        SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[1], bukicellID, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
+                        SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[1], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
                     }
                 }
             }
@@ -779,7 +779,7 @@ public class SSAnimeControllerScript : MonoBehaviour
             {
                 SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], true, false);
                 SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.GUN], false, false);
-                SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.GUN], bukicellID, BukiCellID[(int)bcell]);
+                SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.GUN], buki_cellmap_no, BukiCellID[(int)bcell]);
 
                 LastArmKind = EN_LAST_ARM_KIND.NON;
                 LastBCellID = 0;
@@ -789,7 +789,7 @@ public class SSAnimeControllerScript : MonoBehaviour
                 {
                     if (RunGameManager.Instance.GetActiveBuki() == EN_BUKI_KIND.EN_RL_GOLD)
                     {
-                        SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.BULLET], bukicellID, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
+                        SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.BULLET], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
                     }
                 }
             }
@@ -806,8 +806,8 @@ public class SSAnimeControllerScript : MonoBehaviour
 
             EN_BUKI_CELL_KIND bcell2 = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.ExBukiData.param[(int)bkind].AnimeCellName;
 
-            SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.SW], bukicellID, BukiCellID[(int)bcell2]);
-            SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.SAYA], bukicellID, BukiCellID[(int)bcell2 + 1]);
+            SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.SW], buki_cellmap_no, BukiCellID[(int)bcell2]);
+            SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.SAYA], buki_cellmap_no, BukiCellID[(int)bcell2 + 1]);
             SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SAYA], false, false);
             SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SW], false, false);
 
@@ -830,7 +830,7 @@ public class SSAnimeControllerScript : MonoBehaviour
                 int start_label = (int)SsAnimePointSc.SSRoot_ArmRight.DataAnimation.DataGetAnimation(arm_id).FrameNoGetLabel(268435457);
                 SsAnimePointSc.SSRoot_ArmRight.AnimationPlay(arm_id, 1, start_label - 1);
 
-                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], bukicellID, BukiCellID[(int)bcell]);
+                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], buki_cellmap_no, BukiCellID[(int)bcell]);
 
                 LastArmKind = EN_LAST_ARM_KIND.RIGHT;
                 LastBCellID = BukiCellID[(int)bcell];
@@ -839,7 +839,7 @@ public class SSAnimeControllerScript : MonoBehaviour
             {
                 SsAnimePointSc.SSRoot_ArmRight.HideSetForce(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], true, false);
                 SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.GUN], false, false);
-                SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.GUN], bukicellID, BukiCellID[(int)bcell]);
+                SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.GUN], buki_cellmap_no, BukiCellID[(int)bcell]);
 
                 LastArmKind = EN_LAST_ARM_KIND.NON;
                 LastBCellID = 0;
