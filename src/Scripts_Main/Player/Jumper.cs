@@ -224,8 +224,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 			if(Muteki_Flg == true)
 			{
 				MutekiTime -= Time.deltaTime;
-				int test01 = (int)(MutekiTime * 10f);
-				if(test01%2 == 0)
+				if((int)(MutekiTime * 10f)%2 == 0)
 				{
 					this.SSAnimeOnOff(false);
 				}
@@ -300,15 +299,13 @@ namespace MoreMountains.InfiniteRunnerEngine
 			{
 				if(_rigidbodyInterface.Velocity.y>0)
 				{
-					float speed_y;
-					speed_y = _rigidbodyInterface.Velocity.y - JumpReleaseSpeed * Time.deltaTime;
+					float speed_y = _rigidbodyInterface.Velocity.y - JumpReleaseSpeed * Time.deltaTime;
 					if(speed_y < 0)
 					{
 						speed_y = 0;
 					}
-					Vector3 test02 = Vector3.up *speed_y;
 					TempVector3.x = _rigidbodyInterface.Velocity.x;
-					TempVector3.y = test02.y;
+					TempVector3.y = speed_y;
 					TempVector3.z = _rigidbodyInterface.Velocity.z;
 					_rigidbodyInterface.Velocity = TempVector3;
 				}
@@ -375,9 +372,8 @@ namespace MoreMountains.InfiniteRunnerEngine
 		{
 			if(Die_Flg== true)
 			{
-				float test01 = 1f * Time.deltaTime;
 				TempResetVec = this.transform.position;
-				TempResetVec.y = this.transform.position.y - test01;
+				TempResetVec.y = this.transform.position.y - 1f * Time.deltaTime;
 				this.transform.position = TempResetVec;
 			}
 			else
@@ -387,8 +383,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 				{
 					if(StartYPos > -99998f)
 					{
-						Vector3 touch_pos;
-						touch_pos = GodTouches.GodTouch.GetPosition();
+						Vector3 touch_pos = GodTouches.GodTouch.GetPosition();
 						touch_pos.z = 0;
 						Vector3 touch_world_pos = MCamera.ScreenToWorldPoint(touch_pos);	
 						
@@ -530,8 +525,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 			else if(RGManager.NowStageKind == EN_STAGE_KIND.SKY)
 			{
 				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_JUMP_SKY);
-				Vector3 touch_pos;
-				touch_pos = GodTouches.GodTouch.GetPosition();
+				Vector3 touch_pos = GodTouches.GodTouch.GetPosition();
 				StartYPos = touch_pos.y;
 				touch_pos.z = 0;
 				Vector3 touch_world_pos = MCamera.ScreenToWorldPoint(touch_pos);
@@ -684,7 +678,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 				Check_Dis += 1.26f;
 			}
 
-			TempHit2d = Physics2D.Raycast((Vector2)GetAtkPoint(), Vector2.right,  Check_Dis, GroundMask);
+			TempHit2d = Physics2D.Raycast(GetAtkPoint(), Vector2.right,  Check_Dis, GroundMask);
 
 			if (TempHit2d)
 			{
@@ -876,8 +870,8 @@ namespace MoreMountains.InfiniteRunnerEngine
 
 			RGManager.GetGumItem(btype);
 			
-			GameObject TempParticle = (GameObject)Instantiate(
-				PreGetGunItemParticle, p_pos, Quaternion.identity );;
+			Instantiate(
+				PreGetGunItemParticle, p_pos, Quaternion.identity );
 		}
 
 		private void OnTriggerEnter2D(Collider2D collidingObject)
@@ -925,7 +919,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
 		private ulong GetCoinScore(EN_COIN_KIND coin_kind)
 		{
-			ulong TempScore = 0;
+			ulong TempScore;
 
 			ulong INow_point = 0;
 			RGManager.GetCoinScore(ref INow_point);
@@ -1221,7 +1215,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
 		public Vector3 GetAtkPoint()
 		{
-			Vector3 tvec = Vector3.zero;
+			Vector3 tvec;
 			if(SSAnimeCSc.Now_AnimeAction == EN_ANIME_ACTION.JUMP_START2 )
 			{
 				tvec = SSAnimePointSc.AtkPoint_Obj.transform.position + AtkPos_Sa;

@@ -275,10 +275,10 @@ public class SSAnimeControllerScript : MonoBehaviour
                 string anime_r = string.Empty;
                 ReqArmAnimeName(ref anime_l, ref anime_r);
                 int arm_id = SsAnimePointSc.SSRoot_ArmLeft.IndexGetAnimation(anime_l);
-                int start_label = (int)SsAnimePointSc.SSRoot_ArmLeft.DataAnimation.DataGetAnimation(arm_id).FrameNoGetLabel(268435457);
+                int start_label = SsAnimePointSc.SSRoot_ArmLeft.DataAnimation.DataGetAnimation(arm_id).FrameNoGetLabel(268435457);
                 SsAnimePointSc.SSRoot_ArmLeft.AnimationPlay(arm_id, 1, start_label);
                 arm_id = SsAnimePointSc.SSRoot_ArmRight.IndexGetAnimation(anime_r);
-                start_label = (int)SsAnimePointSc.SSRoot_ArmRight.DataAnimation.DataGetAnimation(arm_id).FrameNoGetLabel(268435457);
+                start_label = SsAnimePointSc.SSRoot_ArmRight.DataAnimation.DataGetAnimation(arm_id).FrameNoGetLabel(268435457);
                 SsAnimePointSc.SSRoot_ArmRight.AnimationPlay(arm_id, 1, start_label);
             }
 
@@ -401,7 +401,7 @@ public class SSAnimeControllerScript : MonoBehaviour
         int id = SsAnimePointSc.SSRoot_Hontai.IndexGetAnimation(ReqAnimeName(EN_ANIME_ACTION.JUMP_START));
         Now_AnimeAction = EN_ANIME_ACTION.JUMP_FALL;
         ArmAnimation(true,false);
-        int start_label = (int)SsAnimePointSc.SSRoot_Hontai.DataAnimation.DataGetAnimation(id).FrameNoGetLabel(268435457);
+        int start_label = SsAnimePointSc.SSRoot_Hontai.DataAnimation.DataGetAnimation(id).FrameNoGetLabel(268435457);
         SsAnimePointSc.SSRoot_Hontai.AnimationPlay(id, 1, start_label);
         Back_AnimeAction = EN_ANIME_ACTION.JUMP_FALL;
 
@@ -758,7 +758,7 @@ public class SSAnimeControllerScript : MonoBehaviour
                 string anime_r = string.Empty;
                 ReqArmAnimeName(ref anime_l, ref anime_r);
                 int arm_id = SsAnimePointSc.SSRoot_ArmLeft.IndexGetAnimation(anime_l);
-                int start_label = (int)SsAnimePointSc.SSRoot_ArmLeft.DataAnimation.DataGetAnimation(arm_id).FrameNoGetLabel(268435457);
+                int start_label = SsAnimePointSc.SSRoot_ArmLeft.DataAnimation.DataGetAnimation(arm_id).FrameNoGetLabel(268435457);
                 SsAnimePointSc.SSRoot_ArmLeft.AnimationPlay(arm_id, 1, start_label - 1);
 
 
@@ -827,7 +827,7 @@ public class SSAnimeControllerScript : MonoBehaviour
                 string anime_r = string.Empty;
                 ReqArmAnimeName(ref anime_l, ref anime_r);
                 int arm_id = SsAnimePointSc.SSRoot_ArmRight.IndexGetAnimation(anime_r);
-                int start_label = (int)SsAnimePointSc.SSRoot_ArmRight.DataAnimation.DataGetAnimation(arm_id).FrameNoGetLabel(268435457);
+                int start_label = SsAnimePointSc.SSRoot_ArmRight.DataAnimation.DataGetAnimation(arm_id).FrameNoGetLabel(268435457);
                 SsAnimePointSc.SSRoot_ArmRight.AnimationPlay(arm_id, 1, start_label - 1);
 
                 SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], buki_cellmap_no, BukiCellID[(int)bcell]);
