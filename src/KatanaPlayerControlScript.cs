@@ -206,7 +206,7 @@ public class KatanaPlayerControlScript : MonoBehaviour
 		//プレイヤーの武器情報設定
 		EN_BUKI_KIND head_buki = RunGameManager.Instance.GetActiveBuki();
 		
-		SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[11],true);
+		SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.GUN],true);
 		
 		EN_BUKI_CELL_KIND cell_kind = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.ExBukiData.param[(int)head_buki].AnimeCellName;
 		
@@ -217,9 +217,9 @@ public class KatanaPlayerControlScript : MonoBehaviour
 			buki_cellmap_no = 2;
 		}
 		
-		SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[13],buki_cellmap_no,BukiCellID[(int)cell_kind],false);
+		SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.SW],buki_cellmap_no,BukiCellID[(int)cell_kind],false);
 		
-		SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[12],buki_cellmap_no,BukiCellID[(int)cell_kind+1],false);	
+		SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.SW_SAYA],buki_cellmap_no,BukiCellID[(int)cell_kind+1],false);	
 	}
 	
 	private void SetAnimePartsAll()
@@ -242,12 +242,12 @@ public class KatanaPlayerControlScript : MonoBehaviour
 								
 			if(parts == EN_ANIME_PARTS.EAR_LEFT)
 			{
-				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)5],true);
+				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.EAR_RIGHT],true);
 			}
 			
 			if(parts == EN_ANIME_PARTS.HAT)
 			{
-				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)9],false);	//帽子がない時だけアホ毛
+				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHOGE],false);	//帽子がない時だけアホ毛
 			}
 		}
 		else
@@ -259,15 +259,15 @@ public class KatanaPlayerControlScript : MonoBehaviour
 			
 			if(parts == EN_ANIME_PARTS.EAR_LEFT)
 			{
-				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)5],false);
+				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.EAR_RIGHT],false);
 				
-				SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)5],1,
+				SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.EAR_RIGHT],1,
 					AnimeCellID[(int)PlayerJumper.SkinAnimeD.OnAnimeCell[bui_no]],false);
 			}
 			
 			if(parts == EN_ANIME_PARTS.HAT)
 			{
-				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)9],true);
+				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHOGE],true);
 			}
 		}
 	}
@@ -277,37 +277,37 @@ public class KatanaPlayerControlScript : MonoBehaviour
 	{
 		if(Active_HairType == EN_HAIR_TYPE.HAIR_SHORT)
 		{
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)1],false,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT],false,true);
 			
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)2],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN],true,true);
 			
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)3],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG],true,true);
 			
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)0],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE],true,true);
 		}
 		else if(Active_HairType == EN_HAIR_TYPE.HAIR_TWIN)
 		{
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)2],false,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN],false,true);
 			
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)1],true,true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)3],true,true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)0],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE],true,true);
 		}
 		else if(Active_HairType == EN_HAIR_TYPE.HAIR_LONG)
 		{
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)3],false,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG],false,true);
 			
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)1],true,true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)2],true,true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)0],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE],true,true);
 		}
 		else
 		{
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)0],false,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE],false,true);
 			
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)1],true,true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)2],true,true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)3],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN],true,true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG],true,true);
 		}
 	}
 

@@ -165,7 +165,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 			}
 			else if(RGManager.NowStageKind == EN_STAGE_KIND.SKY)
 			{
-				SkinAnimeD = PDataMSc.ExSkinAnimeData.param[23];
+				SkinAnimeD = PDataMSc.ExSkinAnimeData.param[(int)EN_SKIN_KIND.SKIN_SKY];
 			}
 			else
 			{

@@ -290,18 +290,18 @@ public class SSAnimeControllerScript : MonoBehaviour
 
             if(LastArmKind == EN_LAST_ARM_KIND.LEFT)
             {
-                SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[0], buki_cellmap_no, LastBCellID);
+                SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], buki_cellmap_no, LastBCellID);
             }
             else if(LastArmKind == EN_LAST_ARM_KIND.RIGHT)
             {
-                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[0], buki_cellmap_no, LastBCellID);
+                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], buki_cellmap_no, LastBCellID);
             }
 
             if (GoldRPGBulletFlg)
             {
                 if (RunGameManager.Instance.GetActiveBuki() == EN_BUKI_KIND.EN_RL_GOLD)
                 {
-                    SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[1], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
+                    SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.RPG_BULLET], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
                 }
             }
         }
@@ -672,7 +672,7 @@ public class SSAnimeControllerScript : MonoBehaviour
     public void RL_TamaViewOnOff(bool flg)
     {
         SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.BULLET], !flg, false);
-        SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[1], !flg, false);
+        SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.RPG_BULLET], !flg, false);
     }
 
     //顔表示切替え処理
@@ -771,7 +771,7 @@ public class SSAnimeControllerScript : MonoBehaviour
                 {
                     if (RunGameManager.Instance.GetActiveBuki() == EN_BUKI_KIND.EN_RL_GOLD)
                     {
-                        SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[1], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
+                        SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.RPG_BULLET], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
                     }
                 }
             }
