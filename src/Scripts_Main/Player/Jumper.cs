@@ -165,7 +165,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 			}
 			else if(RGManager.NowStageKind == EN_STAGE_KIND.SKY)
 			{
-				SkinAnimeD = PDataMSc.ExSkinAnimeData.param[23];
+				SkinAnimeD = PDataMSc.ExSkinAnimeData.param[(int)EN_SKIN_KIND.SKIN_SKY];
 			}
 			else
 			{
@@ -224,8 +224,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 			if(Muteki_Flg == true)
 			{
 				MutekiTime -= Time.deltaTime;
-				int test01 = (int)(MutekiTime * 10f);
-				if(test01%2 == 0)
+				if((int)(MutekiTime * 10f)%2 == 0)
 				{
 					this.SSAnimeOnOff(false);
 				}
@@ -300,15 +299,13 @@ namespace MoreMountains.InfiniteRunnerEngine
 			{
 				if(_rigidbodyInterface.Velocity.y>0)
 				{
-					float test01;
-					test01 = _rigidbodyInterface.Velocity.y - JumpReleaseSpeed * Time.deltaTime;
-					if(test01 < 0)
+					float speed_y = _rigidbodyInterface.Velocity.y - JumpReleaseSpeed * Time.deltaTime;
+					if(speed_y < 0)
 					{
-						test01 = 0;
+						speed_y = 0;
 					}
-					Vector3 test02 = Vector3.up *test01;
 					TempVector3.x = _rigidbodyInterface.Velocity.x;
-					TempVector3.y = test02.y;
+					TempVector3.y = speed_y;
 					TempVector3.z = _rigidbodyInterface.Velocity.z;
 					_rigidbodyInterface.Velocity = TempVector3;
 				}
@@ -316,14 +313,14 @@ namespace MoreMountains.InfiniteRunnerEngine
 			}
 
 			//VelocityReset
-			float test03 = 4.2f;
+			float max_y = 4.2f;
 			if(RGManager.StageCtlSc.ZoomOutFlg == true)
 			{
-				test03 = 6.6f;
+				max_y = 6.6f;
 			}
 
 
-			if (this.gameObject.transform.position.y > test03)
+			if (this.gameObject.transform.position.y > max_y)
 			{
 				if(_rigidbodyInterface.Velocity.y > 0)
 				{
@@ -350,12 +347,12 @@ namespace MoreMountains.InfiniteRunnerEngine
 
 		protected virtual void StageWaterFixedUpdate()
 		{
-			float test03 = 2.5f;
+			float max_y = 2.5f;
 			if(RGManager.StageCtlSc.ZoomOutFlg == true)
 			{
-				test03 = 4.2f;
+				max_y = 4.2f;
 			}
-			if (this.gameObject.transform.position.y > test03)
+			if (this.gameObject.transform.position.y > max_y)
 			{
 				if(_rigidbodyInterface.Velocity.y > 0)
 				{
@@ -375,9 +372,8 @@ namespace MoreMountains.InfiniteRunnerEngine
 		{
 			if(Die_Flg== true)
 			{
-				float test01 = 1f * Time.deltaTime;
 				TempResetVec = this.transform.position;
-				TempResetVec.y = this.transform.position.y - test01;
+				TempResetVec.y = this.transform.position.y - 1f * Time.deltaTime;
 				this.transform.position = TempResetVec;
 			}
 			else
@@ -387,33 +383,32 @@ namespace MoreMountains.InfiniteRunnerEngine
 				{
 					if(StartYPos > -99998f)
 					{
-						Vector3 test02;
-						test02 = GodTouches.GodTouch.GetPosition();
-						test02.z = 0;
-						Vector3 test01 = MCamera.ScreenToWorldPoint(test02);	
+						Vector3 touch_pos = GodTouches.GodTouch.GetPosition();
+						touch_pos.z = 0;
+						Vector3 touch_world_pos = MCamera.ScreenToWorldPoint(touch_pos);	
 						
-						float test03 = test01.y - StartYPos;
+						float move_y = touch_world_pos.y - StartYPos;
 						TempResetVec = this.transform.position;
-						TempResetVec.y = TempResetVec.y + test03;
+						TempResetVec.y = TempResetVec.y + move_y;
 						
-						float test04 = 2f;
-						float test05 = -5f;
+						float max_y = 2f;
+						float min_y = -5f;
 						if(RGManager.StageCtlSc.ZoomOutFlg == true)
 						{
-							test04 = 3.9f;
-							test05 = -6.9f;
+							max_y = 3.9f;
+							min_y = -6.9f;
 						}
-						if(TempResetVec.y > test04)
+						if(TempResetVec.y > max_y)
 						{
-							TempResetVec.y = test04;
+							TempResetVec.y = max_y;
 						}
-						else if(TempResetVec.y < test05)
+						else if(TempResetVec.y < min_y)
 						{
-							TempResetVec.y = test05;
+							TempResetVec.y = min_y;
 						}
 						
 						this.transform.position = TempResetVec;
-						StartYPos = test01.y;
+						StartYPos = touch_world_pos.y;
 					}
 				}
 			}
@@ -530,12 +525,11 @@ namespace MoreMountains.InfiniteRunnerEngine
 			else if(RGManager.NowStageKind == EN_STAGE_KIND.SKY)
 			{
 				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_JUMP_SKY);
-				Vector3 test02;
-				test02 = GodTouches.GodTouch.GetPosition();
-				StartYPos = test02.y;
-				test02.z = 0;
-				Vector3 test01 = MCamera.ScreenToWorldPoint(test02);
-				StartYPos = test01.y;
+				Vector3 touch_pos = GodTouches.GodTouch.GetPosition();
+				StartYPos = touch_pos.y;
+				touch_pos.z = 0;
+				Vector3 touch_world_pos = MCamera.ScreenToWorldPoint(touch_pos);
+				StartYPos = touch_world_pos.y;
 				MoveYFlg = true;
 			}
 			else
@@ -684,7 +678,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 				Check_Dis += 1.26f;
 			}
 
-			TempHit2d = Physics2D.Raycast((Vector2)GetAtkPoint(), Vector2.right,  Check_Dis, GroundMask);
+			TempHit2d = Physics2D.Raycast(GetAtkPoint(), Vector2.right,  Check_Dis, GroundMask);
 
 			if (TempHit2d)
 			{
@@ -876,8 +870,8 @@ namespace MoreMountains.InfiniteRunnerEngine
 
 			RGManager.GetGumItem(btype);
 			
-			GameObject TempParticle = (GameObject)Instantiate(
-				PreGetGunItemParticle, p_pos, Quaternion.identity );;
+			Instantiate(
+				PreGetGunItemParticle, p_pos, Quaternion.identity );
 		}
 
 		private void OnTriggerEnter2D(Collider2D collidingObject)
@@ -925,7 +919,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
 		private ulong GetCoinScore(EN_COIN_KIND coin_kind)
 		{
-			ulong TempScore = 0;
+			ulong TempScore;
 
 			ulong INow_point = 0;
 			RGManager.GetCoinScore(ref INow_point);
@@ -1221,7 +1215,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
 		public Vector3 GetAtkPoint()
 		{
-			Vector3 tvec = Vector3.zero;
+			Vector3 tvec;
 			if(SSAnimeCSc.Now_AnimeAction == EN_ANIME_ACTION.JUMP_START2 )
 			{
 				tvec = SSAnimePointSc.AtkPoint_Obj.transform.position + AtkPos_Sa;
