@@ -159,9 +159,8 @@ public class ResultManagerScript : MonoBehaviour {
 
 		// ---- ゲーム下部のカスタムバナー表示｜全面広告 ----
 
-		bool stview_flg = false;		//剛震ビュー表示フラグ
+		bool stview_flg = StageClearTextView();		//剛震ビュー表示フラグ
 		bool present_flg = false;		//プレゼント秤表示するかどうか
-		stview_flg = StageClearTextView();
 
 		if(PDataMSc.GameData.MovieKoukokuCt <= 0){
 			if(AdMSc.MoviewJyunbi()){
@@ -729,7 +728,7 @@ public class ResultManagerScript : MonoBehaviour {
 		if(kind == 0){
 			//---- レビュー依頼行ってみよ☆ ----
 			if(Application.platform == RuntimePlatform.IPhonePlayer){
-				string store_url = "";
+				string store_url;
 				if(GameManagerScript.Instance.Deb_KoukokuFlg == false){
 					store_url = "itms-apps://itunes.apple.com/WebObjects/MZStore.woa/wa/viewContentsUserReviews?type=Purple+Software&id=YOUR_APP_STORE_ID&pageNumber=0&sortOrdering=2&mt=8";
 				}else{
@@ -976,11 +975,8 @@ public class ResultManagerScript : MonoBehaviour {
 			ps.SetSetumei(setumei1);
 			ps.SetSetumei2(setumei2);
 		}else{			//---Point表記
-			string setumei1 = "";
-			string setumei2 = "";
-
-			setumei1 = "と、強化チケットの\nプレゼントが届いてるって！\n"+"さっそく動画を観てプレゼントを受け取って強化ね！";
-			setumei2 = "それに･･･あと "+(5-(PDataMSc.GameData.MovieMitaCt %5))+" 回\n動画を観ると、\nいつもよりたくさんポイントが貰えるみたいよ！";
+			string setumei1 = "と、強化チケットの\nプレゼントが届いてるって！\n"+"さっそく動画を観てプレゼントを受け取って強化ね！";
+			string setumei2 = "それに･･･あと "+(5-(PDataMSc.GameData.MovieMitaCt %5))+" 回\n動画を観ると、\nいつもよりたくさんポイントが貰えるみたいよ！";
 
 			//----ダイアログのポイント表記くさかえる----
 			ulong get_point = 0;
@@ -1226,8 +1222,7 @@ public class ResultManagerScript : MonoBehaviour {
 		
 		if(chflg == true){
 
-			string stage_str = "";
-			stage_str = "SCLEAR" + PDataMSc.GameData.StageClearNo;
+			string stage_str = "SCLEAR" + PDataMSc.GameData.StageClearNo;
 
 			Dictionary<string,object> btemp = new Dictionary<string,object>()
 			{
