@@ -278,16 +278,16 @@ public class ResultManagerScript : MonoBehaviour {
 
 		//関数にしないのはクリアしてないことあるから
 		}else if(PDataMSc.GameData.StageClearNo != 0){
-			int va = StageClearEndNo;
+			int chk_end_no = StageClearEndNo;
 			if(PDataMSc.SelectShuukai == 1){
-				va += 8;
+				chk_end_no += 8;
 			}else if(PDataMSc.SelectShuukai == 2){
-				va += 16;
+				chk_end_no += 16;
 			}else if(PDataMSc.SelectShuukai == 3){
-				va += 26;
+				chk_end_no += 26;
 			}
 
-			if(va < StageClearStartNo){
+			if(chk_end_no < StageClearStartNo){
 				SetKanjyouIcon(EN_KANJYOU_ICON.BADSCORE);
 			}
 		}
