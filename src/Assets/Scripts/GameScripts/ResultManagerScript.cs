@@ -440,10 +440,10 @@ public class ResultManagerScript : MonoBehaviour {
 		//---- 動画広告が5回に一回より4倍の動画広告 ----
 
 		if(PDataMSc.GameData.MovieMitaCt % 5 == 0 && PDataMSc.GameData.MovieMitaCt != 0){
-			get_point = (ulong)(((double)PDataMSc.GameData.MaxPoint * 4)*PDataMSc.Passive_Data[1]) ;
+			get_point = (ulong)(((double)PDataMSc.GameData.MaxPoint * 4)*PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_DOUGA_UP]) ;
 			skin_ticket = 1;
 		}else{
-			get_point = (ulong)(((double)PDataMSc.GameData.MaxPoint * 2)*PDataMSc.Passive_Data[1]);
+			get_point = (ulong)(((double)PDataMSc.GameData.MaxPoint * 2)*PDataMSc.Passive_Data[(int)EN_PASSIVE_KIND.EN_DOUGA_UP]);
 			skin_ticket = 1;
 		}
 	}
@@ -524,7 +524,7 @@ public class ResultManagerScript : MonoBehaviour {
 	bool DropSkinView(){
 		SkinDialogOnFlg = false;
 
-		if((int)PDataMSc.DropSkinData[0] == 0) return false;
+		if(PDataMSc.DropSkinData[0] == EN_ITEM_KIND.EN_NON_ITEM) return false;
 
 		ButtonLock = true;
 		ButtonLockCt = -1.0f;
