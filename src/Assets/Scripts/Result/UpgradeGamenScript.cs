@@ -254,7 +254,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 
 
 		int cntIndex = 0;
-		bool check = false;
+		bool check;
 		for( int ii = 0; ii < 12; ++ii ){
 			if( ii <= 5 ){
 				//これは絶対通る
@@ -468,11 +468,9 @@ public class UpgradeGamenScript : MonoBehaviour {
 	public void ItemUpgradeButtonOn(EN_ITEM_KIND item_kind)
 	{
 		// 必要なポイントの計算
-		long x = 0;
-		int itemLv = 0; // 現在のアイテムレベル
 		Entity_ItemData.Param param = PDataMSc.ExItemData.param[(int)item_kind];
-		itemLv = PDataMSc.GameData.SkinItems[(int)item_kind];
-		x = PDataMSc.ExItemLvPData.param[ (int)param.UseItemNumPattern ].ItemLvupUse[ itemLv - 1 ];
+		int itemLv = PDataMSc.GameData.SkinItems[(int)item_kind]; // 現在のアイテムレベル
+		long x = PDataMSc.ExItemLvPData.param[ (int)param.UseItemNumPattern ].ItemLvupUse[ itemLv - 1 ];
 		
 		PDataMSc.ChangeSkinTicket( -x );
 		PDataMSc.GameData.SkinItems[(int)item_kind]++;
@@ -530,84 +528,84 @@ public class UpgradeGamenScript : MonoBehaviour {
 	private void AtkPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.AtkLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].AtkPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].AtkPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.AtkLv++;		
 	}
 	private void DefPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.DefLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].DefPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].DefPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.DefLv++;
 	}
 	private void JumpPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.JumpLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].JumpNumPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].JumpNumPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.JumpLv++;
 	}
 	private void HpPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.HpLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].HpNumPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].HpNumPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.HpLv++;
 	}
 	private void LuckPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.LuckLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].LuckPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].LuckPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.LuckLv++;
 	}	
 	private void HGPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.HGLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].HGPoint;	
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].HGPoint;	
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.HGLv++;
 	}
 	private void ARPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.ARLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].ARPoint;				
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].ARPoint;				
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.ARLv++;
 	}
 	private void RLPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.RLLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].RLPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].RLPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.RLLv++;
 	}	
 	private void RSPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.RSLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].RSPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].RSPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.RSLv++;
 	}	
 	private void RDPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.RDLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].RDPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].RDPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.RDLv++;
 	}	
 	private void SWPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.SWLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].SWPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].SWPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.SWLv++;
 	}		
 	private void OYPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.OYLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].OYPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].OYPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.OYLv++;
 	}
