@@ -50,7 +50,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 
 	private EN_SELECT_KIND		ActiveSelect;
 
-	private bool[]		NonUseSelect;
+	private bool[]		UsableSelect;
 	
 	private bool		PowerUpFlg;
 
@@ -107,8 +107,8 @@ public class UpgradeGamenScript : MonoBehaviour {
 
 		PDataMSc = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance;
 
-		NonUseSelect = new bool[9];
-		SetNonUseSelect();
+		UsableSelect = new bool[9];
+		SetUsableSelect();
 		
 		SetPointNumLabel();
 		SetTicketNumLabel();
@@ -121,13 +121,13 @@ public class UpgradeGamenScript : MonoBehaviour {
 		BackButtonCallBack = callBack;
 	}
 
-	private void SetNonUseSelect()
+	private void SetUsableSelect()
 	{
 		for( int ii = 0; ii < 9; ++ii ){
 			if (ii<3) {
-				NonUseSelect[ii] = true;
+				UsableSelect[ii] = true;
 			} else {
-				NonUseSelect[ii] = PDataMSc.CheckPlayerItem(SelectItemTypes[ii]);
+				UsableSelect[ii] = PDataMSc.CheckPlayerItem(SelectItemTypes[ii]);
 			}
 		}
 	}
@@ -161,7 +161,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 				KindSprites[ii].spriteName =SelectIconSpName[ii] + "_active";
 				KindSprites[ii].color = Color.white;
 			}else
-			if( NonUseSelect[ii] == false )
+			if( UsableSelect[ii] == false )
 			{
 				KindSprites[ii].color = new Color( 1f, 1f, 1f, 0.3f );
 				KindSprites[ii].spriteName = "tab_lock";
@@ -312,7 +312,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[0] == false )
+		if( UsableSelect[0] == false )
 		{
 			return;
 		}
@@ -329,7 +329,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[1] == false )
+		if( UsableSelect[1] == false )
 		{
 			return;
 		}
@@ -346,7 +346,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[2] == false )
+		if( UsableSelect[2] == false )
 		{
 			return;
 		}
@@ -363,7 +363,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[5] == false )
+		if( UsableSelect[5] == false )
 		{
 			return;
 		}
@@ -380,7 +380,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[3] == false )
+		if( UsableSelect[3] == false )
 		{
 			return;
 		}
@@ -397,7 +397,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[8] == false )
+		if( UsableSelect[8] == false )
 		{
 			return;
 		}
@@ -415,7 +415,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[6] == false )
+		if( UsableSelect[6] == false )
 		{
 			return;
 		}
@@ -433,7 +433,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[7] == false )
+		if( UsableSelect[7] == false )
 		{
 			return;
 		}
@@ -451,7 +451,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[4] == false )
+		if( UsableSelect[4] == false )
 		{
 			return;
 		}
@@ -470,9 +470,9 @@ public class UpgradeGamenScript : MonoBehaviour {
 		// 必要なポイントの計算
 		Entity_ItemData.Param param = PDataMSc.ExItemData.param[(int)item_kind];
 		int itemLv = PDataMSc.GameData.SkinItems[(int)item_kind]; // 現在のアイテムレベル
-		long x = PDataMSc.ExItemLvPData.param[ (int)param.UseItemNumPattern ].ItemLvupUse[ itemLv - 1 ];
+		long useTicket = PDataMSc.ExItemLvPData.param[ (int)param.UseItemNumPattern ].ItemLvupUse[ itemLv - 1 ];
 		
-		PDataMSc.ChangeSkinTicket( -x );
+		PDataMSc.ChangeSkinTicket( -useTicket );
 		PDataMSc.GameData.SkinItems[(int)item_kind]++;
 		
 		SetTicketNumLabel();
