@@ -255,7 +255,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 
 		int cntIndex = 0;
 		bool check;
-		for( int ii = 0; ii < 12; ++ii ){
+		for( int ii = 0; ii < (int)EN_UPGRADE_KIND.MAX_COUNT; ++ii ){
 			if( ii <= 5 ){
 				//これは絶対通る
 				check = true;
@@ -312,7 +312,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( UsableSelect[0] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.PLAYER] == false )
 		{
 			return;
 		}
@@ -329,7 +329,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( UsableSelect[1] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.COS] == false )
 		{
 			return;
 		}
@@ -346,7 +346,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( UsableSelect[2] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.HG] == false )
 		{
 			return;
 		}
@@ -363,7 +363,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( UsableSelect[5] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.RS] == false )
 		{
 			return;
 		}
@@ -380,7 +380,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( UsableSelect[3] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.AR] == false )
 		{
 			return;
 		}
@@ -397,7 +397,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( UsableSelect[8] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.RL] == false )
 		{
 			return;
 		}
@@ -415,7 +415,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( UsableSelect[6] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.RD] == false )
 		{
 			return;
 		}
@@ -433,7 +433,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( UsableSelect[7] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.SW] == false )
 		{
 			return;
 		}
@@ -451,7 +451,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( UsableSelect[4] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.OY] == false )
 		{
 			return;
 		}
