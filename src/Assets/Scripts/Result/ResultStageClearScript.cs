@@ -147,16 +147,16 @@ EN_RESULT_TUTORIAL_KIND.TAP_NON
   private void TachFunc(){
      if(TouchOnFlg){
        SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_PIKO_OK);
-       bool FukumiFlg = false; 
+       bool text_end_flg = false; 
        if(SetumeiNo < 100){
          if(string.IsNullOrEmpty(GTextDataSc.StageClearText[ViewClearNo,SetumeiNo + 1])){
-           FukumiFlg = true;
+           text_end_flg = true;
          }
        } else {
-         FukumiFlg = true;
+         text_end_flg = true;
        }
 
-       if(FukumiFlg){
+       if(text_end_flg){
          ViewClearNo++;
          if( ViewClearNo >= EndClearNo){
            TouchOnFlg = false;
