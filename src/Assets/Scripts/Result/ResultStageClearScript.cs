@@ -314,7 +314,7 @@ EN_RESULT_TUTORIAL_KIND.TAP_NON
 
   public void CosTouch(){
     if(TouchOnFlg){
-      ResultManagerSc.EquipmentSc.SoubiSc.CallBack_ItemButtonOn(21);
+      ResultManagerSc.EquipmentSc.SoubiSc.CallBack_ItemButtonOn((int)EN_ITEM_KIND.EN_COS_FOX);
       TachFunc();
       TutoCosTouchMaskObj.SetActive(false);
     }
