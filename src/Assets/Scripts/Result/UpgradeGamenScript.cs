@@ -50,7 +50,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 
 	private EN_SELECT_KIND		ActiveSelect;
 
-	private bool[]		NonUseSelect;
+	private bool[]		UsableSelect;
 	
 	private bool		PowerUpFlg;
 
@@ -107,8 +107,8 @@ public class UpgradeGamenScript : MonoBehaviour {
 
 		PDataMSc = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance;
 
-		NonUseSelect = new bool[9];
-		SetNonUseSelect();
+		UsableSelect = new bool[9];
+		SetUsableSelect();
 		
 		SetPointNumLabel();
 		SetTicketNumLabel();
@@ -121,13 +121,13 @@ public class UpgradeGamenScript : MonoBehaviour {
 		BackButtonCallBack = callBack;
 	}
 
-	private void SetNonUseSelect()
+	private void SetUsableSelect()
 	{
 		for( int ii = 0; ii < 9; ++ii ){
 			if (ii<3) {
-				NonUseSelect[ii] = true;
+				UsableSelect[ii] = true;
 			} else {
-				NonUseSelect[ii] = PDataMSc.CheckPlayerItem(SelectItemTypes[ii]);
+				UsableSelect[ii] = PDataMSc.CheckPlayerItem(SelectItemTypes[ii]);
 			}
 		}
 	}
@@ -161,7 +161,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 				KindSprites[ii].spriteName =SelectIconSpName[ii] + "_active";
 				KindSprites[ii].color = Color.white;
 			}else
-			if( NonUseSelect[ii] == false )
+			if( UsableSelect[ii] == false )
 			{
 				KindSprites[ii].color = new Color( 1f, 1f, 1f, 0.3f );
 				KindSprites[ii].spriteName = "tab_lock";
@@ -254,8 +254,8 @@ public class UpgradeGamenScript : MonoBehaviour {
 
 
 		int cntIndex = 0;
-		bool check = false;
-		for( int ii = 0; ii < 12; ++ii ){
+		bool check;
+		for( int ii = 0; ii < (int)EN_UPGRADE_KIND.MAX_COUNT; ++ii ){
 			if( ii <= 5 ){
 				//これは絶対通る
 				check = true;
@@ -312,7 +312,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[0] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.PLAYER] == false )
 		{
 			return;
 		}
@@ -329,7 +329,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[1] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.COS] == false )
 		{
 			return;
 		}
@@ -346,7 +346,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[2] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.HG] == false )
 		{
 			return;
 		}
@@ -363,7 +363,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[5] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.RS] == false )
 		{
 			return;
 		}
@@ -380,7 +380,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[3] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.AR] == false )
 		{
 			return;
 		}
@@ -397,7 +397,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[8] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.RL] == false )
 		{
 			return;
 		}
@@ -415,7 +415,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[6] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.RD] == false )
 		{
 			return;
 		}
@@ -433,7 +433,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[7] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.SW] == false )
 		{
 			return;
 		}
@@ -451,7 +451,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 			return;
 		}
 		// まだ使用できないならなにもしない
-		if( NonUseSelect[4] == false )
+		if( UsableSelect[(int)EN_SELECT_KIND.OY] == false )
 		{
 			return;
 		}
@@ -468,13 +468,11 @@ public class UpgradeGamenScript : MonoBehaviour {
 	public void ItemUpgradeButtonOn(EN_ITEM_KIND item_kind)
 	{
 		// 必要なポイントの計算
-		long x = 0;
-		int itemLv = 0; // 現在のアイテムレベル
 		Entity_ItemData.Param param = PDataMSc.ExItemData.param[(int)item_kind];
-		itemLv = PDataMSc.GameData.SkinItems[(int)item_kind];
-		x = PDataMSc.ExItemLvPData.param[ (int)param.UseItemNumPattern ].ItemLvupUse[ itemLv - 1 ];
+		int itemLv = PDataMSc.GameData.SkinItems[(int)item_kind]; // 現在のアイテムレベル
+		long useTicket = PDataMSc.ExItemLvPData.param[ (int)param.UseItemNumPattern ].ItemLvupUse[ itemLv - 1 ];
 		
-		PDataMSc.ChangeSkinTicket( -x );
+		PDataMSc.ChangeSkinTicket( -useTicket );
 		PDataMSc.GameData.SkinItems[(int)item_kind]++;
 		
 		SetTicketNumLabel();
@@ -530,84 +528,84 @@ public class UpgradeGamenScript : MonoBehaviour {
 	private void AtkPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.AtkLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].AtkPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].AtkPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.AtkLv++;		
 	}
 	private void DefPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.DefLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].DefPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].DefPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.DefLv++;
 	}
 	private void JumpPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.JumpLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].JumpNumPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].JumpNumPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.JumpLv++;
 	}
 	private void HpPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.HpLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].HpNumPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].HpNumPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.HpLv++;
 	}
 	private void LuckPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.LuckLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].LuckPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].LuckPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.LuckLv++;
 	}	
 	private void HGPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.HGLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].HGPoint;	
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].HGPoint;	
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.HGLv++;
 	}
 	private void ARPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.ARLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].ARPoint;				
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].ARPoint;				
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.ARLv++;
 	}
 	private void RLPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.RLLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].RLPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].RLPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.RLLv++;
 	}	
 	private void RSPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.RSLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].RSPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].RSPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.RSLv++;
 	}	
 	private void RDPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.RDLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].RDPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].RDPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.RDLv++;
 	}	
 	private void SWPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.SWLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].SWPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].SWPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.SWLv++;
 	}		
 	private void OYPowerUpButton()
 	{
 		int	lvNum  = PDataMSc.GameData.OYLv;
-		decimal p = (decimal)PDataMSc.ExPlayerStatusData.param[lvNum].OYPoint;
+		decimal p = PDataMSc.ExPlayerStatusData.param[lvNum].OYPoint;
 		PDataMSc.AddPoint( -p );
 		PDataMSc.GameData.OYLv++;
 	}
