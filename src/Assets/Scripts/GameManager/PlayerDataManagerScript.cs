@@ -185,8 +185,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         // Unityのプライベートディレクトに保存する
         string dirPath = Application.persistentDataPath;
 
-        string result = string.Empty;
-		result = string.Format("{0}/{1}", dirPath, "PDATA.bin");
+        string result = string.Format("{0}/{1}", dirPath, "PDATA.bin");
 
         return result;
     }
@@ -428,7 +427,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         // スキンは布と同じように０番から始めるていで管理
 
 		if (item == EN_ITEM_KIND.EN_ITEM_TICKET){
-			ChangeSkinTicket((long)num);
+			ChangeSkinTicket(num);
 		}else if (item == EN_ITEM_KIND.EN_ITEM_POINT) {
             AddPoint(num);
         }else if ((int)item != 0){
@@ -453,7 +452,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         // スキンは布と同じように０番から始めるていで管理
         if (item == EN_ITEM_KIND.EN_ITEM_TICKET) {
-            ChangeSkinTicket((long)num);
+            ChangeSkinTicket(num);
         } else if (item == EN_ITEM_KIND.EN_ITEM_POINT) {
             AddPoint(num);
         } else if ((int)item != 0) {
@@ -612,7 +611,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
     public void SetPlayerData(ref ST_PlayerData PlayerData)
     {
         //HP
-        PlayerData.HpNum = (int)((double)ExPlayerStatusData.param[GameData.HpLv].HpNum * Passive_Data[(int)EN_PASSIVE_KIND.EN_HP_UP]);
+        PlayerData.HpNum = (int)(ExPlayerStatusData.param[GameData.HpLv].HpNum * Passive_Data[(int)EN_PASSIVE_KIND.EN_HP_UP]);
 
         PlayerData.JumpCt = ExPlayerStatusData.param[GameData.JumpLv].JumpNum + Mathf.RoundToInt((float)Passive_Data[(int)EN_PASSIVE_KIND.EN_JUMPCT_UP]);
 
@@ -621,7 +620,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         PlayerData.CosItem = GameData.CosItem;
 
         //防御力
-        PlayerData.Def = (ulong)((double)ExPlayerStatusData.param[GameData.DefLv].DefNum * Passive_Data[(int)EN_PASSIVE_KIND.EN_DEF_UP]);
+        PlayerData.Def = (ulong)(ExPlayerStatusData.param[GameData.DefLv].DefNum * Passive_Data[(int)EN_PASSIVE_KIND.EN_DEF_UP]);
 
         //バトル時のATK計算
 
@@ -629,7 +628,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         Entity_ItemData.Param wk_eip = ExItemData.param[(int)GameData.MainBuki];
         Entity_BukiData.Param wk_ebp = ExBukiData.param[(int)wk_eip.BukiKind];
 
-        double atknum = (double)ExPlayerStatusData.param[GameData.AtkLv].AtkNum;
+        double atknum = ExPlayerStatusData.param[GameData.AtkLv].AtkNum;
         atknum *= Passive_Data[(int)EN_PASSIVE_KIND.EN_ATK_UP];
 
         ReqBukiAtkBai(wk_eip, wk_ebp, GameData.MainBuki, atknum, ref PlayerData);
@@ -654,11 +653,11 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
     private void ReqBukiAtkBai(Entity_ItemData.Param en_item, Entity_BukiData.Param en_buki, EN_ITEM_KIND item, double atknum,ref ST_PlayerData pdata ,int subno = 0 )
     {
-        float ct = (float)GameData.SkinItems[(int)item];
-        float max = (float)en_item.MaxLv;
+        float ct = GameData.SkinItems[(int)item];
+        float max = en_item.MaxLv;
         double wk = ( en_buki.MinAtkBai + ( (en_buki.MaxAtkBai - en_buki.MinAtkBai) * ((ct-1) / max) ) );
 
-        double wk3 = 0;
+        double wk3;
         if(en_item.ItemType == EN_ITEM_TYPE.EN_HG_TYPE) {
             wk3 = ExPlayerStatusData.param[GameData.HGLv].HGDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_HG_ONE];
             pdata.HGDamage = atknum * wk3;
@@ -708,36 +707,35 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
 	//ポイントで強化できるものに買えるだけのポイントがあった場合、渡したゲームオブジェクトを表示する
 	public void CheckStoreNew(GameObject badge_obj){
-        long chk_p = 0;
         //プレイヤー系
-        chk_p = ExPlayerStatusData.param[GameData.AtkLv].AtkPoint;
-        if((decimal)chk_p <= GameData.Point && chk_p != -1){
+        long chk_p = ExPlayerStatusData.param[GameData.AtkLv].AtkPoint;
+        if(chk_p <= GameData.Point && chk_p != -1){
 			badge_obj.SetActive(true);
 			return;
 		}
         chk_p = ExPlayerStatusData.param[GameData.DefLv].DefPoint;
-        if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+        if (chk_p <= GameData.Point && chk_p != -1) {
             badge_obj.SetActive(true);
             return;
         }
         chk_p = ExPlayerStatusData.param[GameData.JumpLv].JumpNumPoint;
-        if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+        if (chk_p <= GameData.Point && chk_p != -1) {
             badge_obj.SetActive(true);
             return;
         }
         chk_p = ExPlayerStatusData.param[GameData.HpLv].HpNumPoint;
-        if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+        if (chk_p <= GameData.Point && chk_p != -1) {
             badge_obj.SetActive(true);
             return;
         }
         chk_p = ExPlayerStatusData.param[GameData.LuckLv].LuckPoint;
-        if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+        if (chk_p <= GameData.Point && chk_p != -1) {
             badge_obj.SetActive(true);
             return;
         }
         // ハンドジャンル
         chk_p = ExPlayerStatusData.param[GameData.HGLv].HGPoint;
-        if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+        if (chk_p <= GameData.Point && chk_p != -1) {
             badge_obj.SetActive(true);
             return;
         }
@@ -745,7 +743,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         // その他の武器
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_AR_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.ARLv].ARPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
@@ -753,7 +751,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_RL_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.RLLv].RLPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
@@ -761,7 +759,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_RS_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.RSLv].RSPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
@@ -769,7 +767,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_RD_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.RDLv].RDPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
@@ -777,7 +775,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_SW_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.SWLv].SWPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
@@ -785,7 +783,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_OY_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.OYLv].OYPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
