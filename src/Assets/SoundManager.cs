@@ -292,7 +292,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		private void AudioSEPlay (int index, bool douji_non_flg)
 		{
 				AudioClip[] se_ary;
-				float vol = 1.0f;
+				float vol;
 
       	se_ary = SE_System;
 				
@@ -333,8 +333,6 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 		//一覧SE再生　douji_non_flg（同時に鳴らさないか）
 		public void PlaySE (EN_SE_SYSTEM se_kind, bool douji_non_flg = false)
 		{
-				int index = (int)se_kind;
-	
-				AudioSEPlay (index, douji_non_flg);
+				AudioSEPlay ((int)se_kind, douji_non_flg);
 		}
 }
