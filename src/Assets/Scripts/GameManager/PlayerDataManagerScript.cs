@@ -655,43 +655,43 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
     {
         float ct = GameData.SkinItems[(int)item];
         float max = en_item.MaxLv;
-        double wk = ( en_buki.MinAtkBai + ( (en_buki.MaxAtkBai - en_buki.MinAtkBai) * ((ct-1) / max) ) );
+        double atk_bai = ( en_buki.MinAtkBai + ( (en_buki.MaxAtkBai - en_buki.MinAtkBai) * ((ct-1) / max) ) );
 
-        double wk3;
+        double buki_damage;
         if(en_item.ItemType == EN_ITEM_TYPE.EN_HG_TYPE) {
-            wk3 = ExPlayerStatusData.param[GameData.HGLv].HGDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_HG_ONE];
-            pdata.HGDamage = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.HGLv].HGDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_HG_ONE];
+            pdata.HGDamage = atknum * buki_damage;
         }else if (en_item.ItemType == EN_ITEM_TYPE.EN_AR_TYPE) {
-            wk3 = ExPlayerStatusData.param[GameData.ARLv].ARDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_AR_ONE];
-            pdata.BukiDamage[subno] = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.ARLv].ARDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_AR_ONE];
+            pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.ARLv].ARMaxTama;
         } else if(en_item.ItemType == EN_ITEM_TYPE.EN_RL_TYPE){
-            wk3 = ExPlayerStatusData.param[GameData.RLLv].RLDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_RL_ONE];
-            pdata.BukiDamage[subno] = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.RLLv].RLDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RL_ONE];
+            pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.RLLv].RLMaxTama;
         } else if (en_item.ItemType == EN_ITEM_TYPE.EN_RS_TYPE) {
-            wk3 = ExPlayerStatusData.param[GameData.RSLv].RSDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_RS_ONE];
-            pdata.BukiDamage[subno] = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.RSLv].RSDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RS_ONE];
+            pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = ExPlayerStatusData.param[GameData.RSLv].RSDef;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.RSLv].RSMaxTama;
         } else if (en_item.ItemType == EN_ITEM_TYPE.EN_RD_TYPE) {
-            wk3 = ExPlayerStatusData.param[GameData.RDLv].RDDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_RD_ONE];
-            pdata.BukiDamage[subno] = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.RDLv].RDDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RD_ONE];
+            pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = (int)ExPlayerStatusData.param[GameData.RDLv].RDAtkCt;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.RDLv].RDMaxTama;
         } else if (en_item.ItemType == EN_ITEM_TYPE.EN_SW_TYPE) {
-            wk3 = ExPlayerStatusData.param[GameData.SWLv].SWDamage * wk* Passive_Data[(int)EN_PASSIVE_KIND.EN_SW_ONE];
-            pdata.BukiDamage[subno] = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.SWLv].SWDamage * atk_bai* Passive_Data[(int)EN_PASSIVE_KIND.EN_SW_ONE];
+            pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
