@@ -176,7 +176,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 		}
         NewItemMFlg = false;
 
-        Passive_Data = new double[40];
+        Passive_Data = new double[(int)EN_PASSIVE_KIND.EN_MAX_NUM];
         SetSkinPassiveData();
     }
 	
@@ -256,7 +256,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
     private void InitSkinItemData()
     {
         GameData.SkinItems = new List<int>();
-        for (int i = 0; i < 65; i++ ) {
+        for (int i = 0; i < (int)EN_ITEM_KIND.EN_ITEM_MAXNUM; i++ ) {
             GameData.SkinItems.Add(0);
         }
 
@@ -298,8 +298,8 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         GameData = wkGameData;
 
         if (GameData.SkinItems != null) {
-            if (GameData.SkinItems.Count < 65) {
-                for(int i = GameData.SkinItems.Count; i< 65; i++ ) {
+            if (GameData.SkinItems.Count < (int)EN_ITEM_KIND.EN_ITEM_MAXNUM) {
+                for(int i = GameData.SkinItems.Count; i< (int)EN_ITEM_KIND.EN_ITEM_MAXNUM; i++ ) {
                     GameData.SkinItems.Add(0);
                 }
                 SaveData();
@@ -312,7 +312,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if(SingletonMonoBehaviour<GameManagerScript>.Instance.Deb_AllSkinFlg){
             Debug.LogError("スキンの数を設定するフラグが立ってるよ。絶対このまま出荷しないよ");
-            for (int i = 1; i < 65; i++) {
+            for (int i = 1; i < (int)EN_ITEM_KIND.EN_ITEM_MAXNUM; i++) {
                 SetItem((EN_ITEM_KIND)i, SingletonMonoBehaviour<GameManagerScript>.Instance.Deb_AllSkinNum );
             }
 
@@ -430,7 +430,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 			ChangeSkinTicket(num);
 		}else if (item == EN_ITEM_KIND.EN_ITEM_POINT) {
             AddPoint(num);
-        }else if ((int)item != 0){
+        }else if (item != EN_ITEM_KIND.EN_NON_ITEM){
             if(GameData.SkinItems[(int)item] == 0){
                 ret = true;
 			}
@@ -455,7 +455,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
             ChangeSkinTicket(num);
         } else if (item == EN_ITEM_KIND.EN_ITEM_POINT) {
             AddPoint(num);
-        } else if ((int)item != 0) {
+        } else if (item != EN_ITEM_KIND.EN_NON_ITEM) {
             if(GameData.SkinItems[(int)item] == 0){
                 ret = true;
             }
@@ -549,7 +549,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 	}
 
 	private void SetSkinPassiveNum(Entity_ItemData.Param para,int num){
-        if (para.BukiKind == 0 || para.ID == GameData.MainBuki || para.ID == GameData.Sub1Buki || para.ID == GameData.Sub2Buki){
+        if (para.BukiKind == EN_BUKI_KIND.EN_BUKI_NON || para.ID == GameData.MainBuki || para.ID == GameData.Sub1Buki || para.ID == GameData.Sub2Buki){
             switch (para.PassiveKind) {
                 case EN_PASSIVE_KIND.EN_JUMPCT_UP:
                     Passive_Data[(int)para.PassiveKind] += para.DefaultNum;
