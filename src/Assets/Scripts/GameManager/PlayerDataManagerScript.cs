@@ -176,7 +176,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 		}
         NewItemMFlg = false;
 
-        Passive_Data = new double[40];
+        Passive_Data = new double[(int)EN_PASSIVE_KIND.EN_MAX_NUM];
         SetSkinPassiveData();
     }
 	
@@ -185,8 +185,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         // Unityのプライベートディレクトに保存する
         string dirPath = Application.persistentDataPath;
 
-        string result = string.Empty;
-		result = string.Format("{0}/{1}", dirPath, "PDATA.bin");
+        string result = string.Format("{0}/{1}", dirPath, "PDATA.bin");
 
         return result;
     }
@@ -257,7 +256,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
     private void InitSkinItemData()
     {
         GameData.SkinItems = new List<int>();
-        for (int i = 0; i < 65; i++ ) {
+        for (int i = 0; i < (int)EN_ITEM_KIND.EN_ITEM_MAXNUM; i++ ) {
             GameData.SkinItems.Add(0);
         }
 
@@ -299,8 +298,8 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         GameData = wkGameData;
 
         if (GameData.SkinItems != null) {
-            if (GameData.SkinItems.Count < 65) {
-                for(int i = GameData.SkinItems.Count; i< 65; i++ ) {
+            if (GameData.SkinItems.Count < (int)EN_ITEM_KIND.EN_ITEM_MAXNUM) {
+                for(int i = GameData.SkinItems.Count; i< (int)EN_ITEM_KIND.EN_ITEM_MAXNUM; i++ ) {
                     GameData.SkinItems.Add(0);
                 }
                 SaveData();
@@ -313,7 +312,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if(SingletonMonoBehaviour<GameManagerScript>.Instance.Deb_AllSkinFlg){
             Debug.LogError("スキンの数を設定するフラグが立ってるよ。絶対このまま出荷しないよ");
-            for (int i = 1; i < 65; i++) {
+            for (int i = 1; i < (int)EN_ITEM_KIND.EN_ITEM_MAXNUM; i++) {
                 SetItem((EN_ITEM_KIND)i, SingletonMonoBehaviour<GameManagerScript>.Instance.Deb_AllSkinNum );
             }
 
@@ -428,10 +427,10 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         // スキンは布と同じように０番から始めるていで管理
 
 		if (item == EN_ITEM_KIND.EN_ITEM_TICKET){
-			ChangeSkinTicket((long)num);
+			ChangeSkinTicket(num);
 		}else if (item == EN_ITEM_KIND.EN_ITEM_POINT) {
             AddPoint(num);
-        }else if ((int)item != 0){
+        }else if (item != EN_ITEM_KIND.EN_NON_ITEM){
             if(GameData.SkinItems[(int)item] == 0){
                 ret = true;
 			}
@@ -453,10 +452,10 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         // スキンは布と同じように０番から始めるていで管理
         if (item == EN_ITEM_KIND.EN_ITEM_TICKET) {
-            ChangeSkinTicket((long)num);
+            ChangeSkinTicket(num);
         } else if (item == EN_ITEM_KIND.EN_ITEM_POINT) {
             AddPoint(num);
-        } else if ((int)item != 0) {
+        } else if (item != EN_ITEM_KIND.EN_NON_ITEM) {
             if(GameData.SkinItems[(int)item] == 0){
                 ret = true;
             }
@@ -550,7 +549,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 	}
 
 	private void SetSkinPassiveNum(Entity_ItemData.Param para,int num){
-        if (para.BukiKind == 0 || para.ID == GameData.MainBuki || para.ID == GameData.Sub1Buki || para.ID == GameData.Sub2Buki){
+        if (para.BukiKind == EN_BUKI_KIND.EN_BUKI_NON || para.ID == GameData.MainBuki || para.ID == GameData.Sub1Buki || para.ID == GameData.Sub2Buki){
             switch (para.PassiveKind) {
                 case EN_PASSIVE_KIND.EN_JUMPCT_UP:
                     Passive_Data[(int)para.PassiveKind] += para.DefaultNum;
@@ -612,7 +611,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
     public void SetPlayerData(ref ST_PlayerData PlayerData)
     {
         //HP
-        PlayerData.HpNum = (int)((double)ExPlayerStatusData.param[GameData.HpLv].HpNum * Passive_Data[(int)EN_PASSIVE_KIND.EN_HP_UP]);
+        PlayerData.HpNum = (int)(ExPlayerStatusData.param[GameData.HpLv].HpNum * Passive_Data[(int)EN_PASSIVE_KIND.EN_HP_UP]);
 
         PlayerData.JumpCt = ExPlayerStatusData.param[GameData.JumpLv].JumpNum + Mathf.RoundToInt((float)Passive_Data[(int)EN_PASSIVE_KIND.EN_JUMPCT_UP]);
 
@@ -621,7 +620,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         PlayerData.CosItem = GameData.CosItem;
 
         //防御力
-        PlayerData.Def = (ulong)((double)ExPlayerStatusData.param[GameData.DefLv].DefNum * Passive_Data[(int)EN_PASSIVE_KIND.EN_DEF_UP]);
+        PlayerData.Def = (ulong)(ExPlayerStatusData.param[GameData.DefLv].DefNum * Passive_Data[(int)EN_PASSIVE_KIND.EN_DEF_UP]);
 
         //バトル時のATK計算
 
@@ -629,7 +628,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         Entity_ItemData.Param wk_eip = ExItemData.param[(int)GameData.MainBuki];
         Entity_BukiData.Param wk_ebp = ExBukiData.param[(int)wk_eip.BukiKind];
 
-        double atknum = (double)ExPlayerStatusData.param[GameData.AtkLv].AtkNum;
+        double atknum = ExPlayerStatusData.param[GameData.AtkLv].AtkNum;
         atknum *= Passive_Data[(int)EN_PASSIVE_KIND.EN_ATK_UP];
 
         ReqBukiAtkBai(wk_eip, wk_ebp, GameData.MainBuki, atknum, ref PlayerData);
@@ -654,45 +653,45 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
     private void ReqBukiAtkBai(Entity_ItemData.Param en_item, Entity_BukiData.Param en_buki, EN_ITEM_KIND item, double atknum,ref ST_PlayerData pdata ,int subno = 0 )
     {
-        float ct = (float)GameData.SkinItems[(int)item];
-        float max = (float)en_item.MaxLv;
-        double wk = ( en_buki.MinAtkBai + ( (en_buki.MaxAtkBai - en_buki.MinAtkBai) * ((ct-1) / max) ) );
+        float ct = GameData.SkinItems[(int)item];
+        float max = en_item.MaxLv;
+        double atk_bai = ( en_buki.MinAtkBai + ( (en_buki.MaxAtkBai - en_buki.MinAtkBai) * ((ct-1) / max) ) );
 
-        double wk3 = 0;
+        double buki_damage;
         if(en_item.ItemType == EN_ITEM_TYPE.EN_HG_TYPE) {
-            wk3 = ExPlayerStatusData.param[GameData.HGLv].HGDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_HG_ONE];
-            pdata.HGDamage = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.HGLv].HGDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_HG_ONE];
+            pdata.HGDamage = atknum * buki_damage;
         }else if (en_item.ItemType == EN_ITEM_TYPE.EN_AR_TYPE) {
-            wk3 = ExPlayerStatusData.param[GameData.ARLv].ARDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_AR_ONE];
-            pdata.BukiDamage[subno] = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.ARLv].ARDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_AR_ONE];
+            pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.ARLv].ARMaxTama;
         } else if(en_item.ItemType == EN_ITEM_TYPE.EN_RL_TYPE){
-            wk3 = ExPlayerStatusData.param[GameData.RLLv].RLDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_RL_ONE];
-            pdata.BukiDamage[subno] = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.RLLv].RLDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RL_ONE];
+            pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.RLLv].RLMaxTama;
         } else if (en_item.ItemType == EN_ITEM_TYPE.EN_RS_TYPE) {
-            wk3 = ExPlayerStatusData.param[GameData.RSLv].RSDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_RS_ONE];
-            pdata.BukiDamage[subno] = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.RSLv].RSDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RS_ONE];
+            pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = ExPlayerStatusData.param[GameData.RSLv].RSDef;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.RSLv].RSMaxTama;
         } else if (en_item.ItemType == EN_ITEM_TYPE.EN_RD_TYPE) {
-            wk3 = ExPlayerStatusData.param[GameData.RDLv].RDDamage * wk * Passive_Data[(int)EN_PASSIVE_KIND.EN_RD_ONE];
-            pdata.BukiDamage[subno] = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.RDLv].RDDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RD_ONE];
+            pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = (int)ExPlayerStatusData.param[GameData.RDLv].RDAtkCt;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.RDLv].RDMaxTama;
         } else if (en_item.ItemType == EN_ITEM_TYPE.EN_SW_TYPE) {
-            wk3 = ExPlayerStatusData.param[GameData.SWLv].SWDamage * wk* Passive_Data[(int)EN_PASSIVE_KIND.EN_SW_ONE];
-            pdata.BukiDamage[subno] = atknum * wk3;
+            buki_damage = ExPlayerStatusData.param[GameData.SWLv].SWDamage * atk_bai* Passive_Data[(int)EN_PASSIVE_KIND.EN_SW_ONE];
+            pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
@@ -708,36 +707,35 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
 	//ポイントで強化できるものに買えるだけのポイントがあった場合、渡したゲームオブジェクトを表示する
 	public void CheckStoreNew(GameObject badge_obj){
-        long chk_p = 0;
         //プレイヤー系
-        chk_p = ExPlayerStatusData.param[GameData.AtkLv].AtkPoint;
-        if((decimal)chk_p <= GameData.Point && chk_p != -1){
+        long chk_p = ExPlayerStatusData.param[GameData.AtkLv].AtkPoint;
+        if(chk_p <= GameData.Point && chk_p != -1){
 			badge_obj.SetActive(true);
 			return;
 		}
         chk_p = ExPlayerStatusData.param[GameData.DefLv].DefPoint;
-        if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+        if (chk_p <= GameData.Point && chk_p != -1) {
             badge_obj.SetActive(true);
             return;
         }
         chk_p = ExPlayerStatusData.param[GameData.JumpLv].JumpNumPoint;
-        if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+        if (chk_p <= GameData.Point && chk_p != -1) {
             badge_obj.SetActive(true);
             return;
         }
         chk_p = ExPlayerStatusData.param[GameData.HpLv].HpNumPoint;
-        if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+        if (chk_p <= GameData.Point && chk_p != -1) {
             badge_obj.SetActive(true);
             return;
         }
         chk_p = ExPlayerStatusData.param[GameData.LuckLv].LuckPoint;
-        if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+        if (chk_p <= GameData.Point && chk_p != -1) {
             badge_obj.SetActive(true);
             return;
         }
         // ハンドジャンル
         chk_p = ExPlayerStatusData.param[GameData.HGLv].HGPoint;
-        if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+        if (chk_p <= GameData.Point && chk_p != -1) {
             badge_obj.SetActive(true);
             return;
         }
@@ -745,7 +743,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         // その他の武器
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_AR_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.ARLv].ARPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
@@ -753,7 +751,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_RL_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.RLLv].RLPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
@@ -761,7 +759,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_RS_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.RSLv].RSPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
@@ -769,7 +767,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_RD_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.RDLv].RDPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
@@ -777,7 +775,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_SW_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.SWLv].SWPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
@@ -785,7 +783,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         if (CheckPlayerItem(EN_ITEM_TYPE.EN_OY_TYPE)) {
             chk_p = ExPlayerStatusData.param[GameData.OYLv].OYPoint;
-            if ((decimal)chk_p <= GameData.Point && chk_p != -1) {
+            if (chk_p <= GameData.Point && chk_p != -1) {
                 badge_obj.SetActive(true);
                 return;
             }
