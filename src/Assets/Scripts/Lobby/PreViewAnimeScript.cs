@@ -206,25 +206,25 @@ public class PreViewAnimeScript : MonoBehaviour {
 	/// </summary>
 	private void SetAnimeHair() {
 		if (Active_HairType == EN_HAIR_TYPE.HAIR_SHORT) {
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[1], false, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[2], true, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[3], true, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[0], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT], false, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE], true, true);
 		} else if (Active_HairType == EN_HAIR_TYPE.HAIR_TWIN) {
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[2], false, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[1], true, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[3], true, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[0], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN], false, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE], true, true);
 		} else if (Active_HairType == EN_HAIR_TYPE.HAIR_LONG) {
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[3], false, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[1], true, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[2], true, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[0], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG], false, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE], true, true);
 		} else {
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[0], false, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[1], true, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[2], true, true);
-			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[3], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_PONITE], false, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_SHORT], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_TWIN], true, true);
+			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.HAIR_LONG], true, true);
 		}
 	}
 
