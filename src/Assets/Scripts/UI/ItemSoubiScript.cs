@@ -215,7 +215,7 @@ public class ItemSoubiScript : MonoBehaviour
 			TitleLabel.text = "COSTUME";
 			SelectViewObj.SetActive(false);
 
-			bool	tb = true;
+			bool	tb;
 			if(ResultObj != null)
 			{
 				if(ResultObj.GetComponent<ResultManagerScript>().StoryTextFlg)

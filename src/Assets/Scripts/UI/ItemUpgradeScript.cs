@@ -111,9 +111,9 @@ public class ItemUpgradeScript : MonoBehaviour
 
 	void SetPowerUpLabels(EN_ITEM_KIND item_kind)
 	{
-		long				setCost = 0;
-		int					itemLv = 0;
-		int					maxLv = 99;
+		long				setCost;
+		int					itemLv;
+		int					maxLv;
 
 		Entity_ItemData.Param	pItem = PDataMSc.ExItemData.param[(int)item_kind];
 
