@@ -312,7 +312,7 @@ public class AreaSelectManagerScript : MonoBehaviour
 	**/
 	public void SetPage( int no )
 	{
-		int temp = NowBanner;
+		int old_banner = NowBanner;
 		NowBanner = no;
 
 		ScrollCenter.CenterOn(AreaList[NowBanner]);
@@ -322,7 +322,7 @@ public class AreaSelectManagerScript : MonoBehaviour
 			if((i == NowBanner))
 			{		// 表示アイテムが場所に配置されたアイテムだったら
 				// アイテムのＡｃｔｉｖｅをＯｎに設定
-				if(temp == -1)
+				if(old_banner == -1)
 				{
 					SelectAreaScript sc = AreaList[i].gameObject.GetComponent<SelectAreaScript>();
 					sc.BackSprite.gameObject.transform.localScale = Vector3.one;
@@ -340,7 +340,7 @@ public class AreaSelectManagerScript : MonoBehaviour
 					sc.ScaleChange( true );
 				}
 			}
-			else if(i == temp)
+			else if(i == old_banner)
 			{		// 以前表示していたアイテムだったら
 				AreaList[i].gameObject.SetActive(true);
 				SelectAreaScript sc = AreaList[i].gameObject.GetComponent<SelectAreaScript>();
