@@ -153,18 +153,18 @@ public class SelectAreaScript : MonoBehaviour
 	}
 
 	//! ミッションの表示
-	void SetStars( ST_AREA_MISSOIN mission_no )
+	void SetStars( ST_AREA_MISSOIN mission )
 	{
-		SetStar( StartSp[0], mission_no.M1 );
-		SetStar( StartSp[1], mission_no.M2 );
-		SetStar( StartSp[2], mission_no.M3 );
-		SetStar( StartSp[3], mission_no.M4 );
-		SetStar( StartSp[4], mission_no.M5 );
+		SetStar( StartSp[0], mission.M1 );
+		SetStar( StartSp[1], mission.M2 );
+		SetStar( StartSp[2], mission.M3 );
+		SetStar( StartSp[3], mission.M4 );
+		SetStar( StartSp[4], mission.M5 );
 	}
 
-	void SetStar( UISprite sp, bool sb )
+	void SetStar( UISprite sp, bool clear_flg )
 	{
-		if (sb == true)
+		if (clear_flg == true)
 		{
 			sp.spriteName = "star";
 		}
