@@ -278,9 +278,9 @@ public class ItemSoubiScript : MonoBehaviour
 		}
 
 		EN_SKIN_KIND	kind = PDataMSc.ExItemData.param[(int)CheckItemKind].SkinKind;
-		Entity_SkinAnimeData.Param	past = PDataMSc.ExSkinAnimeData.param[(int)kind];
+		Entity_SkinAnimeData.Param	pSkinAnime = PDataMSc.ExSkinAnimeData.param[(int)kind];
 
-		string	apn = past.AnimeBase;
+		string	apn = pSkinAnime.AnimeBase;
 		GameObject obj = Resources.Load(apn) as GameObject;
 		PlayerAnimeObj = NGUITools.AddChild(AnimeView, obj);
 		PlayerAnimeObj.transform.localPosition = new Vector3(0, 0, 0);
@@ -288,11 +288,11 @@ public class ItemSoubiScript : MonoBehaviour
 		//シルエット系のモデルのみシルエットの挙動にする
 		if (apn == "silhouette_girl" || apn == "fairy_girl")
 		{
-			AnimeView.GetComponent<PreViewAnimeScript>().SetPlayerAnime(PlayerAnimeObj, true, kind, past);
+			AnimeView.GetComponent<PreViewAnimeScript>().SetPlayerAnime(PlayerAnimeObj, true, kind, pSkinAnime);
 		}
 		else
 		{
-			AnimeView.GetComponent<PreViewAnimeScript>().SetPlayerAnime(PlayerAnimeObj, false, kind, past);
+			AnimeView.GetComponent<PreViewAnimeScript>().SetPlayerAnime(PlayerAnimeObj, false, kind, pSkinAnime);
 		}
 	}
 
@@ -349,10 +349,10 @@ public class ItemSoubiScript : MonoBehaviour
 
 
 		//顕示するかチェックしてから表示する
-		int				setKind = 0;
-		int				getSetumeiItemCount = PDataMSc.GameData.SkinItems.Count;
+		int				setCount = 0;
+		int				skinItemCount = PDataMSc.GameData.SkinItems.Count;
 
-		for (int i = getSetumeiItemCount - 1; i >= 0; i--)
+		for (int i = skinItemCount - 1; i >= 0; i--)
 		{
 			if (PDataMSc.GameData.SkinItems[i] != 0 && PDataMSc.ExItemData.param[i].ItemType == SelectItemTypes[(int)skind])
 			{
@@ -367,9 +367,9 @@ public class ItemSoubiScript : MonoBehaviour
 					tempObj.GetComponent<ItemChangeScript>().SetSelectObj((EN_ITEM_KIND)i, EN_EQKIND.NON_CHECK, CallBack_ItemButtonOn);
 				}
 
-				tempObj.transform.localPosition += Vector3.down * 140.0f * setKind;
+				tempObj.transform.localPosition += Vector3.down * 140.0f * setCount;
 				ScrollObjList.Add(tempObj);
-				setKind++;
+				setCount++;
 			}
 		}
 
