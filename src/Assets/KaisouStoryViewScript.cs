@@ -161,7 +161,7 @@ public class KaisouStoryViewScript : MonoBehaviour
 		//------------------------------------------
 		string GetStoryText (int vno, int setuno)
 		{
-				string rltx = string.Empty;
+				string rltx;
 
 				if (vno == -1) {
 						if (setuno >= 14) {

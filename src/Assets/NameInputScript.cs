@@ -43,8 +43,7 @@ public class NameInputScript : MonoBehaviour
 		//　Button
 		public void InputButton ()
 		{
-				string ts;
-				ts = mszInputText;
+				string ts = mszInputText;
 				
 				Debug.Log ("InputButton() ts=" + ts);
 				

@@ -89,7 +89,7 @@ public class ScrollBannerScript : MonoBehaviour
 	//--------------------------------------------------------
 	private void AddBanner (int no, string sp_name)
 	{
-			GameObject bn_obj = GameObject.Instantiate (PreTutoSprite) as GameObject;
+			GameObject bn_obj = GameObject.Instantiate (PreTutoSprite);
 			
 			bn_obj.transform.parent = transform;
 			bn_obj.transform.localScale = Vector3.one;

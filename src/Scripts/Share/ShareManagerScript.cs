@@ -44,7 +44,7 @@ public class ShareManagerScript : SingletonMonoBehaviour<ShareManagerScript> {
 	public void ShareStageClear( ulong score, ulong dead_num )
 	{
 		// テキスト
-		string text = "";
+		string text;
 
 		// どのエリアでプレイしたかを取得
 		int play_area = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.GameData.ExZenkaiAreaNo;

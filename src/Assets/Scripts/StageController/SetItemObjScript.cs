@@ -13,9 +13,9 @@ public class SetItemObjScript : MonoBehaviour {
 	public void SetAnimeObj(bool tb) {
 		if (tb) {
 			if (ItemKind == EN_DROP_ITEM_KIND.COIN_GOLD || ItemKind == EN_DROP_ITEM_KIND.COIN_SILVER) {
-				int CoinNum=0;
-				int MaxNum=0;
-				int Pno=0;
+				int CoinNum;
+				int MaxNum;
+				int Pno;
 				if (ItemKind == EN_DROP_ITEM_KIND.COIN_GOLD) {
 					CoinNum = RGManager.GetStageGCoinNum;
 					MaxNum = 10;

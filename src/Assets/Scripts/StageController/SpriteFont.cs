@@ -29,9 +29,8 @@ public class SpriteFont : MonoBehaviour {
 
 			foreach (var c in text) {
 				if (c != ' ') {
-					GameObject character = null;
 					var pos = new Vector3 (offsetX*FONT_SIZE, 0, 0);
-					character = (GameObject)Instantiate (PreSpriteChar);
+					GameObject character = Instantiate (PreSpriteChar);
 					character.transform.parent = transform;
 					character.transform.localPosition = pos;
 					character.transform.localScale = new Vector3 (0.6f,0.6f,0.6f);

@@ -226,8 +226,7 @@ public class StageControllerScript : MonoBehaviour
 			return false;
 		}
 		WaveObjScript wsc = this.StageDatas [RGManager.LoopStageNo].WaveObj [this.WaveNo].GetComponent<WaveObjScript> ();
-		bool ret= wsc.ReqTekiPos (ref fx, ref fy);
-		return ret;
+		return wsc.ReqTekiPos (ref fx, ref fy);
 	}
 
 	public void SetStageImage ()
