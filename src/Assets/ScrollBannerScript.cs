@@ -39,10 +39,10 @@ public class ScrollBannerScript : MonoBehaviour
 			int sno = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.GameData.StageClearNo;
 			Debug.Log ("sno = " + sno);
 
-			bool long_flg = false;
+			bool fairy_flg = false;
 
 			if (sno >= 6) {
-					long_flg = true;
+					fairy_flg = true;
 					bannerCount = 16;
 			} else if (sno >= 4) {
 					bannerCount = 16;
@@ -77,7 +77,7 @@ public class ScrollBannerScript : MonoBehaviour
 					bannerCount ++;
 			}
 
-			if (long_flg) {
+			if (fairy_flg) {
 					AddBanner (bannerCount, "tutorial4_1_fairy");
 					bannerCount ++;
 			}

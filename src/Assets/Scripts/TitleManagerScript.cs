@@ -59,7 +59,7 @@ public class TitleManagerScript : MonoBehaviour {
 			Script_SpriteStudio_Root.PlayStyle.NO_CHANGE, "", int.MinValue, "", int.MaxValue);
 		StartSSRoot.FunctionPlayEnd = FunctionCallBackPlayEnd;
 		//
-		StartGame();
+		CheckZenmenKoukou();
         //	端末で対応を変えて置く
 		if (Application.platform==RuntimePlatform.Android) {
 			Vector3 pos1 = MenuObj.transform.localPosition;
@@ -84,7 +84,7 @@ public class TitleManagerScript : MonoBehaviour {
 		}
 
 	}
-	private void StartGame(){
+	private void CheckZenmenKoukou(){
 		if (PlayerDataManagerScript.Instance.ZenmenKoukouFlg==true) {
 			StartCoroutine(this.ShowInt());
             PlayerDataManagerScript.Instance.ZenmenKoukouFlg = false;

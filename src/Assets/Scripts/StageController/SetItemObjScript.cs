@@ -10,8 +10,8 @@ public class SetItemObjScript : MonoBehaviour {
 		RGManager = RunGameManager.Instance;
 	}
 	
-	public void SetAnimeObj(bool tb) {
-		if (tb) {
+	public void SetAnimeObj(bool on_flg) {
+		if (on_flg) {
 			if (ItemKind == EN_DROP_ITEM_KIND.COIN_GOLD || ItemKind == EN_DROP_ITEM_KIND.COIN_SILVER) {
 				int CoinNum;
 				int MaxNum;

@@ -130,9 +130,9 @@ public class StageControllerScript : MonoBehaviour
 		StartCoroutine (this.StartNextWaveCoroutine (wait_time,shuukai,stageno));
 	}
 
-	private IEnumerator StartNextWaveCoroutine (float tct, int shuukai,int stageno)
+	private IEnumerator StartNextWaveCoroutine (float wait_time, int shuukai,int stageno)
 	{
-        yield return new WaitForSeconds(tct);
+        yield return new WaitForSeconds(wait_time);
 		this.NotActiveOldWaveObj ();
 		WaveObjScript wsc = this.StageDatas [RGManager.LoopStageNo].WaveObj [WaveNo].GetComponent<WaveObjScript> ();
 		while (wsc.gameObject.activeSelf) {

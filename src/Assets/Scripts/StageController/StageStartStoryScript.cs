@@ -98,16 +98,16 @@ public class StageStartStoryScript : MonoBehaviour {
 	{
 		if (this.TouchOnFlg) {
 			SoundManager.Instance.PlaySE (EN_SE_SYSTEM.SE_PIKO_OK, false);
-			bool bl=false;
+			bool end_bo=false;
 			if (SetumeiNo < 28) {
 				if (string.IsNullOrEmpty (this.GTextDataSc.StageStartText [ViewClearNo, SetumeiNo + 1])) {
-					bl = true;
+					end_bo = true;
 				}
 			} else {
-				bl=true;
+				end_bo=true;
 			}
 			
-			if (bl == true) {
+			if (end_bo == true) {
 				this.TouchOnFlg = false;
 				this.TextLabel.enabled = false;
 				this.EndFlg = true;
@@ -119,17 +119,17 @@ public class StageStartStoryScript : MonoBehaviour {
                     TouchLabelObj.SetActive(true);
 					ImageNo++;
 				} else {
-					int tc=PlayerDataManagerScript.Instance.CheckHatuBuki();
-					if(tc!=0){
-						if(tc==3){
+					int hatu_buki=PlayerDataManagerScript.Instance.CheckHatuBuki();
+					if(hatu_buki!=0){
+						if(hatu_buki==3){
 							ImageSprite.atlas=Area2Atlas;
 						}
 						else{
 							ImageSprite.atlas=Area1Atlas;
 						}
-						ViewClearNo=tc;
+						ViewClearNo=hatu_buki;
 
-						PlayerDataManagerScript.Instance.SetHatuBukiFlg (tc);
+						PlayerDataManagerScript.Instance.SetHatuBukiFlg (hatu_buki);
 						PlayerDataManagerScript.Instance.SaveData ();
 						TextLabel.enabled=true;
 						Start();
