@@ -19,11 +19,11 @@ public class SetItemObjScript : MonoBehaviour {
 				if (ItemKind == EN_DROP_ITEM_KIND.COIN_GOLD) {
 					CoinNum = RGManager.GetStageGCoinNum;
 					MaxNum = 10;
-					Pno = 7;
+					Pno = (int)EN_POOL_OBJ.COIN_GOLD;
 				} else {
 					CoinNum = RGManager.GetStageSCoinNum;
 					MaxNum = 30;
-					Pno = 6;
+					Pno = (int)EN_POOL_OBJ.COIN_SILVER;
 				}
 				if (CoinNum < MaxNum) {
 					GameObject go = RGManager.PlayerPoolObj[Pno].GetInstance (this.gameObject.transform);
@@ -31,7 +31,7 @@ public class SetItemObjScript : MonoBehaviour {
 						go.transform.localPosition = Vector3.zero;
 					}
 				} else {
-					GameObject go=RGManager.PlayerPoolObj[5].GetInstance(this.gameObject.transform);
+					GameObject go=RGManager.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_BRONZE].GetInstance(this.gameObject.transform);
 					if (go != null) {
 						go.transform.localPosition = Vector3.zero;
 					}
@@ -40,11 +40,11 @@ public class SetItemObjScript : MonoBehaviour {
 				int Pno = 0;
 				if (ItemKind == EN_DROP_ITEM_KIND.BUKI1) {
 					if (RGManager.PlayerData.BukiType [0] != EN_BUKI_TYPE.NON) {
-						Pno = 8;
+						Pno = (int)EN_POOL_OBJ.BUKI1;
 					}
 				} else {
 					if (RGManager.PlayerData.BukiType [1] != EN_BUKI_TYPE.NON) {
-						Pno = 9;
+						Pno = (int)EN_POOL_OBJ.BUKI2;
 					}
 				}
 				if (Pno != 0) {
@@ -54,7 +54,7 @@ public class SetItemObjScript : MonoBehaviour {
 					}
 				}
 			} else {
-				GameObject go=RGManager.PlayerPoolObj[5].GetInstance(this.gameObject.transform);
+				GameObject go=RGManager.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_BRONZE].GetInstance(this.gameObject.transform);
 				if (go != null) {
 					go.transform.localPosition = Vector3.zero;
 				}

@@ -54,18 +54,18 @@ public class StageStartStoryScript : MonoBehaviour {
 			}
 		}
 		if (hatu_buki != 0) {
-			if (hatu_buki == 3) {
+			if (hatu_buki == (int)EN_BUKI_NO.EN_AR_NO) {
 				ImageSprite.atlas=Area2Atlas;
 			}
 			RunGameManagerObj = oya_obj;
 			ViewClearNo = hatu_buki;
 			string jpnKey;
-            if (hatu_buki == 3)									{jpnKey="HATU_AR";}
-            else if (hatu_buki == 4)								{jpnKey="HATU_OY";}
-            else if (hatu_buki == 5)								{jpnKey="HATU_RL";}
-            else if (hatu_buki == 6)								{jpnKey="HATU_RS";}
-            else if (hatu_buki == 7)								{jpnKey="HATU_RD";}
-            else if (hatu_buki == 8)								{jpnKey="HATU_SW";}
+            if (hatu_buki == (int)EN_BUKI_NO.EN_AR_NO)									{jpnKey="HATU_AR";}
+            else if (hatu_buki == (int)EN_BUKI_NO.EN_OY_NO)								{jpnKey="HATU_OY";}
+            else if (hatu_buki == (int)EN_BUKI_NO.EN_RL_NO)								{jpnKey="HATU_RL";}
+            else if (hatu_buki == (int)EN_BUKI_NO.EN_RS_NO)								{jpnKey="HATU_RS";}
+            else if (hatu_buki == (int)EN_BUKI_NO.EN_RD_NO)								{jpnKey="HATU_RD";}
+            else if (hatu_buki == (int)EN_BUKI_NO.EN_SW_NO)								{jpnKey="HATU_SW";}
 			else																	{jpnKey="HATU";}
 
 			Analytics.CustomEvent(jpnKey, new Dictionary<string, object>()
@@ -121,7 +121,7 @@ public class StageStartStoryScript : MonoBehaviour {
 				} else {
 					int hatu_buki=PlayerDataManagerScript.Instance.CheckHatuBuki();
 					if(hatu_buki!=0){
-						if(hatu_buki==3){
+						if(hatu_buki==(int)EN_BUKI_NO.EN_AR_NO){
 							ImageSprite.atlas=Area2Atlas;
 						}
 						else{
