@@ -39,10 +39,10 @@ public class ScrollBannerScript : MonoBehaviour
 			int sno = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.GameData.StageClearNo;
 			Debug.Log ("sno = " + sno);
 
-			bool long_flg = false;
+			bool fairy_flg = false;
 
 			if (sno >= 6) {
-					long_flg = true;
+					fairy_flg = true;
 					bannerCount = 16;
 			} else if (sno >= 4) {
 					bannerCount = 16;
@@ -77,7 +77,7 @@ public class ScrollBannerScript : MonoBehaviour
 					bannerCount ++;
 			}
 
-			if (long_flg) {
+			if (fairy_flg) {
 					AddBanner (bannerCount, "tutorial4_1_fairy");
 					bannerCount ++;
 			}
@@ -89,7 +89,7 @@ public class ScrollBannerScript : MonoBehaviour
 	//--------------------------------------------------------
 	private void AddBanner (int no, string sp_name)
 	{
-			GameObject bn_obj = GameObject.Instantiate (PreTutoSprite) as GameObject;
+			GameObject bn_obj = GameObject.Instantiate (PreTutoSprite);
 			
 			bn_obj.transform.parent = transform;
 			bn_obj.transform.localScale = Vector3.one;

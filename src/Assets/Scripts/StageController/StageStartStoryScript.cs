@@ -54,18 +54,18 @@ public class StageStartStoryScript : MonoBehaviour {
 			}
 		}
 		if (hatu_buki != 0) {
-			if (hatu_buki == 3) {
+			if (hatu_buki == (int)EN_BUKI_NO.EN_AR_NO) {
 				ImageSprite.atlas=Area2Atlas;
 			}
 			RunGameManagerObj = oya_obj;
 			ViewClearNo = hatu_buki;
 			string jpnKey;
-            if (hatu_buki == 3)									{jpnKey="HATU_AR";}
-            else if (hatu_buki == 4)								{jpnKey="HATU_OY";}
-            else if (hatu_buki == 5)								{jpnKey="HATU_RL";}
-            else if (hatu_buki == 6)								{jpnKey="HATU_RS";}
-            else if (hatu_buki == 7)								{jpnKey="HATU_RD";}
-            else if (hatu_buki == 8)								{jpnKey="HATU_SW";}
+            if (hatu_buki == (int)EN_BUKI_NO.EN_AR_NO)									{jpnKey="HATU_AR";}
+            else if (hatu_buki == (int)EN_BUKI_NO.EN_OY_NO)								{jpnKey="HATU_OY";}
+            else if (hatu_buki == (int)EN_BUKI_NO.EN_RL_NO)								{jpnKey="HATU_RL";}
+            else if (hatu_buki == (int)EN_BUKI_NO.EN_RS_NO)								{jpnKey="HATU_RS";}
+            else if (hatu_buki == (int)EN_BUKI_NO.EN_RD_NO)								{jpnKey="HATU_RD";}
+            else if (hatu_buki == (int)EN_BUKI_NO.EN_SW_NO)								{jpnKey="HATU_SW";}
 			else																	{jpnKey="HATU";}
 
 			Analytics.CustomEvent(jpnKey, new Dictionary<string, object>()
@@ -98,16 +98,16 @@ public class StageStartStoryScript : MonoBehaviour {
 	{
 		if (this.TouchOnFlg) {
 			SoundManager.Instance.PlaySE (EN_SE_SYSTEM.SE_PIKO_OK, false);
-			bool bl=false;
+			bool end_bo=false;
 			if (SetumeiNo < 28) {
 				if (string.IsNullOrEmpty (this.GTextDataSc.StageStartText [ViewClearNo, SetumeiNo + 1])) {
-					bl = true;
+					end_bo = true;
 				}
 			} else {
-				bl=true;
+				end_bo=true;
 			}
 			
-			if (bl == true) {
+			if (end_bo == true) {
 				this.TouchOnFlg = false;
 				this.TextLabel.enabled = false;
 				this.EndFlg = true;
@@ -119,17 +119,17 @@ public class StageStartStoryScript : MonoBehaviour {
                     TouchLabelObj.SetActive(true);
 					ImageNo++;
 				} else {
-					int tc=PlayerDataManagerScript.Instance.CheckHatuBuki();
-					if(tc!=0){
-						if(tc==3){
+					int hatu_buki=PlayerDataManagerScript.Instance.CheckHatuBuki();
+					if(hatu_buki!=0){
+						if(hatu_buki==(int)EN_BUKI_NO.EN_AR_NO){
 							ImageSprite.atlas=Area2Atlas;
 						}
 						else{
 							ImageSprite.atlas=Area1Atlas;
 						}
-						ViewClearNo=tc;
+						ViewClearNo=hatu_buki;
 
-						PlayerDataManagerScript.Instance.SetHatuBukiFlg (tc);
+						PlayerDataManagerScript.Instance.SetHatuBukiFlg (hatu_buki);
 						PlayerDataManagerScript.Instance.SaveData ();
 						TextLabel.enabled=true;
 						Start();
