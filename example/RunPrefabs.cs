@@ -33,7 +33,7 @@ public static class RunPrefabs
 		hud.HpBarBack = Make.Obj ("HpBarBack", hud.gameObject);
 		Hud = hud.gameObject;
 		Kobun = Make.Prefab ("Kobun");
-		Teki (Kobun, EN_TEKI_TYPE.NORMAL, 0, 3f, EN_TEKI_ATK_PATARN.ATK_LINE).HpBarFlg = true;
+		Teki (Kobun, EN_TEKI_TYPE.ZAKO, 0, 3f, EN_TEKI_ATK_PATARN.ATK_LINE).HpBarFlg = true;
 		int[] ct = PlayerDataManagerScript.Instance.AreaStageCt;
 		rgm.AreaObjcts = new GameObject[ct.Length];
 		for (int i = 0; i < ct.Length; i++) rgm.AreaObjcts[i] = Area (i, ct[i]);
@@ -99,8 +99,8 @@ public static class RunPrefabs
 				Ground1ShuuCt = 3, Ground2ShuuCt = 2, StageImageSc = img,
 				// エリア1の最初のステージの2つ目の足場パターンには穴と落ちる床
 				GroundBase = new[] { Ground (key + "Ground0"), Ground (key + "Ground1", key == "A1S0") },
-				WaveObj = s > 0 ? new[] { boss } : new[] { Wave (a, key + "Zako", Teki (Make.Obj ("Zako0"), EN_TEKI_TYPE.NORMAL, 10, 4f, EN_TEKI_ATK_PATARN.ATK_LINE),
-					Teki (Make.Obj ("Zako1"), EN_TEKI_TYPE.NORMAL, 10, 5.5f, EN_TEKI_ATK_PATARN.ATK_LINE)), boss }
+				WaveObj = s > 0 ? new[] { boss } : new[] { Wave (a, key + "Zako", Teki (Make.Obj ("Zako0"), EN_TEKI_TYPE.ZAKO, 10, 4f, EN_TEKI_ATK_PATARN.ATK_LINE),
+					Teki (Make.Obj ("Zako1"), EN_TEKI_TYPE.ZAKO, 10, 5.5f, EN_TEKI_ATK_PATARN.ATK_LINE)), boss }
 			};
 		}
 		return a;

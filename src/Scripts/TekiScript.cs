@@ -382,7 +382,7 @@ public class TekiScript : MonoBehaviour
             //アイテムUIを追加する
             MonsterUIView = NGUITools.AddChild(NGUI_Parent, PreUIStatus).GetComponent<UnitHUD>();
 
-            if (TekiType == EN_TEKI_TYPE.NORMAL)
+            if (TekiType == EN_TEKI_TYPE.ZAKO)
             {
                 MonsterUIView.SetHpBarPosition(-80.0f);
             }
@@ -486,7 +486,7 @@ public class TekiScript : MonoBehaviour
             //アイテムUIを追加する
             MonsterUIView = NGUITools.AddChild(NGUI_Parent, PreUIStatus).GetComponent<UnitHUD>();
 
-            if (TekiType == EN_TEKI_TYPE.NORMAL)
+            if (TekiType == EN_TEKI_TYPE.ZAKO)
             {
                 MonsterUIView.SetHpBarPosition(-80.0f);
             }
@@ -915,7 +915,7 @@ public class TekiScript : MonoBehaviour
         AnimationOnOff(true, 100.0f);
 
         //死ぬ時の音
-        if (TekiType == EN_TEKI_TYPE.NORMAL || TekiType == EN_TEKI_TYPE.TYUUBOSS || TekiType == EN_TEKI_TYPE.BOSS_NON_HOUSHUU)
+        if (TekiType == EN_TEKI_TYPE.ZAKO || TekiType == EN_TEKI_TYPE.TYUUBOSS || TekiType == EN_TEKI_TYPE.BOSS_NON_HOUSHUU)
         {
             SoundManager.Instance.PlaySE(EN_SE_SYSTEM.SE_DIE, false);
         }

@@ -309,7 +309,7 @@ public class RunTests : GameTest
 	public void R8_TheBossCallsMinionsWithHpBarsThatFallWithIt ()
 	{
 		Run (9, seed: 2);
-		Assert.True (Until (() => { foreach (TekiScript t in Teki.Where (t => t.TekiType == EN_TEKI_TYPE.NORMAL)) t.AtariTama (1e9); return Rgm.StageCtlSc.WaveNo == 1; }));
+		Assert.True (Until (() => { foreach (TekiScript t in Teki.Where (t => t.TekiType == EN_TEKI_TYPE.ZAKO)) t.AtariTama (1e9); return Rgm.StageCtlSc.WaveNo == 1; }));
 		TekiScript boss = Rgm.StageCtlSc.StageDatas[0].WaveObj[1].GetComponentsInChildren<TekiScript> (true)[0];
 		Assert.True (Until (() => boss.KobunCt > 0, 30f));
 		TekiScript kobun = Teki.First (t => t.name == "Kobun(Clone)");

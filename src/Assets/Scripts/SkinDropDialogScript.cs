@@ -13,7 +13,7 @@ public class SkinDropDialogScript : MonoBehaviour {
     int SkinCt = 0;
 
     for(int i = 0 ; i < vskins.Length ;i++){
-      if(vskins[i] != EN_ITEM_KIND.EN_NON){
+      if(vskins[i] != EN_ITEM_KIND.EN_NON_ITEM){
         SkinSprite[i].spriteName = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.ExItemData.param[(int)vskins[i]].IconName;
         NewSpriteObj[i].SetActive(new_flg[i]);
         RareSpriteObj[i].SetActive(rare_flg[i]);

@@ -142,7 +142,7 @@ public class TekiTamaScript : MonoBehaviour
             //敵が倒れてたら消滅
             if(TekiSc != null)
             {
-                if(TekiSc.Teki_Status >= EN_TEKI_STATUS.TATAKARETA)
+                if(TekiSc.Teki_Status >= EN_TEKI_STATUS.DIE)
                 {
                     TamaDousa = EN_TAMADOUSA.NON;
                     Destroy(this.gameObject);

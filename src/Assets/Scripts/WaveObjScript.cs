@@ -55,7 +55,7 @@ public class WaveObjScript : MonoBehaviour {
                     {
                         zenmetu_flg = false;
                     }
-                    if(TekiSc[i].Teki_Status < EN_TEKI_STATUS.TATAKARETA)
+                    if(TekiSc[i].Teki_Status < EN_TEKI_STATUS.DIE)
                     {
                         clear_flg = false;
                         break;
@@ -141,7 +141,7 @@ public class WaveObjScript : MonoBehaviour {
         {
             //倒されていない敵
 
-            if (TekiSc[i].Teki_Status < EN_TEKI_STATUS.TATAKARETA)
+            if (TekiSc[i].Teki_Status < EN_TEKI_STATUS.DIE)
             {
                 if (TekiSc[i].gameObject.transform.position.x < far)
                 {

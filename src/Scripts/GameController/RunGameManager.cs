@@ -651,7 +651,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
                 InstantiateCharacters(true);
 
-                if (StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind == EN_STAGE_KIND.CAVE)
+                if (StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind == EN_STAGE_KIND.GROUND)
                 {
 
                 }
@@ -1417,7 +1417,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             CurrentPlayableCharacters.ChangeStage(StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind);
             
-            if (StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind == EN_STAGE_KIND.CAVE 
+            if (StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind == EN_STAGE_KIND.GROUND 
                 || StageCtlSc.StageDatas[LoopStageNo].StageImageSc.StageKind == EN_STAGE_KIND.WATER)
             {
                 BaseJimenObj.SetActive(true);
@@ -1793,7 +1793,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             }
             else
             {
-                if (NowStageKind == EN_STAGE_KIND.CAVE)
+                if (NowStageKind == EN_STAGE_KIND.GROUND)
                 {
                     if (StageCtlSc.ZoomOutFlg == true)
                     {
@@ -1966,7 +1966,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                     System.GC.Collect();
 
                     //復活の再位置
-                    if (NowStageKind == EN_STAGE_KIND.CAVE)
+                    if (NowStageKind == EN_STAGE_KIND.GROUND)
                     {
                         ReStartPosMove();
                         CurrentPlayableCharacters.SetMutekiFlg(true);
@@ -1991,7 +1991,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 
         void ReStartPosMove()
         {
-            if (NowStageKind == EN_STAGE_KIND.CAVE)
+            if (NowStageKind == EN_STAGE_KIND.GROUND)
             {
                 if (StageCtlSc.ZoomOutFlg == true)
                 {
@@ -2054,7 +2054,7 @@ namespace MoreMountains.InfiniteRunnerEngine
                 PDataMSc.AreaClearFlg = true;
                 if (ShuukaiNum == 0)
                 {
-                    if (PDataMSc.GameData.AreaStatus[PDataMSc.SelectArea] == EN_AREA_STATUS.LOCK)
+                    if (PDataMSc.GameData.AreaStatus[PDataMSc.SelectArea] == EN_AREA_STATUS.NOT_CLEAR)
                     {
                         PDataMSc.GameData.AreaStatus[PDataMSc.SelectArea] = EN_AREA_STATUS.NORMAL_CLEAR;
                         PDataMSc.GameData.ChallengeNewFlg[PDataMSc.SelectArea] = true;
@@ -2385,7 +2385,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         //NormalとCaveで間の調整
         public void SetStageDistance()
         {
-            if (NowStageKind == EN_STAGE_KIND.CAVE)
+            if (NowStageKind == EN_STAGE_KIND.GROUND)
             {
                 StageDistanceSc.MinimumGap = new Vector3(1.0f, -1.0f, 0.0f);
                 StageDistanceSc.MaximumGap = new Vector3(2.0f, 1.0f, 0.0f);

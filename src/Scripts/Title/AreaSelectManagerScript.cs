@@ -171,7 +171,7 @@ public class AreaSelectManagerScript : MonoBehaviour
 		for (int i = 0; i < 10; i ++)
 		{
 			EN_AREA_STATUS st = PDataMSc.GameData.AreaStatus[i];
-			if (st != EN_AREA_STATUS.LOCK || stopflg == true)
+			if (st != EN_AREA_STATUS.NOT_CLEAR || stopflg == true)
 			{		// ロックされていないエリアと最初のロックエリアまではボタンを表示
 				// エリアボタンを作成
 				GameObject obj = NGUITools.AddChild(ScrollObj, PreScrollAreaObj);
@@ -189,7 +189,7 @@ public class AreaSelectManagerScript : MonoBehaviour
 				//! ボタン個数カウントアップ
 				BannerCount ++;
 				
-				if( st == EN_AREA_STATUS.LOCK)
+				if( st == EN_AREA_STATUS.NOT_CLEAR)
 				{	// エリアボタンのロックがかかっていたら、ボタン表示を停止
 					stopflg = false;
 				}
@@ -359,7 +359,7 @@ public class AreaSelectManagerScript : MonoBehaviour
 		{	// ミッション表示を元に戻す
 			MissionView(true);
 			// 現在表示中のエリアでロックがかかっていたら強敵ボタンを非表示に設定
-			if (PDataMSc.GameData.AreaStatus[NowBanner] == EN_AREA_STATUS.LOCK)
+			if (PDataMSc.GameData.AreaStatus[NowBanner] == EN_AREA_STATUS.NOT_CLEAR)
 			{	// 強敵ボタンは表示しない
 				ChallengeButtonView(0);
 			}

@@ -22,7 +22,7 @@ public class Background : MonoBehaviour {
 
 		float	pSpeed;
 		if (LevelManager.Instance != null) {
-			if (RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.NOMAL) {
+			if (RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.GROUND) {
 				pSpeed = ParallaxSpeed * LevelManager.Instance.Speed;
 			}else{
 				pSpeed = ParallaxSpeed * LevelManager.Instance.TokuSpeed;

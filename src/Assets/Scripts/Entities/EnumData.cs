@@ -63,13 +63,9 @@ public enum EN_ANIME_PARTS
     BACK,
     TAIL,
     AHOGE,
-    AHO = AHOGE,        // AHOGEと同じ
-    AHODGE = AHOGE,     // AHOGEと同じ
     RPG_BULLET,
-    BULLET = RPG_BULLET,// RPG_BULLETと同じ
     GUN,
     SW_SAYA,
-    SAYA = SW_SAYA,     // SW_SAYAと同じ
     SW
 }
 
@@ -79,7 +75,6 @@ public enum EN_ANIME_PARTS
 public enum EN_AREA_STATUS
 {
     NOT_CLEAR,
-    LOCK = NOT_CLEAR,   // NOT_CLEARと同じ(未クリア)
     NORMAL_CLEAR,
     C1_CLEAR,
     C2_CLEAR,
@@ -91,12 +86,6 @@ public enum EN_ARM_PARTS
 {
     GUN = 0,
     RPG_BULLET,
-}
-
-// 腕の基本パーツ(ArmPartsNamesの番号)
-public enum BASIC_ANIME_PARTS
-{
-    BUKI = 0,   // "Gun"
 }
 
 // BGMの番号を識別するためのもの
@@ -141,8 +130,7 @@ public enum EN_BUKI_CELL_KIND
     RL_MACHINE,
     RL_GOLD,
     RL_BULLET,
-    RL_BULLET_GOLD,
-    RPG_BULLET_GOLD = RL_BULLET_GOLD // RL_BULLET_GOLDと同じ
+    RL_BULLET_GOLD
 }
 
 /// <summary>
@@ -305,9 +293,7 @@ public enum EN_HAIR_TYPE
 public enum EN_ITEM_KIND
 {
     EN_NON_ITEM,
-    EN_NON = EN_NON_ITEM,       // EN_NON_ITEMと同じ
     EN_COS_SAILOR,
-    EN_SAILOR = EN_COS_SAILOR,  // EN_COS_SAILORと同じ(デフォルトスキン)
     EN_COS_SAILOR_TUUGAKU,
     EN_COS_CAT,
     EN_COS_RIBON,
@@ -329,7 +315,6 @@ public enum EN_ITEM_KIND
     EN_COS_RABBIT,
     EN_COS_FOX,
     EN_HG,
-    EN_HEAD = EN_HG,            // EN_HGと同じ(デフォルト装備)
     EN_HG2,
     EN_HG3,
     EN_KOUSEN_HG,
@@ -457,25 +442,17 @@ public enum EN_PARTS_KIND
 public enum EN_PASSIVE_KIND
 {
     EN_NON_PASSIVE = 0,
-    EN_BUKI_ONE = EN_NON_PASSIVE,   // 対応なし(読む箇所なし)
     EN_DOUGA_UP,    // どうが確率
     EN_RUN_UP,      // ステージ上スコア係数アップ
     EN_BOSS_UP,     // ボスのドロップ数アップ
     EN_COIN_UP,     // コインドロップ額アップ
     EN_HG_UP,       // 所持してるHGの攻撃力アップ
-    EN_HG_ONE = EN_HG_UP,    // EN_HG_UPと同じ
     EN_AR_UP,       // 所持してるARの攻撃力アップ
-    EN_AR_ONE = EN_AR_UP,    // EN_AR_UPと同じ
     EN_RL_UP,       // 所持してるRLの攻撃力アップ
-    EN_RL_ONE = EN_RL_UP,    // EN_RL_UPと同じ
     EN_RS_UP,       // 所持してるRSの攻撃力アップ
-    EN_RS_ONE = EN_RS_UP,    // EN_RS_UPと同じ
     EN_RD_UP,       // 所持してるRDの攻撃力アップ
-    EN_RD_ONE = EN_RD_UP,    // EN_RD_UPと同じ
     EN_SW_UP,       // 所持してるSWの攻撃力アップ
-    EN_SW_ONE = EN_SW_UP,    // EN_SW_UPと同じ
     EN_OY_UP,       // 所持してるOYの攻撃力アップ
-    EN_OY_ONE = EN_OY_UP,    // EN_OY_UPと同じ
     EN_HG_KANKAKU_UP,// 所持してるHGの間隔短縮
     EN_AR_KANKAKU_UP,// 所持してるARの間隔短縮
     EN_RL_KANKAKU_UP,// 所持してるRLの間隔短縮
@@ -493,7 +470,6 @@ public enum EN_PASSIVE_KIND
     EN_30PHP_DEF_UP,             //珍獣orレイドボスの現在HPが30%以下の時の防御力UP
     EN_30PHP_ATK_DEF_UP,         //珍獣orレイドボスの現在HPが30%以下の時の攻撃力・防御力UP
     EN_MAXHP_UP,                //プレイヤーの最大HPUP(ミックスドロップ用)
-    EN_HP_UP = EN_MAXHP_UP,     //EN_MAXHP_UPと同じ
     EN_JUMPCT_UP,               //ジャンプ可能回数UP(ジャンプマシュマロ用)
     EN_MUTEKI_TIME_UP,          //被ダメ無敵時間UP(エスカルゴ用)
     EN_USAGI_ATK_UP,            //うさぎ装備時の攻撃力UP(ラビットテレフォン用)
@@ -696,8 +672,6 @@ public enum EN_SOUBI_SELECT_KIND
 public enum EN_STAGE_KIND
 {
     GROUND,
-    CAVE = GROUND,  // GROUNDと同じ
-    NOMAL = GROUND, // GROUNDと同じ(通常ステージ)
     WATER,
     SKY,
 }
@@ -849,7 +823,6 @@ public enum EN_TEKI_STATUS
     BASE_MOVE,      // 移動してくる
     BATTLE,         // 戦闘中
     DIE,            // 死亡
-    TATAKARETA = DIE, // 倒された(DIEと同じ)
     DIE_MOVE,       // 死亡時の動作
     DESTROY         // 旧仕様の破壊
 };
@@ -858,7 +831,6 @@ public enum EN_TEKI_STATUS
 public enum EN_TEKI_TYPE
 {
 	ZAKO = 0,		//雑魚
-	NORMAL = ZAKO,	//雑魚(ZAKOと同じ)
 	TYUUBOSS,		//ミニボス
 	BOSS_END,		//ボス終了
 	BIG_BOSS_END,	//終了ボス

@@ -261,8 +261,8 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         }
 
         // デフォルトスキンは変えちゃダメ。
-        GameData.SkinItems[(int)EN_ITEM_KIND.EN_HEAD] = 1;
-		GameData.SkinItems[(int)EN_ITEM_KIND.EN_SAILOR] = 1;
+        GameData.SkinItems[(int)EN_ITEM_KIND.EN_HG] = 1;
+		GameData.SkinItems[(int)EN_ITEM_KIND.EN_COS_SAILOR] = 1;
     }
 
 	private void InitSoubiSkin(){
@@ -317,8 +317,8 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
             }
 
             if (SingletonMonoBehaviour<GameManagerScript>.Instance.Deb_AllSkinNum == 0) {
-                GameData.SkinItems[(int)EN_ITEM_KIND.EN_HEAD] = 1;
-                GameData.SkinItems[(int)EN_ITEM_KIND.EN_SAILOR] = 1;
+                GameData.SkinItems[(int)EN_ITEM_KIND.EN_HG] = 1;
+                GameData.SkinItems[(int)EN_ITEM_KIND.EN_COS_SAILOR] = 1;
             }
 
         }
@@ -538,7 +538,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         }
         // 加算するタイプは０に初期化する
         Passive_Data[(int)EN_PASSIVE_KIND.EN_JUMPCT_UP] = 0;
-        Passive_Data[(int)EN_PASSIVE_KIND.EN_BUKI_ONE] = 0;
+        Passive_Data[(int)EN_PASSIVE_KIND.EN_NON_PASSIVE] = 0;
 
 
         for (int i=0;i<ItemNum;i++){
@@ -611,7 +611,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
     public void SetPlayerData(ref ST_PlayerData PlayerData)
     {
         //HP
-        PlayerData.HpNum = (int)(ExPlayerStatusData.param[GameData.HpLv].HpNum * Passive_Data[(int)EN_PASSIVE_KIND.EN_HP_UP]);
+        PlayerData.HpNum = (int)(ExPlayerStatusData.param[GameData.HpLv].HpNum * Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_UP]);
 
         PlayerData.JumpCt = ExPlayerStatusData.param[GameData.JumpLv].JumpNum + Mathf.RoundToInt((float)Passive_Data[(int)EN_PASSIVE_KIND.EN_JUMPCT_UP]);
 
@@ -659,46 +659,46 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
         double buki_damage;
         if(en_item.ItemType == EN_ITEM_TYPE.EN_HG_TYPE) {
-            buki_damage = ExPlayerStatusData.param[GameData.HGLv].HGDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_HG_ONE];
+            buki_damage = ExPlayerStatusData.param[GameData.HGLv].HGDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_HG_UP];
             pdata.HGDamage = atknum * buki_damage;
         }else if (en_item.ItemType == EN_ITEM_TYPE.EN_AR_TYPE) {
-            buki_damage = ExPlayerStatusData.param[GameData.ARLv].ARDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_AR_ONE];
+            buki_damage = ExPlayerStatusData.param[GameData.ARLv].ARDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_AR_UP];
             pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.ARLv].ARMaxTama;
         } else if(en_item.ItemType == EN_ITEM_TYPE.EN_RL_TYPE){
-            buki_damage = ExPlayerStatusData.param[GameData.RLLv].RLDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RL_ONE];
+            buki_damage = ExPlayerStatusData.param[GameData.RLLv].RLDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RL_UP];
             pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.RLLv].RLMaxTama;
         } else if (en_item.ItemType == EN_ITEM_TYPE.EN_RS_TYPE) {
-            buki_damage = ExPlayerStatusData.param[GameData.RSLv].RSDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RS_ONE];
+            buki_damage = ExPlayerStatusData.param[GameData.RSLv].RSDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RS_UP];
             pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = ExPlayerStatusData.param[GameData.RSLv].RSDef;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.RSLv].RSMaxTama;
         } else if (en_item.ItemType == EN_ITEM_TYPE.EN_RD_TYPE) {
-            buki_damage = ExPlayerStatusData.param[GameData.RDLv].RDDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RD_ONE];
+            buki_damage = ExPlayerStatusData.param[GameData.RDLv].RDDamage * atk_bai * Passive_Data[(int)EN_PASSIVE_KIND.EN_RD_UP];
             pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = (int)ExPlayerStatusData.param[GameData.RDLv].RDAtkCt;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.RDLv].RDMaxTama;
         } else if (en_item.ItemType == EN_ITEM_TYPE.EN_SW_TYPE) {
-            buki_damage = ExPlayerStatusData.param[GameData.SWLv].SWDamage * atk_bai* Passive_Data[(int)EN_PASSIVE_KIND.EN_SW_ONE];
+            buki_damage = ExPlayerStatusData.param[GameData.SWLv].SWDamage * atk_bai* Passive_Data[(int)EN_PASSIVE_KIND.EN_SW_UP];
             pdata.BukiDamage[subno] = atknum * buki_damage;
             pdata.DSubNum1[subno] = 0;
             pdata.DSubNum2[subno] = 0;
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = (int)ExPlayerStatusData.param[GameData.SWLv].SWMaxTama;
         } else if (en_item.ItemType == EN_ITEM_TYPE.EN_OY_TYPE) {
-            pdata.BukiDamage[subno] = ExPlayerStatusData.param[GameData.OYLv].OYAtkUp * Passive_Data[(int)EN_PASSIVE_KIND.EN_OY_ONE];
-            pdata.DSubNum1[subno] = ExPlayerStatusData.param[GameData.OYLv].OYDefUp * Passive_Data[(int)EN_PASSIVE_KIND.EN_OY_ONE];
+            pdata.BukiDamage[subno] = ExPlayerStatusData.param[GameData.OYLv].OYAtkUp * Passive_Data[(int)EN_PASSIVE_KIND.EN_OY_UP];
+            pdata.DSubNum1[subno] = ExPlayerStatusData.param[GameData.OYLv].OYDefUp * Passive_Data[(int)EN_PASSIVE_KIND.EN_OY_UP];
             pdata.DSubNum2[subno] = ExPlayerStatusData.param[GameData.OYLv].OYTime * Passive_Data[(int)EN_PASSIVE_KIND.EN_OY_TIME_UP];
             pdata.ISubNum[subno] = 0;
             pdata.MaxTamaNum[subno] = 1;

@@ -252,7 +252,7 @@ public class PreViewAnimeScript : MonoBehaviour {
 				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.EAR_RIGHT], true, false);
 			}
 			if (parts == EN_ANIME_PARTS.HAT) {
-				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHO], false, false);	//帽子がない時だけアホ毛
+				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHOGE], false, false);	//帽子がない時だけアホ毛
 			}
 		} else {
 			SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)parts], false, false);
@@ -262,7 +262,7 @@ public class PreViewAnimeScript : MonoBehaviour {
 				SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.EAR_RIGHT], 1, AnimeCellID[(int)ExSkinData.OnAnimeCell[bui_no]], false);
 			}
 			if (parts == EN_ANIME_PARTS.HAT) {
-				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHO], true, false);
+				SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHOGE], true, false);
 			}
 		}
 	}

@@ -290,18 +290,18 @@ public class SSAnimeControllerScript : MonoBehaviour
 
             if(LastArmKind == EN_LAST_ARM_KIND.LEFT)
             {
-                SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], buki_cellmap_no, LastBCellID);
+                SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.GUN], buki_cellmap_no, LastBCellID);
             }
             else if(LastArmKind == EN_LAST_ARM_KIND.RIGHT)
             {
-                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], buki_cellmap_no, LastBCellID);
+                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[(int)EN_ARM_PARTS.GUN], buki_cellmap_no, LastBCellID);
             }
 
             if (GoldRPGBulletFlg)
             {
                 if (RunGameManager.Instance.GetActiveBuki() == EN_BUKI_KIND.EN_RL_GOLD)
                 {
-                    SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.RPG_BULLET], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
+                    SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.RPG_BULLET], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RL_BULLET_GOLD]);
                 }
             }
         }
@@ -588,7 +588,7 @@ public class SSAnimeControllerScript : MonoBehaviour
                 }
             }
         }
-        else if(RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.NOMAL ||
+        else if(RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.GROUND ||
             RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.WATER) 
         {
             //バック動作に保存
@@ -671,7 +671,7 @@ public class SSAnimeControllerScript : MonoBehaviour
 
     public void RL_TamaViewOnOff(bool flg)
     {
-        SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.BULLET], !flg, false);
+        SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.RPG_BULLET], !flg, false);
         SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.RPG_BULLET], !flg, false);
     }
 
@@ -691,7 +691,7 @@ public class SSAnimeControllerScript : MonoBehaviour
             if (parts == EN_ANIME_PARTS.HAT)
             {
                 //帽子がない時だけアホ毛を出す
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHODGE], false, false);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHOGE], false, false);
             }
         }
         else
@@ -707,7 +707,7 @@ public class SSAnimeControllerScript : MonoBehaviour
 
             if (parts == EN_ANIME_PARTS.HAT)
             {
-                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHODGE], true, false);
+                SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.AHOGE], true, false);
             }
         }
     }
@@ -747,11 +747,11 @@ public class SSAnimeControllerScript : MonoBehaviour
         }
         if (btype == EN_BUKI_TYPE.RL)
         {
-            SsAnimePointSc.SSRoot_ArmRight.HideSetForce(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], true, false);
+            SsAnimePointSc.SSRoot_ArmRight.HideSetForce(ArmRightAnimePartsID[(int)EN_ARM_PARTS.GUN], true, false);
 
             if (arm_flg)
             {
-                SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], false, false);
+                SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.GUN], false, false);
                 SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.GUN], true, false);
 
                 string anime_l = string.Empty;
@@ -762,7 +762,7 @@ public class SSAnimeControllerScript : MonoBehaviour
                 SsAnimePointSc.SSRoot_ArmLeft.AnimationPlay(arm_id, 1, start_label - 1);
 
 
-                SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], buki_cellmap_no, BukiCellID[(int)bcell]);
+                SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.GUN], buki_cellmap_no, BukiCellID[(int)bcell]);
 
                 LastArmKind = EN_LAST_ARM_KIND.LEFT;
                 LastBCellID = BukiCellID[(int)bcell];
@@ -771,13 +771,13 @@ public class SSAnimeControllerScript : MonoBehaviour
                 {
                     if (RunGameManager.Instance.GetActiveBuki() == EN_BUKI_KIND.EN_RL_GOLD)
                     {
-                        SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.RPG_BULLET], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
+                        SsAnimePointSc.SSRoot_ArmLeft.CellChange(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.RPG_BULLET], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RL_BULLET_GOLD]);
                     }
                 }
             }
             else
             {
-                SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], true, false);
+                SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.GUN], true, false);
                 SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.GUN], false, false);
                 SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.GUN], buki_cellmap_no, BukiCellID[(int)bcell]);
 
@@ -789,26 +789,26 @@ public class SSAnimeControllerScript : MonoBehaviour
                 {
                     if (RunGameManager.Instance.GetActiveBuki() == EN_BUKI_KIND.EN_RL_GOLD)
                     {
-                        SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.BULLET], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RPG_BULLET_GOLD]);
+                        SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.RPG_BULLET], buki_cellmap_no, BukiCellID[(int)EN_BUKI_CELL_KIND.RL_BULLET_GOLD]);
                     }
                 }
             }
 
-            SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SAYA], true, false);
+            SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SW_SAYA], true, false);
             SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SW], true, false);
         }
         else if (btype == EN_BUKI_TYPE.SW)
         {
-            SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], true, false);
+            SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.GUN], true, false);
 
-            SsAnimePointSc.SSRoot_ArmRight.HideSetForce(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], true, false);
+            SsAnimePointSc.SSRoot_ArmRight.HideSetForce(ArmRightAnimePartsID[(int)EN_ARM_PARTS.GUN], true, false);
             SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.GUN], true, false);
 
             EN_BUKI_CELL_KIND bcell2 = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance.ExBukiData.param[(int)bkind].AnimeCellName;
 
             SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.SW], buki_cellmap_no, BukiCellID[(int)bcell2]);
-            SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.SAYA], buki_cellmap_no, BukiCellID[(int)bcell2 + 1]);
-            SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SAYA], false, false);
+            SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.SW_SAYA], buki_cellmap_no, BukiCellID[(int)bcell2 + 1]);
+            SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SW_SAYA], false, false);
             SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SW], false, false);
 
             LastArmKind = EN_LAST_ARM_KIND.NON;
@@ -816,11 +816,11 @@ public class SSAnimeControllerScript : MonoBehaviour
         }
         else
         {
-            SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], true, false);
+            SsAnimePointSc.SSRoot_ArmLeft.HideSetForce(ArmLeftAnimePartsID[(int)EN_ARM_PARTS.GUN], true, false);
 
             if (arm_flg)
             {
-                SsAnimePointSc.SSRoot_ArmRight.HideSetForce(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], false, false);
+                SsAnimePointSc.SSRoot_ArmRight.HideSetForce(ArmRightAnimePartsID[(int)EN_ARM_PARTS.GUN], false, false);
                 SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.GUN], true, false);
 
                 string anime_l = string.Empty;
@@ -830,14 +830,14 @@ public class SSAnimeControllerScript : MonoBehaviour
                 int start_label = SsAnimePointSc.SSRoot_ArmRight.DataAnimation.DataGetAnimation(arm_id).FrameNoGetLabel(268435457);
                 SsAnimePointSc.SSRoot_ArmRight.AnimationPlay(arm_id, 1, start_label - 1);
 
-                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], buki_cellmap_no, BukiCellID[(int)bcell]);
+                SsAnimePointSc.SSRoot_ArmRight.CellChange(ArmRightAnimePartsID[(int)EN_ARM_PARTS.GUN], buki_cellmap_no, BukiCellID[(int)bcell]);
 
                 LastArmKind = EN_LAST_ARM_KIND.RIGHT;
                 LastBCellID = BukiCellID[(int)bcell];
             }
             else
             {
-                SsAnimePointSc.SSRoot_ArmRight.HideSetForce(ArmRightAnimePartsID[(int)BASIC_ANIME_PARTS.BUKI], true, false);
+                SsAnimePointSc.SSRoot_ArmRight.HideSetForce(ArmRightAnimePartsID[(int)EN_ARM_PARTS.GUN], true, false);
                 SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.GUN], false, false);
                 SsAnimePointSc.SSRoot_Hontai.CellChange(AnimePartsID[(int)EN_ANIME_PARTS.GUN], buki_cellmap_no, BukiCellID[(int)bcell]);
 
@@ -845,7 +845,7 @@ public class SSAnimeControllerScript : MonoBehaviour
                 LastBCellID = 0;
             }
 
-            SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SAYA], true, false);
+            SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SW_SAYA], true, false);
             SsAnimePointSc.SSRoot_Hontai.HideSetForce(AnimePartsID[(int)EN_ANIME_PARTS.SW], true, false);
         }
 
@@ -890,7 +890,7 @@ public class SSAnimeControllerScript : MonoBehaviour
 
     public void SetPlayerAnimeSkin()
     {
-        if (RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.NOMAL)
+        if (RunGameManager.Instance.NowStageKind == EN_STAGE_KIND.GROUND)
         {
             SetAnimeHair();
 
