@@ -33,19 +33,6 @@ public class UpgradeGamenScript : MonoBehaviour {
 	public UILabel			PointNumLabel;
 	public UILabel			STicketNumLabel;
 
-	
-	enum EN_SELECT_KIND{
-		PLAYER,
-		COS,
-		HG,
-		AR,
-		OY,
-		RS,
-		RD,
-		SW,
-		RL,
-	}
-
 	private PlayerDataManagerScript	PDataMSc;
 
 	private EN_SELECT_KIND		ActiveSelect;
@@ -107,7 +94,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 
 		PDataMSc = SingletonMonoBehaviour<PlayerDataManagerScript>.Instance;
 
-		UsableSelect = new bool[9];
+		UsableSelect = new bool[(int)EN_SELECT_KIND.END_COUNT];
 		SetUsableSelect();
 		
 		SetPointNumLabel();
@@ -123,7 +110,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 
 	private void SetUsableSelect()
 	{
-		for( int ii = 0; ii < 9; ++ii ){
+		for( int ii = 0; ii < (int)EN_SELECT_KIND.END_COUNT; ++ii ){
 			if (ii<3) {
 				UsableSelect[ii] = true;
 			} else {
@@ -156,7 +143,7 @@ public class UpgradeGamenScript : MonoBehaviour {
 
 	private void SetActiveIcon( EN_SELECT_KIND skind )
 	{
-		for( int ii = 0; ii < 9; ++ii ){
+		for( int ii = 0; ii < (int)EN_SELECT_KIND.END_COUNT; ++ii ){
 			if ( skind == (EN_SELECT_KIND)(ii) ){
 				KindSprites[ii].spriteName =SelectIconSpName[ii] + "_active";
 				KindSprites[ii].color = Color.white;
