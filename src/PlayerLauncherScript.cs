@@ -77,7 +77,7 @@ public class PlayerLauncherScript : MonoBehaviour
 		GetComponent<Collider2D>().enabled = false;
 		
 		//ヒットポップ
-		GameObject InstanceObj = RunGameManager.Instance.PlayerPoolObj[0].GetInstance();
+		GameObject InstanceObj = RunGameManager.Instance.PlayerPoolObj[(int)EN_POOL_OBJ.RL_BAKUHATU].GetInstance();
 		InstanceObj.transform.position = gameObject.transform.position;
 		
 		LauncherImageObj.SetActive(false);

@@ -143,7 +143,7 @@ public class PlayerTamaScript : MonoBehaviour
 		MoveFlg = false;
 		
 		//ヒットポップ
-		GameObject InstanceObj = RunGameManager.Instance.PlayerPoolObj[1].GetInstance();
+		GameObject InstanceObj = RunGameManager.Instance.PlayerPoolObj[(int)EN_POOL_OBJ.RD_HIT].GetInstance();
 		InstanceObj.transform.position = gameObject.transform.position;
 		
 		gameObject.SetActive(false);

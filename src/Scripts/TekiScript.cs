@@ -894,7 +894,7 @@ public class TekiScript : MonoBehaviour
         }
 
         //オブジェクトプールから取得
-        HitEnshutuObj = RunGameManager.Instance.PlayerPoolObj[2].GetInstance();
+        HitEnshutuObj = RunGameManager.Instance.PlayerPoolObj[(int)EN_POOL_OBJ.SWORD_HIT].GetInstance();
         HitEnshutuObj.transform.position = this.transform.position;
     }
 

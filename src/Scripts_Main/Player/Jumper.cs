@@ -798,7 +798,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 				TempVector3.y = hit_pos.y;
 				TempVector3.z = 0;
 
-				GameObject TempObj = RGManager.PlayerPoolObj[3].GetInstance();	
+				GameObject TempObj = RGManager.PlayerPoolObj[(int)EN_POOL_OBJ.HIT_PA].GetInstance();	
 				if(TempObj != null)
 				{
 					TempObj.transform.position = TempVector3;
@@ -905,7 +905,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 				SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_COIN,true);
 
 
-				GameObject TempObj = RGManager.PlayerPoolObj[4].GetInstance();    
+				GameObject TempObj = RGManager.PlayerPoolObj[(int)EN_POOL_OBJ.COIN_GET_PA].GetInstance();    
 				if(TempObj != null)
 				{
 					TempObj.transform.position = collidingObject.transform.position;
