@@ -433,12 +433,12 @@ public class AreaSelectTests : GameTest
 	{
 		Open ();
 		Game.Tap ("AreaSelectManager", "BackHomeButtonOn");
-		Assert.True (PData.ZenmenKoukouFlg);
+		Assert.True (PData.ZenmenKoukokuFlg);
 		Game.Wait (2);
 		Assert.Equal ("TitleScene", EngineHost.SceneName);
 		Assert.True (Active ("TitleManager"));
 		// タイトルが全面広告を出して下ろす
 		Assert.Equal (1, AdManager.Instance.InterstitialCt);
-		Assert.False (PData.ZenmenKoukouFlg);
+		Assert.False (PData.ZenmenKoukokuFlg);
 	}
 }

@@ -26,7 +26,7 @@ public class PlayerDataTests : GameTest
 		g.MaxPoint = ulong.MaxValue; g.PlayCt = 12345678901234567890ul;
 		g.SkinItems[(int)EN_ITEM_KIND.EN_RS4] = 7; g.Sub1Buki = EN_ITEM_KIND.EN_RS4; g.CosItem = EN_ITEM_KIND.EN_COS_FOX;
 		g.AreaStatus[3] = EN_AREA_STATUS.C2_CLEAR;
-		g.AreaMission[3] = new ST_AREA_MISSOIN { M1 = true, M4 = true, ClearNum = 2 };
+		g.AreaMission[3] = new ST_AREA_MISSION { M1 = true, M4 = true, ClearNum = 2 };
 		g.HatuAreaStart[9] = true; g.ChallengeNewFlg[0] = true; g.HatuSoubiSW = true; g.SoundMute = true;
 		g.AtkLv = 15; g.StageClearNo = 46; g.ViewClearNo = 26; g.Ranking = -1;
 		g.LobiName = null; g.RankingName = "しょうじょ"; g.RankingID = null;
@@ -196,7 +196,7 @@ public class PlayerDataTests : GameTest
 		PData.GameData.StageClearNo = 2;
 		PData.CheckNewBadge (badge);
 		Assert.True (badge.activeSelf);
-		PData.ClearNewBade (badge);
+		PData.ClearNewBadge (badge);
 		Assert.False (badge.activeSelf || PData.CheckNewFlg ());
 		PData.NewItemMFlg = true;
 		Assert.True (PData.CheckNewFlg ());

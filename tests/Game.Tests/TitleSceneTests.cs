@@ -68,10 +68,10 @@ public class TitleSceneTests : GameTest
 	{
 		Open ();
 		Assert.Equal (0, AdManager.Instance.InterstitialCt);
-		PData.ZenmenKoukouFlg = true;
+		PData.ZenmenKoukokuFlg = true;
 		EngineHost.LoadScene ("TitleScene");
 		EngineHost.Step ();
-		Assert.False (PData.ZenmenKoukouFlg);
+		Assert.False (PData.ZenmenKoukokuFlg);
 		Assert.Equal (0, AdManager.Instance.InterstitialCt);
 		Game.Wait (0.2f);
 		Assert.Equal (1, AdManager.Instance.InterstitialCt);

@@ -59,7 +59,7 @@ public class TitleManagerScript : MonoBehaviour {
 			Script_SpriteStudio_Root.PlayStyle.NO_CHANGE, "", int.MinValue, "", int.MaxValue);
 		StartSSRoot.FunctionPlayEnd = FunctionCallBackPlayEnd;
 		//
-		CheckZenmenKoukou();
+		CheckZenmenKoukoku();
         //	端末で対応を変えて置く
 		if (Application.platform==RuntimePlatform.Android) {
 			Vector3 pos1 = MenuObj.transform.localPosition;
@@ -84,10 +84,10 @@ public class TitleManagerScript : MonoBehaviour {
 		}
 
 	}
-	private void CheckZenmenKoukou(){
-		if (PlayerDataManagerScript.Instance.ZenmenKoukouFlg==true) {
+	private void CheckZenmenKoukoku(){
+		if (PlayerDataManagerScript.Instance.ZenmenKoukokuFlg==true) {
 			StartCoroutine(this.ShowInt());
-            PlayerDataManagerScript.Instance.ZenmenKoukouFlg = false;
+            PlayerDataManagerScript.Instance.ZenmenKoukokuFlg = false;
 		}
 		else {
 		}

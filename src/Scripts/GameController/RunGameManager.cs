@@ -1610,7 +1610,7 @@ namespace MoreMountains.InfiniteRunnerEngine
         }
 
 
-        public void GetGumItem(EN_BUKI_TYPE btype)
+        public void GetGunItem(EN_BUKI_TYPE btype)
         {
             int bno;
             if (btype == PlayerData.BukiType[0])
@@ -2130,7 +2130,7 @@ namespace MoreMountains.InfiniteRunnerEngine
             bool ultimate_flg = false;
             if (mclear_flg)
             {
-                ST_AREA_MISSOIN tempMs = PDataMSc.GameData.AreaMission[PDataMSc.SelectArea];
+                ST_AREA_MISSION tempMs = PDataMSc.GameData.AreaMission[PDataMSc.SelectArea];
                 if (tempMs.ClearNum == 0)
                 {
                     first_flg = true;

@@ -167,11 +167,11 @@ public class AreaSelectManagerScript : MonoBehaviour
 		ButtonLockCt  = 0.5f;
 		BannerCount = 0;
 
-		bool stopflg = true;
+		bool viewflg = true;
 		for (int i = 0; i < 10; i ++)
 		{
 			EN_AREA_STATUS st = PDataMSc.GameData.AreaStatus[i];
-			if (st != EN_AREA_STATUS.NOT_CLEAR || stopflg == true)
+			if (st != EN_AREA_STATUS.NOT_CLEAR || viewflg == true)
 			{		// ロックされていないエリアと最初のロックエリアまではボタンを表示
 				// エリアボタンを作成
 				GameObject obj = NGUITools.AddChild(ScrollObj, PreScrollAreaObj);
@@ -191,7 +191,7 @@ public class AreaSelectManagerScript : MonoBehaviour
 				
 				if( st == EN_AREA_STATUS.NOT_CLEAR)
 				{	// エリアボタンのロックがかかっていたら、ボタン表示を停止
-					stopflg = false;
+					viewflg = false;
 				}
 				else
 				{	// 最終エリアなら特別エリアのボタンも作成
@@ -554,7 +554,7 @@ public class AreaSelectManagerScript : MonoBehaviour
 		ESc.SetCallBackFunc( ((bool flg) => { BackSoubiDialog( flg ); }) );
 
 		// NEWバッジのチェック
-		PDataMSc.ClearNewBade( NewObj );
+		PDataMSc.ClearNewBadge( NewObj );
 	}
 
 	/**
@@ -687,7 +687,7 @@ public class AreaSelectManagerScript : MonoBehaviour
 		ButtonLockCt = -1.0f;
 
 		// 全面広告を表示するフラグをＯＮにしておく
-		PDataMSc.ZenmenKoukouFlg = true;
+		PDataMSc.ZenmenKoukokuFlg = true;
 		
 		//! クリックＳＥ
 		SingletonMonoBehaviour<SoundManager>.Instance.PlaySE(EN_SE_SYSTEM.SE_PIKO_OK, false);

@@ -153,7 +153,7 @@ public class SelectAreaScript : MonoBehaviour
 	}
 
 	//! ミッションの表示
-	void SetStars( ST_AREA_MISSOIN mission )
+	void SetStars( ST_AREA_MISSION mission )
 	{
 		SetStar( StartSp[0], mission.M1 );
 		SetStar( StartSp[1], mission.M2 );

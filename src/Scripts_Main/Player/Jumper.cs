@@ -868,7 +868,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 		{
 			RGManager.ReloadSoundPlay(btype);
 
-			RGManager.GetGumItem(btype);
+			RGManager.GetGunItem(btype);
 			
 			Instantiate(
 				PreGetGunItemParticle, p_pos, Quaternion.identity );

@@ -1,6 +1,6 @@
 using UnityEngine;
 
-public struct ST_AREA_MISSOIN
+public struct ST_AREA_MISSION
 {
     public bool M1;             //各ミッションカウント
     public bool M2;

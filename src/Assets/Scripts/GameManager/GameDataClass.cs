@@ -85,7 +85,7 @@ public class GameDataClass
     public int NowStageDieCt;       /// 今日のミスった回数
 
     public EN_AREA_STATUS[] AreaStatus;     /// エリア毎の達成状況
-    public ST_AREA_MISSOIN[] AreaMission;  /// エリア毎のクエスト状況
+    public ST_AREA_MISSION[] AreaMission;  /// エリア毎のクエスト状況
 
     public int StageClearNo;            /// ステージ番号
     public int ViewClearNo;             /// 画面上でクリアエリアを表す番号

@@ -30,7 +30,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 
     // 連続全面広告を見たフラグ
     [HideInInspector]
-    public bool ZenmenKoukouFlg;
+    public bool ZenmenKoukokuFlg;
 
 	// ドロップしたスキン
 	[HideInInspector]
@@ -134,7 +134,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
             DontDestroyOnLoad (this);
         }
 
-        ZenmenKoukouFlg = false;
+        ZenmenKoukokuFlg = false;
 
 		// 今回のポイントを記録
 		KonkaiPoint = 0;
@@ -231,7 +231,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
         InitSoubiSkin();
 
         GameData.AreaStatus = new EN_AREA_STATUS[10];
-        GameData.AreaMission = new ST_AREA_MISSOIN[10];
+        GameData.AreaMission = new ST_AREA_MISSION[10];
         GameData.HatuAreaStart = new bool[10];
         GameData.ChallengeNewFlg = new bool[10];
         for (int i = 0; i < 10; i++) {
@@ -839,7 +839,7 @@ public class PlayerDataManagerScript : SingletonMonoBehaviour<PlayerDataManagerS
 		return false;
 	}
 
-	public void ClearNewBade(GameObject gobj) {
+	public void ClearNewBadge(GameObject gobj) {
 		for (int i = 0; i < 5; i++) {
 			NewSkinFlg [i] = false;
 		}

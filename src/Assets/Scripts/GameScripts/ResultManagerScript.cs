@@ -817,7 +817,7 @@ public class ResultManagerScript : MonoBehaviour {
 		ButtonLock = true;
 		ButtonLockCt = -1.0f;
 
-		PDataMSc.ZenmenKoukouFlg = true;
+		PDataMSc.ZenmenKoukokuFlg = true;
 		SoundManager.Instance.PlaySE(EN_SE_SYSTEM.SE_PIKO_OK,false);
 
 		StartCoroutine(ChangeGameGamen("TitleScene") );
@@ -872,7 +872,7 @@ public class ResultManagerScript : MonoBehaviour {
 		EquipmentSc = updup.GetComponent<EquipmentScript>();
 		EquipmentSc.SetCallBackFunc(BackKyoukaDialog);
 
-		PDataMSc.ClearNewBade(NewBadgeObj);
+		PDataMSc.ClearNewBadge(NewBadgeObj);
 	}
 
 	//変なのいるからこれ書いてあるからね
