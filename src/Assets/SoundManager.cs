@@ -234,7 +234,7 @@ public class SoundManager : SingletonMonoBehaviour<SoundManager>
 				double prepareTime = AudioSettings.dspTime;
 		
 				BGMIntrosource.PlayScheduled (prepareTime);
-				BGMLoopsource.PlayScheduled (prepareTime + BGM [introPart].length - 0.007000000216066837f);
+				BGMLoopsource.PlayScheduled (prepareTime + BGM [introPart].length - 0.007f);
 		}
 
 		//BGMを止める

@@ -1436,7 +1436,7 @@ public class TekiScript : MonoBehaviour
             }
             else
             {
-                tamaSc.SetTamaData(gameObject, Vector3.zero, AtkSpeed[atkno], AllAtkNum, true, false, dousa, (ct * 0.5f + 1.0f));
+                tamaSc.SetTamaData(gameObject, Vector3.zero, AtkSpeed[atkno], AllAtkNum, true, false, dousa, ct * 0.5f + 1.0f);
             }
         }
     }
@@ -1535,7 +1535,7 @@ public class TekiScript : MonoBehaviour
             }
             else
             {
-                tamaSc.SetTamaData(gameObject, Vector3.zero, AtkSpeed[atkno], AllAtkNum, true, false, dousa, (ct * 0.5f + 1.0f));
+                tamaSc.SetTamaData(gameObject, Vector3.zero, AtkSpeed[atkno], AllAtkNum, true, false, dousa, ct * 0.5f + 1.0f);
             }
         }
     }
