@@ -27,7 +27,7 @@ namespace MoreMountains.InfiniteRunnerEngine
 					int ct = (j == 0) ? sd.Ground1ShuuCt : sd.Ground2ShuuCt;
 					for (int n = 0; n < ct; n++)
 					{
-						GameObject go = (GameObject)Instantiate(pre);
+						GameObject go = Instantiate(pre);
 						go.name = pre.name + "-" + n;
 						go.SetActive(false);
 						go.transform.SetParent(transform);
