@@ -148,7 +148,7 @@ public class RunTests : GameTest
 		Run (3);
 		Assert.True (Reach (13));
 		Assert.Equal (EN_STAGE_KIND.SKY, Rgm.NowStageKind);
-		Assert.Same (PData.ExSkinAnimeData.param[23], Player.SkinAnimeD);
+		Assert.Same (PData.ExSkinAnimeData.param[(int)EN_SKIN_KIND.SKIN_SKY], Player.SkinAnimeD);
 		Assert.False (Rgm.BaseJimenObj.activeSelf || Rgm.BaseGroundObj.GetComponent<BoxCollider2D> ().enabled);
 
 		// 指を置いて動かした分だけ上下し (下の端は -5)、離すと浮いたまま止まる
@@ -171,7 +171,7 @@ public class RunTests : GameTest
 		Assert.True (Reach (14));
 		Assert.Equal (EN_STAGE_KIND.GROUND, Rgm.NowStageKind);
 		Assert.True (Rgm.BaseJimenObj.activeSelf && Rgm.BaseGroundObj.GetComponent<BoxCollider2D> ().enabled);
-		Assert.NotSame (PData.ExSkinAnimeData.param[23], Player.SkinAnimeD);
+		Assert.NotSame (PData.ExSkinAnimeData.param[(int)EN_SKIN_KIND.SKIN_SKY], Player.SkinAnimeD);
 		Assert.True (Until (() => Player.GetComponent<Rigidbody2D> ().velocity.y == 0f && Player.transform.position.y < -3.09f, 2f));
 	}
 
@@ -285,7 +285,7 @@ public class RunTests : GameTest
 
 		int hp = Rgm.PlayerData.HpNum;
 		Assert.True (Until (() => Rgm.CurrentHp < hp));
-		double def = Rgm.PlayerData.Def * PData.Passive_Data[23] * PData.Passive_Data[24];
+		double def = Rgm.PlayerData.Def * PData.Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_DEF_UP] * PData.Passive_Data[(int)EN_PASSIVE_KIND.EN_MAXHP_ATK_DEF_UP];
 		Assert.Equal (hp - (int)(teki.Atk * Rgm.GetTekiAtkBai () / def), Rgm.CurrentHp);
 		Assert.True (Player.GetMutekiFlg ());
 		Assert.False (Rgm.NotDamageFlg);

@@ -282,39 +282,39 @@ public class TitleSceneTests : GameTest
 	public void T6_TheTweetPresent_GrantsTheCostumeOnce_AndHidesTheButton ()
 	{
 		Open ();
-		int had = PData.GameData.SkinItems[11];
+		int had = PData.GameData.SkinItems[(int)EN_ITEM_KIND.EN_COS_PENGUIN];
 		Tap ("TitleManager", "TwitterPresentButton");
 		Game.Wait (0.1f);
-		Assert.Equal (had + 1, PData.GameData.SkinItems[11]);
+		Assert.Equal (had + 1, PData.GameData.SkinItems[(int)EN_ITEM_KIND.EN_COS_PENGUIN]);
 		Assert.False (Tms.TwitterPresentObj.activeSelf);
 		Assert.StartsWith ("ツイートありがとう！", Label (P + "TwitterPresentDialog(Clone)/SetumeiLabel"));
 		Tap (P + "TwitterPresentDialog(Clone)", "OKButtonOn");
 		Tap ("TitleManager", "TwitterPresentButton");
 		Game.Wait (0.1f);
 		Open ();
-		Assert.Equal (had + 1, PData.GameData.SkinItems[11]);
+		Assert.Equal (had + 1, PData.GameData.SkinItems[(int)EN_ITEM_KIND.EN_COS_PENGUIN]);
 		Assert.True (PData.GameData.TwitterPresentFlg);
 		Assert.False (Tms.TwitterPresentObj.activeSelf);
 
 		// 最大レベルのペンギンを持っていれば最大のまま
-		int max = PData.ExItemData.param[11].MaxLv;
-		Progress (g => { g.SkinItems[11] = max; g.TwitterPresentFlg = false; });
+		int max = PData.ExItemData.param[(int)EN_ITEM_KIND.EN_COS_PENGUIN].MaxLv;
+		Progress (g => { g.SkinItems[(int)EN_ITEM_KIND.EN_COS_PENGUIN] = max; g.TwitterPresentFlg = false; });
 		Tap ("TitleManager", "TwitterPresentButton");
 		Game.Wait (0.1f);
-		Assert.Equal (max, PData.GameData.SkinItems[11]);
+		Assert.Equal (max, PData.GameData.SkinItems[(int)EN_ITEM_KIND.EN_COS_PENGUIN]);
 	}
 
 	[Fact]
 	public void T6_Offline_OrNoTweet_GrantsNothing ()
 	{
 		Open ();
-		int had = PData.GameData.SkinItems[11];
+		int had = PData.GameData.SkinItems[(int)EN_ITEM_KIND.EN_COS_PENGUIN];
 		EngineHost.Reachability = NetworkReachability.NotReachable;
 		Tap ("TitleManager", "TwitterPresentButton");
 		Assert.Equal ("ネットワークに接続されていません。", Label (P + "OKDialog(Clone)/SetumeiLabel"));
 		Tap ("TwitterController", "OnTwitterResult", "NON");
 		Tap ("TwitterController", "OnTwitterResult", "ERR");
-		Assert.Equal (had, PData.GameData.SkinItems[11]);
+		Assert.Equal (had, PData.GameData.SkinItems[(int)EN_ITEM_KIND.EN_COS_PENGUIN]);
 		Assert.True (Tms.TwitterPresentObj.activeSelf);
 	}
 
